@@ -1,0 +1,7 @@
+using System.CodeDom.Compiler;
+
+namespace BovadaHandConverter
+{
+	[GeneratedCode("wsdl", "4.6.81.0")]
+	public delegate void DispatchCompletedEventHandler(object sender, DispatchCompletedEventArgs e);
+}

@@ -1,0 +1,1683 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using BovadaHandConverter;
+
+namespace HandConversion
+{
+	internal partial class HandConverterPanel : UserControl
+	{
+		/// <summary>
+		/// Rewrites one hand, held as lines in c, into the target layout in place. Returns false
+		/// when no line in c equals the marker tested at line 178. By then c[2] and c[3] have
+		/// already been moved and blanked, so callers must not reuse c after a false result.
+		/// Because c is passed by ref, the array can be replaced with a longer one when lines are
+		/// inserted or reordered.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool RewriteHandHistory(ref string[] c, string x, int i, GameFormat o, ExtractKind s, string heroNameExt, bool isFinalTable, string firstLine, Dictionary<string, int> playerSeatOccurrences, bool rebuy)
+		{
+			bool flag = IsTournamentType(o);
+			// Only tournaments can set flag2, and only when the marker sits after the first
+			// character of firstLine. An index of 0 does not count, because the test is "> 0".
+			bool flag2 = flag && firstLine.IndexOf(StringTable.StringTable.mA9PHmqYTe(3536), StringComparison.OrdinalIgnoreCase) > 0;
+			// str is the currency prefix for amounts. It is empty for tournaments, so chip amounts
+			// are written without a symbol.
+			string str = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212));
+			Settings current = Settings.wi6K07Mtd0();
+			bool enableHoleCards = current.enableHoleCards;
+			string text = null;
+			double num = 0.0;
+			double num2 = 0.0;
+			Match match = Regex.Match(firstLine, StringTable.StringTable.mA9PHmqYTe(4218));
+			if (match.Success)
+			{
+				// Blinds parsed from the first line are used only by tournaments and fixed-limit
+				// games. In cash no-limit and pot-limit games, num and num2 stay 0.
+				if (flag || s == ExtractKind.FixedLimit)
+				{
+					if (flag)
+					{
+						text = match.Value.Replace(StringTable.StringTable.mA9PHmqYTe(4354), StringTable.StringTable.mA9PHmqYTe(4360));
+					}
+					// TryParse leaves the value at 0 when the group is missing or malformed. The
+					// fixed-limit fallbacks at lines 55 and 59 would then produce a blind of 0.
+					double.TryParse(match.Groups[StringTable.StringTable.mA9PHmqYTe(4366)].Value, out num);
+					double.TryParse(match.Groups[StringTable.StringTable.mA9PHmqYTe(4382)].Value, out num2);
+				}
+			}
+			// This is read before c[3] is moved into c[2] at line 89, so text2 always holds the
+			// original header line.
+			string text2 = c[3];
+			bool flag3 = HasInlineMarker(text2);
+			if (flag3)
+			{
+				ProcessReport(ref c);
+			}
+			bool flag4 = ContainsMarker(c);
+			int num3 = GetBestRowIndex(c, flag);
+			string text3 = ExtractMatchedValue(c, s, o);
+			string text4 = ExtractFirstValue(c, o);
+			int bigBlindSeat = DetectLimitType(c);
+			// When extraction returns only the prefix followed by the default-formatted zero,
+			// fixed limit falls back to half the first-line value. For example, num2 = 4 gives a
+			// blind of 2.
+			if (text3 == str + StringTable.StringTable.mA9PHmqYTe(4398) && s == ExtractKind.FixedLimit)
+			{
+				text3 = str + (num2 / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+			}
+			if (text4 == str + StringTable.StringTable.mA9PHmqYTe(4398) && s == ExtractKind.FixedLimit)
+			{
+				text4 = str + (num / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+			}
+			// A small blind that is still empty is derived from the big blind. For cash games,
+			// 0.25 maps to 0.1 and 0.05 maps to 0.02. Any other value is halved and floored to
+			// cents, so 0.50 gives 0.25 and 0.15 gives 0.07. text3 must already parse as a number
+			// here, or double.Parse throws.
+			if (text4 == str + StringTable.StringTable.mA9PHmqYTe(4398))
+			{
+				double num4 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+				double num5 = ((!flag && (num4 == 0.25 || num4 == 0.05)) ? ((num4 == 0.25) ? 0.1 : 0.02) : (Math.Floor(num4 / 2.0 * 100.0) / 100.0));
+				text4 = str + double.Parse(num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "")).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+				// The tournament form drops the format string and strips the currency prefix, so
+				// chip blinds keep the raw double text.
+				if (flag)
+				{
+					text4 = str + num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+					text4 = text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
+				}
+			}
+			int playersCount = DetectGameType2(c);
+			// flag6 (a matching line exists) overrides flag5, so at most one of them is true after
+			// line 78.
+			bool flag5 = HasNoHeaderSection(c);
+			bool flag6 = flag5 && HasMatchingLine(c);
+			if (flag6)
+			{
+				flag5 = false;
+			}
+			double num6 = 0.0;
+			var flag7 = false;
+            var containsObject = new Dictionary<string, string[]>();
+			currentRecordText = c[0];
+			NameValueCollection nameValueCollection = BuildPlayerMap(c);
+			ActiveCount = nameValueCollection.Count;
+			// Every player starts as not shown. Entries are set to true as hole-card or showdown
+			// lines are written, and InsertSummaryEntries later reads these flags.
+			var dictionary2 = nameValueCollection.AllKeys.ToDictionary((string key) => key, (string key) => false);
+			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4422), StringTable.StringTable.mA9PHmqYTe(4450));
+			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4466), StringTable.StringTable.mA9PHmqYTe(4450));
+			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4480), StringTable.StringTable.mA9PHmqYTe(4450));
+			// The header line moves up to c[2] and c[3] is emptied. Both are overwritten again at
+			// lines 217 and 218 once the new header and table line are built.
+			c[2] = c[3];
+			c[3] = "";
+			string pattern = StringTable.StringTable.mA9PHmqYTe(4500) + (flag ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4612) + (flag ? StringTable.StringTable.mA9PHmqYTe(4670) : "");
+			string pattern2 = StringTable.StringTable.mA9PHmqYTe(4500) + (flag ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4758);
+			// The fuller pattern is tried first. The shorter pattern2 is used only as a fallback.
+			// If both fail, every group value below is an empty string.
+			Match match2 = Regex.Match(text2, pattern, RegexOptions.IgnoreCase);
+			if (!match2.Success)
+			{
+				match2 = Regex.Match(text2, pattern2, RegexOptions.IgnoreCase);
+			}
+			string text5 = match2.Groups[StringTable.StringTable.mA9PHmqYTe(4806)].Value;
+			string text6 = (flag ? match2.Groups[StringTable.StringTable.mA9PHmqYTe(4830)].Value : string.Empty);
+			string text7 = string.Empty;
+			string text8 = string.Empty;
+			if (flag)
+			{
+				if (match2.Groups[StringTable.StringTable.mA9PHmqYTe(4866)] != null && !string.IsNullOrEmpty(match2.Groups[StringTable.StringTable.mA9PHmqYTe(4866)].Value))
+				{
+					text7 = match2.Groups[StringTable.StringTable.mA9PHmqYTe(4866)].Value;
+				}
+				else
+				{
+					text7 = StringTable.StringTable.mA9PHmqYTe(4880);
+				}
+				int num7;
+				// A numeric level is converted to Roman numerals. Non-numeric text, including the
+				// default from line 110, is kept as it is.
+				if (int.TryParse(text7, out num7))
+				{
+					text7 = ToRomanNumeral(num7);
+				}
+				text8 = ((match2.Groups[StringTable.StringTable.mA9PHmqYTe(4886)] == null) ? text8 : match2.Groups[StringTable.StringTable.mA9PHmqYTe(4886)].Value);
+			}
+			string text9 = match2.Groups[StringTable.StringTable.mA9PHmqYTe(4902)].Value;
+			// The first hand seen for a table fixes its seat-count bucket: more than 6, exactly 2,
+			// or other. A later cash hand at the same table with a different bucket gets its table
+			// name prefixed with the new bucket. Tournament names are never changed this way.
+			bool flag8 = playerSeatOccurrences.ContainsKey(text9);
+			if (flag8)
+			{
+				int num8 = playerSeatOccurrences[text9];
+				string a = (num8 > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((num8 != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
+				string text10 = (ActiveCount > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((ActiveCount != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
+				bool flag9 = !flag && !a.Equals(text10);
+				if (flag9)
+				{
+					text9 = StringTable.StringTable.mA9PHmqYTe(4946) + text10 + text9.Replace(StringTable.StringTable.mA9PHmqYTe(4946), "");
+				}
+			}
+			else
+			{
+				playerSeatOccurrences.Add(text9, ActiveCount);
+			}
+			currentDetail = text5;
+			// The date is the second piece after splitting on the separator. If the header lacks
+			// that separator, indexing [1] throws, and DateTime.Parse uses the current culture.
+			DateTime dt = DateTime.Parse(text2.Split(new string[]
+			{
+				StringTable.StringTable.mA9PHmqYTe(4952)
+			}, StringSplitOptions.None)[1].Trim());
+			// A nonzero timeOffset shifts the parsed time by that many whole or fractional hours
+			// before formatting.
+			bool flag10 = current.timeOffset != 0;
+			if (flag10)
+			{
+				dt = dt.AddHours((double)current.timeOffset);
+			}
+			string text11 = string.Empty;
+			// Only the four known ExtractKind values produce a game label. Any other kind leaves
+			// text11 empty in the header.
+			if (s == ExtractKind.FixedLimit)
+			{
+				text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(4962);
+			}
+			else
+			{
+				bool flag11 = s == ExtractKind.NoLimit;
+				if (flag11)
+				{
+					text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(4990);
+				}
+				else
+				{
+					bool flag12 = s == ExtractKind.PotLimit;
+					if (flag12)
+					{
+						text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5012);
+					}
+					else
+					{
+						bool flag13 = s == ExtractKind.Mixed;
+						if (flag13)
+						{
+							text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5036);
+						}
+					}
+				}
+			}
+			bool flag14 = false;
+			foreach (string text12 in c)
+			{
+				bool flag15 = text12.Equals(StringTable.StringTable.mA9PHmqYTe(5072));
+				if (flag15)
+				{
+					flag14 = true;
+					break;
+				}
+			}
+			bool flag16 = !flag14;
+			bool result;
+			if (flag16)
+			{
+				result = false;
+			}
+			else
+			{
+				string text13 = "";
+				bool flag17 = s == ExtractKind.FixedLimit;
+				if (flag17)
+				{
+					// In fixed limit the second stake shown is twice the big blind. For example, a
+					// big blind of 2 gives stakes of 2 and 4.
+					double num9 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) * 2.0;
+					string str2 = StringTable.StringTable.mA9PHmqYTe(4212) + string.Format(StringTable.StringTable.mA9PHmqYTe(5106), num9);
+					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text3 + StringTable.StringTable.mA9PHmqYTe(5134) + str2 + StringTable.StringTable.mA9PHmqYTe(4416);
+				}
+				else
+				{
+					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text4 + StringTable.StringTable.mA9PHmqYTe(5134) + text3 + StringTable.StringTable.mA9PHmqYTe(4416);
+				}
+				bool flag18 = flag;
+				if (flag18)
+				{
+					// For tournaments, a captured stake text replaces the blind pair entirely.
+					bool flag20 = !string.IsNullOrEmpty(text8);
+					if (flag20)
+					{
+						text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text8 + StringTable.StringTable.mA9PHmqYTe(4416);
+					}
+				}
+				// The final-table tag is added only when the record had the inline marker and the
+				// caller flagged a final table.
+				string text14 = StringTable.StringTable.mA9PHmqYTe(5140) + ((flag3 & isFinalTable) ? StringTable.StringTable.mA9PHmqYTe(5164) : "") + StringTable.StringTable.mA9PHmqYTe(5178) + text5 + StringTable.StringTable.mA9PHmqYTe(5194) + (flag ? (StringTable.StringTable.mA9PHmqYTe(5202) + text6 + StringTable.StringTable.mA9PHmqYTe(5228)) : "") + ((text != null) ? (text + StringTable.StringTable.mA9PHmqYTe(2412)) : (flag ? StringTable.StringTable.mA9PHmqYTe(5236) : "")) + text11 + (flag ? (StringTable.StringTable.mA9PHmqYTe(5252) + text7) : "") + text13 + string.Format(StringTable.StringTable.mA9PHmqYTe(5274), dt);
+				// For tournaments, the table name combines the tournament id with the table id,
+				// with the bucket prefix removed.
+				string tableName = flag ? (text6 + StringTable.StringTable.mA9PHmqYTe(2412) + text9).Replace(StringTable.StringTable.mA9PHmqYTe(4946), string.Empty) : text9;
+				string value = string.Format(StringTable.StringTable.mA9PHmqYTe(5328), tableName, num3);
+				c[2] = text14;
+				c[3] = value;
+				// The flag2 replacement takes priority over the seat-count replacements. The
+				// seat-count ones use ActiveCount, which means more than 6 players or exactly 2.
+				bool flag21 = flag2;
+				if (flag21)
+				{
+					c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5430));
+				}
+				else
+				{
+					bool flag22 = ActiveCount > 6;
+					if (flag22)
+					{
+						c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5446));
+					}
+					else
+					{
+						bool flag23 = ActiveCount == 2;
+						if (flag23)
+						{
+							c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5462));
+						}
+					}
+				}
+				bool flag24 = flag6;
+				bool flag25 = false;
+				bool flag26 = false;
+				bool? flag27 = null;
+				string text16 = "";
+				string firstDealtCardsString = "";
+                bool seatTotalFound = false;
+                double num10 = 0.0;
+                string text15 = null;
+				// The loop stops before the last line, so reading c[j + 1] inside the body is
+				// always in range. The last line is never rewritten here. c.Length is re-read on
+				// every pass because lines can be inserted or moved inside the loop.
+				for (int j = 4; j < c.Length - 1; j++)
+				{
+					try
+					{
+						bool flag28 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5478));
+						if (flag28)
+						{
+							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
+						}
+						bool flag29 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5494));
+						if (flag29)
+						{
+							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
+						}
+						// One wrapping character is stripped only when the line is wrapped by a
+						// single instance, not a doubled one, at both ends.
+						bool flag30 = c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5534)) && c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5534));
+						if (flag30)
+						{
+							c[j] = c[j].Substring(1, c[j].Length - 2);
+						}
+						c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(5542), "");
+						currentRecordText = c[j];
+						currentLineNumber = j;
+						// firstDealtCardsString tracks the most recent section marker seen. Later
+						// steps branch on which section the current line belongs to. The marker at
+						// line 292 stores a fixed value instead of the line itself.
+						bool flag31 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5564));
+						if (flag31)
+						{
+							firstDealtCardsString = c[j];
+						}
+						bool flag32 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5604));
+						if (flag32)
+						{
+							firstDealtCardsString = c[j];
+							flag7 = true;
+						}
+						bool flag33 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5632));
+						if (flag33)
+						{
+							firstDealtCardsString = c[j];
+						}
+						bool flag34 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5660));
+						if (flag34)
+						{
+							firstDealtCardsString = c[j];
+						}
+						bool flag35 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690));
+						if (flag35)
+						{
+							firstDealtCardsString = StringTable.StringTable.mA9PHmqYTe(5710);
+						}
+						bool flag36 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5072));
+						if (flag36)
+						{
+							firstDealtCardsString = c[j];
+						}
+						string value2 = StringTable.StringTable.mA9PHmqYTe(5748);
+						string value3 = StringTable.StringTable.mA9PHmqYTe(5770);
+						string value4 = StringTable.StringTable.mA9PHmqYTe(5796);
+						string value5 = StringTable.StringTable.mA9PHmqYTe(5822);
+						string value6 = StringTable.StringTable.mA9PHmqYTe(5856);
+						string value7 = StringTable.StringTable.mA9PHmqYTe(5894);
+						string value8 = StringTable.StringTable.mA9PHmqYTe(5922);
+						string value9 = StringTable.StringTable.mA9PHmqYTe(5942);
+						string value10 = StringTable.StringTable.mA9PHmqYTe(5966);
+						string value11 = StringTable.StringTable.mA9PHmqYTe(5990);
+						string value12 = StringTable.StringTable.mA9PHmqYTe(6022);
+						string value13 = StringTable.StringTable.mA9PHmqYTe(6058);
+						string value14 = StringTable.StringTable.mA9PHmqYTe(6084);
+						string value15 = StringTable.StringTable.mA9PHmqYTe(6108);
+						string value16 = StringTable.StringTable.mA9PHmqYTe(6132);
+						string value17 = StringTable.StringTable.mA9PHmqYTe(6156);
+						string value18 = StringTable.StringTable.mA9PHmqYTe(6180);
+						string value19 = StringTable.StringTable.mA9PHmqYTe(6206);
+						string value20 = StringTable.StringTable.mA9PHmqYTe(6232);
+						string value21 = StringTable.StringTable.mA9PHmqYTe(6258);
+						string value22 = StringTable.StringTable.mA9PHmqYTe(6284);
+						c[j] = c[j].Replace(value22, StringTable.StringTable.mA9PHmqYTe(6326));
+						// text16 records which original seat label is the hero's. The last label
+						// matched in the hand wins. That label is then used to rename the hero
+						// wherever a parsed name equals text16.
+						bool flag37 = c[j].Contains(value2) || c[j].Contains(value8);
+						if (flag37)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6370);
+						}
+						bool flag38 = c[j].Contains(value3) || c[j].Contains(value9);
+						if (flag38)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6380);
+						}
+						bool flag39 = c[j].Contains(value4) || c[j].Contains(value10);
+						if (flag39)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6400);
+						}
+						bool flag40 = c[j].Contains(value5) || c[j].Contains(value11);
+						if (flag40)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6420);
+						}
+						bool flag41 = c[j].Contains(value6) || c[j].Contains(value12);
+						if (flag41)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6442);
+						}
+						bool flag42 = c[j].Contains(value7) || c[j].Contains(value13);
+						if (flag42)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6468);
+						}
+						bool flag43 = c[j].Contains(value14) || c[j].Contains(value18);
+						if (flag43)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6484);
+						}
+						bool flag44 = c[j].Contains(value15) || c[j].Contains(value19);
+						if (flag44)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6504);
+						}
+						bool flag45 = c[j].Contains(value16) || c[j].Contains(value20);
+						if (flag45)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6524);
+						}
+						bool flag46 = c[j].Contains(value17) || c[j].Contains(value21);
+						if (flag46)
+						{
+							text16 = StringTable.StringTable.mA9PHmqYTe(6544);
+						}
+						string value23 = StringTable.StringTable.mA9PHmqYTe(6564);
+						string value24 = StringTable.StringTable.mA9PHmqYTe(6616);
+						string value25 = StringTable.StringTable.mA9PHmqYTe(6630);
+						string value26 = StringTable.StringTable.mA9PHmqYTe(6646);
+						string value27 = StringTable.StringTable.mA9PHmqYTe(6658);
+						string value28 = StringTable.StringTable.mA9PHmqYTe(6690);
+						string value29 = StringTable.StringTable.mA9PHmqYTe(6704);
+						string value30 = StringTable.StringTable.mA9PHmqYTe(6716);
+						c[j] = c[j].Replace(value23, StringTable.StringTable.mA9PHmqYTe(6732));
+						c[j] = c[j].Replace(value24, StringTable.StringTable.mA9PHmqYTe(6732));
+						c[j] = c[j].Replace(value25, StringTable.StringTable.mA9PHmqYTe(6746));
+						c[j] = c[j].Replace(value27, StringTable.StringTable.mA9PHmqYTe(6762));
+						c[j] = c[j].Replace(value26, StringTable.StringTable.mA9PHmqYTe(6762));
+						c[j] = c[j].Replace(value28, StringTable.StringTable.mA9PHmqYTe(6774));
+						c[j] = c[j].Replace(value29, StringTable.StringTable.mA9PHmqYTe(6774));
+						c[j] = c[j].Replace(value30, StringTable.StringTable.mA9PHmqYTe(6788));
+						// These two hero labels set flag26 and flag24. These flags choose whether
+						// the blind-posting lines are attributed to the hero or to a generic
+						// poster.
+						bool flag47 = text16 == StringTable.StringTable.mA9PHmqYTe(6420);
+						if (flag47)
+						{
+							flag26 = true;
+						}
+						bool flag48 = text16 == StringTable.StringTable.mA9PHmqYTe(6442);
+						if (flag48)
+						{
+							flag24 = true;
+						}
+						// Every known hero label is replaced with the configured hero name. This
+						// must run after text16 is set above, because the labels are no longer
+						// present afterwards.
+						c[j] = c[j].Replace(value2, current.heroName);
+						c[j] = c[j].Replace(value3, current.heroName);
+						c[j] = c[j].Replace(value4, current.heroName);
+						c[j] = c[j].Replace(value5, current.heroName);
+						c[j] = c[j].Replace(value6, current.heroName);
+						c[j] = c[j].Replace(value7, current.heroName);
+						c[j] = c[j].Replace(value8, current.heroName);
+						c[j] = c[j].Replace(value9, current.heroName);
+						c[j] = c[j].Replace(value10, current.heroName);
+						c[j] = c[j].Replace(value11, current.heroName);
+						c[j] = c[j].Replace(value12, current.heroName);
+						c[j] = c[j].Replace(value13, current.heroName);
+						c[j] = c[j].Replace(value14, current.heroName);
+						c[j] = c[j].Replace(value15, current.heroName);
+						c[j] = c[j].Replace(value16, current.heroName);
+						c[j] = c[j].Replace(value17, current.heroName);
+						c[j] = c[j].Replace(value18, current.heroName);
+						c[j] = c[j].Replace(value19, current.heroName);
+						c[j] = c[j].Replace(value20, current.heroName);
+						c[j] = c[j].Replace(value21, current.heroName);
+						string value31 = StringTable.StringTable.mA9PHmqYTe(6804);
+						c[j] = c[j].Replace(value31, StringTable.StringTable.mA9PHmqYTe(6816));
+						string value32 = StringTable.StringTable.mA9PHmqYTe(6834);
+						c[j] = c[j].Replace(value32, StringTable.StringTable.mA9PHmqYTe(6848));
+						string value33 = StringTable.StringTable.mA9PHmqYTe(6862);
+						string value34 = StringTable.StringTable.mA9PHmqYTe(6876);
+						string value35 = StringTable.StringTable.mA9PHmqYTe(6900);
+						string value36 = StringTable.StringTable.mA9PHmqYTe(6924);
+						string value37 = StringTable.StringTable.mA9PHmqYTe(6948);
+						string value38 = StringTable.StringTable.mA9PHmqYTe(6972);
+						string value39 = StringTable.StringTable.mA9PHmqYTe(6996);
+						string value40 = StringTable.StringTable.mA9PHmqYTe(7020);
+						string value41 = StringTable.StringTable.mA9PHmqYTe(7050);
+						string value42 = StringTable.StringTable.mA9PHmqYTe(7076);
+						c[j] = c[j].Replace(value33, StringTable.StringTable.mA9PHmqYTe(7096));
+						c[j] = c[j].Replace(value34, StringTable.StringTable.mA9PHmqYTe(7108));
+						c[j] = c[j].Replace(value35, StringTable.StringTable.mA9PHmqYTe(7130));
+						c[j] = c[j].Replace(value36, StringTable.StringTable.mA9PHmqYTe(7152));
+						c[j] = c[j].Replace(value37, StringTable.StringTable.mA9PHmqYTe(7174));
+						c[j] = c[j].Replace(value38, StringTable.StringTable.mA9PHmqYTe(7196));
+						c[j] = c[j].Replace(value39, StringTable.StringTable.mA9PHmqYTe(7218));
+						c[j] = c[j].Replace(value40, StringTable.StringTable.mA9PHmqYTe(7240));
+						c[j] = c[j].Replace(value41, StringTable.StringTable.mA9PHmqYTe(7268));
+						c[j] = c[j].Replace(value42, StringTable.StringTable.mA9PHmqYTe(7292));
+						bool flag49 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(7310));
+						if (flag49)
+						{
+							string text18 = c[j].Split(new char[]
+							{
+								':'
+							})[0].Trim();
+							// The amount is the small blind plus the big blind. For example, 0.25
+							// + 0.50 gives 0.75. The tournament form concatenates the two raw
+							// numbers without adding them.
+							c[j] = text18 + StringTable.StringTable.mA9PHmqYTe(7334) + (double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) + double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
+							bool flag50 = flag;
+							if (flag50)
+							{
+								c[j] = string.Concat(new object[]
+								{
+									text18,
+									StringTable.StringTable.mA9PHmqYTe(7334),
+									double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")),
+									double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))
+								});
+								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
+							}
+						}
+						bool flag51 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(7406));
+						if (flag51)
+						{
+							Match match3 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7430) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
+							c[j] = match3.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value + StringTable.StringTable.mA9PHmqYTe(7558) + match3.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim();
+						}
+						Match match4 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7612), RegexOptions.IgnoreCase);
+						bool success = match4.Success;
+						if (success)
+						{
+							string text19 = match4.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
+							// num11 selects the wording: 1 uses one phrasing, and 2, 3 and
+							// anything higher get their own suffixes. When the next line holds an
+							// amount, it is merged into this line and that next line is blanked so
+							// it is not processed again.
+							int num11 = int.Parse(match4.Groups[StringTable.StringTable.mA9PHmqYTe(7690)].Value.Trim());
+							c[j] = text19 + StringTable.StringTable.mA9PHmqYTe(2412) + ((num11 == 1) ? StringTable.StringTable.mA9PHmqYTe(7702) : (StringTable.StringTable.mA9PHmqYTe(7744) + num11 + ((num11 == 2) ? StringTable.StringTable.mA9PHmqYTe(7818) : ((num11 == 3) ? StringTable.StringTable.mA9PHmqYTe(7810) : StringTable.StringTable.mA9PHmqYTe(7802))) + StringTable.StringTable.mA9PHmqYTe(7826)));
+							Match match5 = Regex.Match(c[j + 1], StringTable.StringTable.mA9PHmqYTe(7842), RegexOptions.IgnoreCase);
+							bool success2 = match5.Success;
+							if (success2)
+							{
+								c[j] += StringTable.StringTable.mA9PHmqYTe(7980) + ((num11 == 1) ? StringTable.StringTable.mA9PHmqYTe(8014) : StringTable.StringTable.mA9PHmqYTe(7994)) + StringTable.StringTable.mA9PHmqYTe(2412) + double.Parse(match5.Groups[StringTable.StringTable.mA9PHmqYTe(8034)].Value).ToString(match5.Groups[StringTable.StringTable.mA9PHmqYTe(8056)].Value + StringTable.StringTable.mA9PHmqYTe(4398));
+								bool flag52 = num11 == 1;
+								if (flag52)
+								{
+									c[j] += StringTable.StringTable.mA9PHmqYTe(8086);
+								}
+								else
+								{
+									c[j] += StringTable.StringTable.mA9PHmqYTe(8128);
+								}
+								c[j + 1] = StringTable.StringTable.mA9PHmqYTe(3634);
+							}
+						}
+						bool flag53 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8134)) || ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8156));
+						if (flag53)
+						{
+							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
+						}
+						bool flag54 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8184));
+						if (flag54)
+						{
+							// Blind-line attribution depends on flag5, flag6 and flag24. With
+							// neither flag5 nor flag6 set, flag24 decides between the hero and a
+							// generic poster. flag5 alone gives the generic text. flag6 gives the
+							// hero.
+							bool flag55 = !flag5 & !flag6;
+							if (flag55)
+							{
+								bool flag56 = flag24;
+								if (flag56)
+								{
+									c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+								}
+								else
+								{
+									c[j] = StringTable.StringTable.mA9PHmqYTe(8264) + text4;
+								}
+							}
+							else
+							{
+								bool flag57 = flag5;
+								if (flag57)
+								{
+									c[j] = StringTable.StringTable.mA9PHmqYTe(8330) + text4;
+								}
+								else
+								{
+									bool flag58 = flag6;
+									if (flag58)
+									{
+										c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+									}
+								}
+							}
+						}
+						bool flag59 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8386));
+						if (flag59)
+						{
+							bool flag60 = flag26;
+							if (flag60)
+							{
+								c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
+							}
+							else
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(8460) + text3;
+							}
+						}
+						bool flag61 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8518));
+						if (flag61)
+						{
+							// Only the hero's version of this line is kept, rebuilt with the
+							// hero's cards from the player map. Every other player's version is
+							// blanked.
+							bool flag62 = c[j].Contains(current.heroName);
+							if (flag62)
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(8562) + current.heroName + StringTable.StringTable.mA9PHmqYTe(2412) + nameValueCollection[current.heroName];
+							}
+							else
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
+							}
+						}
+						bool flag63 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8584));
+						if (flag63)
+						{
+							// The amount is read after the first '$'. A line without '$' throws.
+							// An amount above the small blind is written as a big-blind post.
+							// Anything else is written as a small-blind post. flag27 becomes true
+							// only if the first such post was a small blind, and any later
+							// big-blind post resets it to false.
+							double num12 = double.Parse(c[j].Split(new char[]
+							{
+								'$'
+							})[1].Trim());
+							string text20 = c[j].Split(new char[]
+							{
+								':'
+							})[0].Trim();
+							bool flag64 = num12 > double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim());
+							if (flag64)
+							{
+								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
+								flag27 = new bool?(false);
+							}
+							else
+							{
+								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+								bool flag65 = flag27 == null;
+								if (flag65)
+								{
+									flag27 = new bool?(true);
+								}
+							}
+						}
+						bool flag66 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8608)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8680)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8704)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8732)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8760));
+						if (flag66)
+						{
+							// These lines are blanked unless the line contains the marker tested
+							// here and randomizePlayerID is set.
+							bool flag67 = !c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || !current.randomizePlayerID;
+							if (flag67)
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
+							}
+						}
+						bool flag68 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8790));
+						if (flag68)
+						{
+							string digitPattern = StringTable.StringTable.mA9PHmqYTe(8840) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488);
+							Match match6 = Regex.Match(c[j], digitPattern, RegexOptions.IgnoreCase);
+							string amount = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + match6.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
+							text15 = c[j].Split(new char[]
+							{
+								':'
+							})[0].Trim();
+							c[j] = StringTable.StringTable.mA9PHmqYTe(8906) + amount + StringTable.StringTable.mA9PHmqYTe(8938) + text15;
+						}
+						bool flag69 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8970));
+						if (flag69)
+						{
+							string str3 = c[j].Split(new char[]
+							{
+								':'
+							})[0].Trim();
+							bool flag70;
+							string logLine = c[j];
+							// When ExtractPriceLine reports that the action is out of order, the
+							// original line is moved next to the action of the neighbouring player
+							// in the map. The neighbour is the next key when this player is first,
+							// or when the player is not found, since num13 stays 0. Otherwise it
+							// is the previous key.
+							c[j] = this.ExtractPriceLine(c, j, firstDealtCardsString, str3, heroNameBox.Text, s, o, double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(str3), flag24, flag26, flag5, out flag70);
+							bool flag71 = flag70;
+							if (flag71)
+							{
+								int num13 = 0;
+								for (int k = 0; k < nameValueCollection.Count; k++)
+								{
+									bool flag72 = nameValueCollection.Keys[k].Equals(str3);
+									if (flag72)
+									{
+										num13 = k;
+										break;
+									}
+								}
+								bool flag73 = num13 != 0;
+								bool flag74 = flag73;
+								string textToEqualizeFirstAction = nameValueCollection.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
+								bool flag75 = false;
+								// Only lines after the section marker from line 662 are compared.
+								// The line is inserted after the neighbour when num13 != 0, and
+								// before the neighbour when num13 == 0. The insert happens before
+								// RemoveAt(j), and j is then decremented so that the line now at j
+								// is processed next.
+								for (int l = j; l < c.Length; l++)
+								{
+									bool flag76 = flag75;
+									if (flag76)
+									{
+										bool flag77 = c[l].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(8990));
+										if (flag77)
+										{
+											continue;
+										}
+										string text21 = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(9014)) ? c[l].Substring(0, c[l].IndexOf(StringTable.StringTable.mA9PHmqYTe(9014))).Trim() : "";
+										bool flag78 = text21.Contains(StringTable.StringTable.mA9PHmqYTe(9020));
+										if (flag78)
+										{
+											text21 = current.heroName;
+										}
+										text21 = text21.Trim().ToUpper();
+										bool flag79 = text21.Equals(textToEqualizeFirstAction);
+										if (flag79)
+										{
+											List<string> list = new List<string>(c);
+											list.Insert(flag74 ? (l + 1) : (l - 1), logLine);
+											list.RemoveAt(j);
+											c = list.ToArray();
+											j--;
+											break;
+										}
+									}
+									bool flag80 = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(5564));
+									if (flag80)
+									{
+										flag75 = true;
+									}
+								}
+							}
+						}
+						// Showdown lines are rewritten only after the section line has been
+						// inserted once (flag25). Each name is mapped back to the hero when it
+						// equals text16.
+						bool flag81 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) & flag25 && c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690));
+						if (flag81)
+						{
+							bool flag82 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032));
+							if (flag82)
+							{
+								string text22 = c[j].Split(new char[]
+								{
+									':'
+								})[0].Trim();
+								bool flag83 = text22 == text16;
+								if (flag83)
+								{
+									text22 = current.heroName;
+								}
+								string text23 = c[j].Split(new char[]
+								{
+									'('
+								})[1].Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim();
+								string[] array;
+								// If the line has no bracketed cards, the player's cards from the
+								// map are used instead, with the bracket characters removed.
+								try
+								{
+									array = c[j].Split(new char[]
+									{
+										'['
+									})[1].Split(new char[]
+									{
+										']'
+									})[0].Trim().Split(new char[]
+									{
+										' '
+									});
+								}
+								catch (Exception)
+								{
+									array = nameValueCollection[text22].Replace(StringTable.StringTable.mA9PHmqYTe(9054), "").Replace(StringTable.StringTable.mA9PHmqYTe(9060), "").Split(new char[]
+									{
+										' '
+									});
+								}
+								// Only the first card list seen per player is kept. Later sections
+								// reuse it at lines 995 and 1067.
+								bool flag84 = !containsObject.ContainsKey(text22);
+								if (flag84)
+								{
+									containsObject.Add(text22, array);
+								}
+								// Each card token is reduced to its first character before
+								// BuildFormulaText is called. An empty token would throw here.
+								for (int m = 0; m <= array.Length - 1; m++)
+								{
+									array[m] = array[m][0].ToString();
+								}
+								string text24 = this.BuildFormulaText(text23, array);
+								c[j] = text22 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text22] + StringTable.StringTable.mA9PHmqYTe(2412) + text24;
+								dictionary2[text22] = true;
+							}
+							else
+							{
+								string text25 = c[j].Split(new char[]
+								{
+									':'
+								})[0].Trim();
+								bool flag85 = text25 == text16;
+								if (flag85)
+								{
+									text25 = current.heroName;
+								}
+								string text26 = c[j].Split(new char[]
+								{
+									'('
+								})[1].Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim();
+								string[] array2 = c[j].Split(new char[]
+								{
+									'['
+								})[1].Split(new char[]
+								{
+									']'
+								})[0].Trim().Split(new char[]
+								{
+									' '
+								});
+								bool flag86 = !containsObject.ContainsKey(text25);
+								if (flag86)
+								{
+									containsObject.Add(text25, array2);
+								}
+								for (int n = 0; n <= array2.Length - 1; n++)
+								{
+									array2[n] = array2[n][0].ToString();
+								}
+								string text27 = this.BuildFormulaText(text26, array2);
+								c[j] = text25 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text25] + StringTable.StringTable.mA9PHmqYTe(2412) + text27;
+								dictionary2[text25] = true;
+							}
+						}
+						// The section line is inserted at j once, by shifting every line from j to
+						// c.Length - 2 down by one. The array length does not change. flag25 stops
+						// this from happening again.
+						bool flag87 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) && !flag25;
+						if (flag87)
+						{
+							string text28 = "";
+							int num14 = j;
+							while (num14 < c.Length - 1)
+							{
+								bool flag88 = num14 == j;
+								if (flag88)
+								{
+									text28 = c[num14];
+									c[num14] = firstDealtCardsString;
+								}
+								else
+								{
+									string shifted = text28;
+									text28 = c[num14];
+									c[num14] = shifted;
+								}
+								num14++;
+							}
+							flag25 = true;
+						}
+						bool flag89 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(9086));
+						if (flag89)
+						{
+							Match match7 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9116) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
+							double num15 = double.Parse(match7.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
+							// num6 collects every amount on these lines so that line 842 can
+							// compute the remainder of the pot total.
+							num6 += num15;
+							string text29 = match7.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
+							bool flag90 = c[j].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9202));
+							string text30 = (flag90 ? StringTable.StringTable.mA9PHmqYTe(9214) : "");
+							bool flag91 = flag4 && text30 == "";
+							if (flag91)
+							{
+								text30 = StringTable.StringTable.mA9PHmqYTe(9228);
+							}
+							bool flag92 = this.IsSingleSeatSection(c, nameValueCollection, x);
+							// In pot limit with a single seat, the difference between the big and
+							// small blind is taken out of the amount and inserted as its own
+							// posting line just before. j is then incremented to skip the inserted
+							// line. For example, 0.50 and 0.25 give a separate 0.25 line.
+							bool flag93 = current.pst == PokerSystemType.PotLimit && flag92;
+							if (flag93)
+							{
+								double num16 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								num16 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								num15 -= num16;
+								List<string> list2 = new List<string>(c);
+								list2.Insert(j, string.Concat(new object[]
+								{
+									StringTable.StringTable.mA9PHmqYTe(8906),
+									flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212),
+									num16,
+									StringTable.StringTable.mA9PHmqYTe(8938),
+									flag26 ? x : StringTable.StringTable.mA9PHmqYTe(6420)
+								}));
+								c = list2.ToArray();
+								j++;
+							}
+							bool flag94 = flag90;
+							if (flag94)
+							{
+								string text31 = "";
+								decimal num17;
+								// seatTotalFound stays set for the rest of the hand. It also
+								// changes the pot total at line 843 and the summary amounts at
+								// line 1078.
+								seatTotalFound = TryGetSeatTotal(c, out text31, out num17);
+								bool flag95 = seatTotalFound;
+								if (flag95)
+								{
+									double num18 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									num18 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									num15 -= num18;
+								}
+							}
+							string str4 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num15.ToString();
+							c[j] = text29 + StringTable.StringTable.mA9PHmqYTe(9242) + str4 + StringTable.StringTable.mA9PHmqYTe(9268) + text30 + StringTable.StringTable.mA9PHmqYTe(9284);
+						}
+						bool flag96 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9294));
+						if (flag96)
+						{
+							num10 = double.Parse(c[j].Split(new char[]
+							{
+								'|'
+							})[0].Replace(StringTable.StringTable.mA9PHmqYTe(9294), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Trim());
+							// The difference between the total and the summed amounts is computed
+							// before the blind adjustment below. For cash games it is shown after
+							// the total.
+							string text32 = (num10 - num6).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
+							bool flag97 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x) || seatTotalFound;
+							if (flag97)
+							{
+								double num20 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								double num21 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								num10 -= num20 - num21;
+							}
+							string str5 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num10.ToString();
+							bool flag98 = flag;
+							if (flag98)
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(9318) + str5 + StringTable.StringTable.mA9PHmqYTe(9342);
+							}
+							else
+							{
+								c[j] = StringTable.StringTable.mA9PHmqYTe(9318) + str5 + StringTable.StringTable.mA9PHmqYTe(9364) + text32.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+							}
+						}
+						bool flag99 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9384));
+						if (flag99)
+						{
+							string text33 = c[j].Split(new char[]
+							{
+								':'
+							})[0].Trim();
+							bool flag100 = enableHoleCards;
+							if (flag100)
+							{
+								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text33];
+							}
+							else
+							{
+								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9418);
+							}
+							dictionary2[text33] = true;
+						}
+						bool flag101 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072) && c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(4144));
+						if (flag101)
+						{
+							// Inline amounts are summed only when heroNameExt equals the marker. A
+							// null heroNameExt skips this step.
+							bool flag102 = heroNameExt != null && heroNameExt.Equals(StringTable.StringTable.mA9PHmqYTe(4100));
+							if (flag102)
+							{
+								c[j] = this.SumInlineAmounts(c[j]);
+							}
+							Match match8 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9548), RegexOptions.IgnoreCase);
+							Match match9 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9614), RegexOptions.IgnoreCase);
+							bool success3 = match9.Success;
+							if (success3)
+							{
+								int seat = int.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
+								string text34 = match9.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim().Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
+								string str6 = nameValueCollection[text34];
+								bool flag103 = text34.Equals(text16);
+								if (flag103)
+								{
+									text34 = current.heroName;
+								}
+								string text35 = StringTable.StringTable.mA9PHmqYTe(2412);
+								// Seat labels are checked in a fixed order: the playersCount seat
+								// first, then the big-blind seat, then num3. A later match
+								// overwrites an earlier one, so num3 wins when seats coincide.
+								bool flag106 = seat == playersCount;
+								if (flag106)
+								{
+									text35 = StringTable.StringTable.mA9PHmqYTe(9820);
+								}
+								bool flag107 = seat == bigBlindSeat;
+								if (flag107)
+								{
+									bool flag108 = flag5 | flag6;
+									if (flag108)
+									{
+										text35 = StringTable.StringTable.mA9PHmqYTe(9850);
+									}
+									else
+									{
+										text35 = StringTable.StringTable.mA9PHmqYTe(9902);
+									}
+								}
+								bool flag109 = seat == num3;
+								if (flag109)
+								{
+									text35 = StringTable.StringTable.mA9PHmqYTe(9936);
+								}
+								double num22 = double.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
+								bool flag110 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x);
+								if (flag110)
+								{
+									double num23 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									double num24 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									num22 -= num23 - num24;
+								}
+								string str7 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num22 + StringTable.StringTable.mA9PHmqYTe(4416);
+								bool flag111 = enableHoleCards;
+								if (flag111)
+								{
+									// A player missing from the map (null str6) gets the no-cards
+									// text instead of a card list.
+									c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + seat.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text34 + text35 + ((str6 == null) ? StringTable.StringTable.mA9PHmqYTe(10000) : (StringTable.StringTable.mA9PHmqYTe(9960) + str6 + StringTable.StringTable.mA9PHmqYTe(9978))) + str7;
+								}
+								else
+								{
+									c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + seat.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text34 + text35 + StringTable.StringTable.mA9PHmqYTe(10000) + str7;
+								}
+							}
+							else
+							{
+								bool success4 = match8.Success;
+								if (success4)
+								{
+									bool flag112 = flag7;
+									if (flag112)
+									{
+										bool flag113 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10024));
+										if (flag113)
+										{
+											string text36 = match8.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
+											int num25 = int.Parse(c[j].Split(new char[]
+											{
+												':'
+											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+											bool flag114 = text36 == text16;
+											if (flag114)
+											{
+												text36 = current.heroName;
+											}
+											string text37 = StringTable.StringTable.mA9PHmqYTe(2412);
+											bool flag115 = num25 == playersCount;
+											if (flag115)
+											{
+												text37 = StringTable.StringTable.mA9PHmqYTe(9820);
+											}
+											bool flag116 = num25 == bigBlindSeat;
+											if (flag116)
+											{
+												bool flag117 = flag5 | flag6;
+												if (flag117)
+												{
+													text37 = StringTable.StringTable.mA9PHmqYTe(9850);
+												}
+												else
+												{
+													text37 = StringTable.StringTable.mA9PHmqYTe(9902);
+												}
+											}
+											bool flag118 = num25 == num3;
+											if (flag118)
+											{
+												text37 = StringTable.StringTable.mA9PHmqYTe(9936);
+											}
+											string text38 = c[j].Split(new string[]
+											{
+												StringTable.StringTable.mA9PHmqYTe(10038)
+											}, StringSplitOptions.None)[1].Split(new char[]
+											{
+												'['
+											})[0].Trim();
+											string[] array3 = containsObject.ContainsKey(text36) ? containsObject[text36] : new string[]
+											{
+												string.Empty
+											};
+											string text39 = nameValueCollection[text36];
+											for (int num26 = 0; num26 <= array3.Length - 1; num26++)
+											{
+												array3[num26] = array3[num26][0].ToString();
+											}
+											string text40 = this.BuildFormulaText(text38, array3).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
+											double num27 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
+											bool flag119 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x);
+											if (flag119)
+											{
+												double num28 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num29 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												num27 -= num28 - num29;
+											}
+											string str8 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num27 + StringTable.StringTable.mA9PHmqYTe(4416);
+											bool flag120 = this.HasFollowingLine(c, text36) || enableHoleCards;
+											if (flag120)
+											{
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num25.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text36 + text37 + StringTable.StringTable.mA9PHmqYTe(9960) + text39 + StringTable.StringTable.mA9PHmqYTe(9978) + str8 + StringTable.StringTable.mA9PHmqYTe(10038) + text40.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+											}
+											else
+											{
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num25.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text36 + text37 + StringTable.StringTable.mA9PHmqYTe(10000) + str8;
+											}
+										}
+										else
+										{
+											string text41 = match8.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
+											int num30 = int.Parse(c[j].Split(new char[]
+											{
+												':'
+											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+											bool flag121 = text41 == text16;
+											if (flag121)
+											{
+												text41 = current.heroName;
+											}
+											string text42 = StringTable.StringTable.mA9PHmqYTe(2412);
+											bool flag122 = num30 == playersCount;
+											if (flag122)
+											{
+												text42 = StringTable.StringTable.mA9PHmqYTe(9820);
+											}
+											bool flag123 = num30 == bigBlindSeat;
+											if (flag123)
+											{
+												bool flag124 = flag5 | flag6;
+												if (flag124)
+												{
+													text42 = StringTable.StringTable.mA9PHmqYTe(9850);
+												}
+												else
+												{
+													text42 = StringTable.StringTable.mA9PHmqYTe(9902);
+												}
+											}
+											bool flag125 = num30 == num3;
+											if (flag125)
+											{
+												text42 = StringTable.StringTable.mA9PHmqYTe(9936);
+											}
+											string text43 = c[j].Split(new string[]
+											{
+												StringTable.StringTable.mA9PHmqYTe(10038)
+											}, StringSplitOptions.None)[1].Split(new char[]
+											{
+												'['
+											})[0].Trim();
+											string[] array4 = containsObject.ContainsKey(text41) ? containsObject[text41] : new string[]
+											{
+												string.Empty
+											};
+											string text44 = nameValueCollection[text41];
+											for (int num31 = 0; num31 <= array4.Length - 1; num31++)
+											{
+												array4[num31] = array4[num31][0].ToString();
+											}
+											string text45 = this.BuildFormulaText(text43, array4).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
+											double num32 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
+											bool flag126 = (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x)) || seatTotalFound;
+											if (flag126)
+											{
+												double num33 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num34 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												num32 -= num33 - num34;
+											}
+											string str9 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num32 + StringTable.StringTable.mA9PHmqYTe(4416);
+											bool flag127 = this.HasFollowingLine(c, text41) || enableHoleCards;
+											if (flag127)
+											{
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num30.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text41 + text42 + StringTable.StringTable.mA9PHmqYTe(9960) + text44 + StringTable.StringTable.mA9PHmqYTe(9978) + str9 + StringTable.StringTable.mA9PHmqYTe(10038) + text45.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+											}
+											else
+											{
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num30.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text41 + text42 + StringTable.StringTable.mA9PHmqYTe(10000) + str9;
+											}
+										}
+									}
+									else
+									{
+										// The pattern's ending depends on whether the line
+										// contains the marker tested here, so both line shapes can
+										// be parsed.
+										Match match10 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(10080) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(10168) + (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9054)) ? StringTable.StringTable.mA9PHmqYTe(4360) : StringTable.StringTable.mA9PHmqYTe(10234)));
+										string text46 = match10.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
+										int num35 = int.Parse(match10.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
+										bool flag128 = text46 == text16;
+										if (flag128)
+										{
+											text46 = current.heroName;
+										}
+										string text47 = StringTable.StringTable.mA9PHmqYTe(2412);
+										bool flag129 = num35 == playersCount;
+										if (flag129)
+										{
+											text47 = StringTable.StringTable.mA9PHmqYTe(9820);
+										}
+										bool flag130 = num35 == bigBlindSeat;
+										if (flag130)
+										{
+											bool flag131 = flag5 | flag6;
+											if (flag131)
+											{
+												text47 = StringTable.StringTable.mA9PHmqYTe(9850);
+											}
+											else
+											{
+												text47 = StringTable.StringTable.mA9PHmqYTe(9902);
+											}
+										}
+										bool flag132 = num35 == num3;
+										if (flag132)
+										{
+											text47 = StringTable.StringTable.mA9PHmqYTe(9936);
+										}
+										string str10 = StringTable.StringTable.mA9PHmqYTe(10240) + match10.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim() + StringTable.StringTable.mA9PHmqYTe(4416);
+										bool flag133 = flag;
+										if (flag133)
+										{
+											str10 = str10.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
+										}
+										// In a single-seat section, this player's amount is
+										// replaced by the small blind text. When flag26 is set,
+										// the second name tested here is treated the same way.
+										bool flag134 = text46.Equals(StringTable.StringTable.mA9PHmqYTe(6420)) || (flag26 && text46.Equals(StringTable.StringTable.mA9PHmqYTe(10248)));
+										if (flag134)
+										{
+											bool flag135 = this.IsSingleSeatSection(c, nameValueCollection, x);
+											if (flag135)
+											{
+												str10 = text4;
+											}
+										}
+										c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num35.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text46 + text47 + StringTable.StringTable.mA9PHmqYTe(10000) + str10;
+									}
+								}
+								else
+								{
+									bool flag136 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10260));
+									if (flag136)
+									{
+										int num36 = int.Parse(c[j].Split(new char[]
+										{
+											':'
+										})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+										string text48 = c[j].Split(new char[]
+										{
+											':'
+										})[1].Trim().Split(new string[]
+										{
+											StringTable.StringTable.mA9PHmqYTe(10280)
+										}, StringSplitOptions.None)[0].Trim();
+										bool flag137 = text48 == text16;
+										if (flag137)
+										{
+											text48 = current.heroName;
+										}
+										string text49 = StringTable.StringTable.mA9PHmqYTe(2412);
+										bool flag138 = num36 == playersCount;
+										if (flag138)
+										{
+											text49 = StringTable.StringTable.mA9PHmqYTe(9820);
+										}
+										bool flag139 = num36 == bigBlindSeat;
+										if (flag139)
+										{
+											bool flag140 = flag5 | flag6;
+											if (flag140)
+											{
+												text49 = StringTable.StringTable.mA9PHmqYTe(9850);
+											}
+											else
+											{
+												text49 = StringTable.StringTable.mA9PHmqYTe(9902);
+											}
+										}
+										bool flag141 = num36 == num3;
+										if (flag141)
+										{
+											text49 = StringTable.StringTable.mA9PHmqYTe(9936);
+										}
+										bool flag142 = enableHoleCards || this.HasFollowingLine(c, text48);
+										if (flag142)
+										{
+											c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num36.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text48 + text49 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text48];
+										}
+										else
+										{
+											c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num36.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text48 + text49 + StringTable.StringTable.mA9PHmqYTe(10304);
+										}
+									}
+									else
+									{
+										bool flag143 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10320)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10342));
+										if (flag143)
+										{
+											// The card range after '-' is used only when the line
+											// lacks the first marker and contains the second.
+											// Otherwise the whole bracket content is used.
+											bool flag144 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032)) || !c[j].Contains(StringTable.StringTable.mA9PHmqYTe(4354));
+											if (flag144)
+											{
+												int num37 = int.Parse(c[j].Split(new char[]
+												{
+													':'
+												})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+												string text50 = c[j].Split(new char[]
+												{
+													':'
+												})[1].Trim().Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10364),
+													StringTable.StringTable.mA9PHmqYTe(10380)
+												}, StringSplitOptions.None)[0].Trim();
+												bool flag145 = text50 == text16;
+												if (flag145)
+												{
+													text50 = current.heroName;
+												}
+												string text51 = StringTable.StringTable.mA9PHmqYTe(2412);
+												bool flag146 = num37 == playersCount;
+												if (flag146)
+												{
+													text51 = StringTable.StringTable.mA9PHmqYTe(9820);
+												}
+												bool flag147 = num37 == bigBlindSeat;
+												if (flag147)
+												{
+													bool flag148 = flag5 | flag6;
+													if (flag148)
+													{
+														text51 = StringTable.StringTable.mA9PHmqYTe(9850);
+													}
+													else
+													{
+														text51 = StringTable.StringTable.mA9PHmqYTe(9902);
+													}
+												}
+												bool flag149 = num37 == num3;
+												if (flag149)
+												{
+													text51 = StringTable.StringTable.mA9PHmqYTe(9936);
+												}
+												string text52 = c[j].Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10038)
+												}, StringSplitOptions.None)[1].Split(new char[]
+												{
+													'['
+												})[0].Trim();
+												string[] array5 = c[j].Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10038)
+												}, StringSplitOptions.None)[1].Split(new char[]
+												{
+													'['
+												})[1].Replace(StringTable.StringTable.mA9PHmqYTe(9060), "").Trim().Split(new char[]
+												{
+													' '
+												});
+												string text53 = nameValueCollection[text50];
+												for (int num38 = 0; num38 <= array5.Length - 1; num38++)
+												{
+													array5[num38] = array5[num38][0].ToString();
+												}
+												string text54 = this.BuildFormulaText(text52, array5).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
+												bool flag150 = this.HasFollowingLine(c, text50);
+												if (enableHoleCards)
+												{
+													if (flag150)
+													{
+														c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num37.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text50 + text51 + StringTable.StringTable.mA9PHmqYTe(9960) + text53 + StringTable.StringTable.mA9PHmqYTe(10396) + text54.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+													}
+													else
+													{
+														c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num37.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text50 + text51 + StringTable.StringTable.mA9PHmqYTe(9960) + text53;
+													}
+												}
+												else if (flag150)
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num37.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text50 + text51 + StringTable.StringTable.mA9PHmqYTe(9960) + text53 + StringTable.StringTable.mA9PHmqYTe(10396) + text54.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+												}
+												else
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num37.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text50 + text51 + StringTable.StringTable.mA9PHmqYTe(10304);
+												}
+											}
+											else
+											{
+												int num39 = int.Parse(c[j].Split(new char[]
+												{
+													':'
+												})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+												string text55 = c[j].Split(new char[]
+												{
+													':'
+												})[1].Trim().Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10364),
+													StringTable.StringTable.mA9PHmqYTe(10430)
+												}, StringSplitOptions.None)[0].Trim();
+												bool flag151 = text55 == text16;
+												if (flag151)
+												{
+													text55 = current.heroName;
+												}
+												string text56 = StringTable.StringTable.mA9PHmqYTe(2412);
+												bool flag153 = num39 == playersCount;
+												if (flag153)
+												{
+													text56 = StringTable.StringTable.mA9PHmqYTe(9820);
+												}
+												bool flag154 = num39 == bigBlindSeat;
+												if (flag154)
+												{
+													bool flag155 = flag5 | flag6;
+													if (flag155)
+													{
+														text56 = StringTable.StringTable.mA9PHmqYTe(9850);
+													}
+													else
+													{
+														text56 = StringTable.StringTable.mA9PHmqYTe(9902);
+													}
+												}
+												bool flag156 = num39 == num3;
+												if (flag156)
+												{
+													text56 = StringTable.StringTable.mA9PHmqYTe(9936);
+												}
+												string text57 = c[j].Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10038)
+												}, StringSplitOptions.None)[1].Split(new char[]
+												{
+													'['
+												})[0].Trim();
+												string[] array6 = c[j].Split(new string[]
+												{
+													StringTable.StringTable.mA9PHmqYTe(10038)
+												}, StringSplitOptions.None)[1].Split(new char[]
+												{
+													'['
+												})[1].Replace(StringTable.StringTable.mA9PHmqYTe(9060), "").Split(new char[]
+												{
+													'-'
+												})[1].Trim().Split(new char[]
+												{
+													' '
+												});
+												string text58 = nameValueCollection[text55];
+												for (int num40 = 0; num40 <= array6.Length - 1; num40++)
+												{
+													array6[num40] = array6[num40][0].ToString();
+												}
+												string text59 = this.BuildFormulaText(text57, array6).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
+												bool flag157 = this.HasFollowingLine(c, text55);
+												if (enableHoleCards)
+												{
+													if (flag157)
+													{
+														c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num39.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text55 + text56 + StringTable.StringTable.mA9PHmqYTe(9960) + text58 + StringTable.StringTable.mA9PHmqYTe(10396) + text59.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+													}
+													else
+													{
+														c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num39.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text55 + text56 + StringTable.StringTable.mA9PHmqYTe(9960) + text58;
+													}
+												}
+												else if (flag157)
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num39.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text55 + text56 + StringTable.StringTable.mA9PHmqYTe(9960) + text58 + StringTable.StringTable.mA9PHmqYTe(10396) + text59.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+												}
+												else
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num39.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text55 + text56 + StringTable.StringTable.mA9PHmqYTe(10304);
+												}
+											}
+										}
+										else
+										{
+											int num41 = int.Parse(c[j].Split(new char[]
+											{
+												':'
+											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
+											string text60 = c[j].Split(new char[]
+											{
+												':'
+											})[1].Trim().Split(new string[]
+											{
+												StringTable.StringTable.mA9PHmqYTe(10442)
+											}, StringSplitOptions.None)[0].Trim().Replace(StringTable.StringTable.mA9PHmqYTe(10462), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
+											bool flag158 = text60 == text16;
+											if (flag158)
+											{
+												text60 = current.heroName;
+											}
+											string text61 = StringTable.StringTable.mA9PHmqYTe(2412);
+											bool flag159 = num41 == playersCount;
+											if (flag159)
+											{
+												text61 = StringTable.StringTable.mA9PHmqYTe(9820);
+											}
+											bool flag160 = num41 == bigBlindSeat;
+											if (flag160)
+											{
+												bool flag161 = flag5 | flag6;
+												if (flag161)
+												{
+													text61 = StringTable.StringTable.mA9PHmqYTe(9850);
+												}
+												else
+												{
+													text61 = StringTable.StringTable.mA9PHmqYTe(9902);
+												}
+											}
+											bool flag162 = num41 == num3;
+											if (flag162)
+											{
+												text61 = StringTable.StringTable.mA9PHmqYTe(9936);
+											}
+											// When no pot total was parsed (num10 is 0) and this
+											// is the player from line 601, a fixed amount line is
+											// written for that player.
+											bool flag163 = num10 == 0.0 && text60 == text15;
+											if (flag163)
+											{
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(10498) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + StringTable.StringTable.mA9PHmqYTe(10524);
+											}
+											else
+											{
+												bool flag164 = enableHoleCards || this.HasFollowingLine(c, text60);
+												if (flag164)
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text60];
+												}
+												else
+												{
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(10304);
+												}
+											}
+										}
+									}
+								}
+							}
+							c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10462), string.Empty);
+						}
+						// With hole cards enabled, the placeholder text is swapped depending on
+						// which section marker is current.
+						bool flag165 = enableHoleCards;
+						if (flag165)
+						{
+							bool flag166 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710);
+							if (flag166)
+							{
+								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10532), StringTable.StringTable.mA9PHmqYTe(10546));
+							}
+							else
+							{
+								bool flag167 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072);
+								if (flag167)
+								{
+									c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10304), StringTable.StringTable.mA9PHmqYTe(10560));
+								}
+							}
+						}
+						c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10576), StringTable.StringTable.mA9PHmqYTe(9060));
+						c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10576), StringTable.StringTable.mA9PHmqYTe(9060));
+						c[j] = c[j].Replace(current.heroName + StringTable.StringTable.mA9PHmqYTe(10584), current.heroName + StringTable.StringTable.mA9PHmqYTe(9014));
+					}
+					catch (Exception ex)
+					{
+						throw ex;
+					}
+				}
+				bool flag168 = false;
+				List<string> list3 = new List<string>(c);
+				bool flag169 = enableHoleCards;
+				if (flag169)
+				{
+					// Summary entries are added before the reordering below, so the reordering can
+					// move them too.
+					InsertSummaryEntries(list3, dictionary2, nameValueCollection);
+				}
+				// Each pass moves the last line matching the tested marker that appears before the
+				// section marker. It is placed just before the first matching line after that
+				// marker. The insert happens first, at a higher index, and then RemoveAt(num42)
+				// shifts the line into place. Passes repeat until no such line remains before the
+				// marker or no target line exists.
+				do
+				{
+					flag168 = false;
+					int num42 = 0;
+					bool flag170 = false;
+					int length = 0;
+					for (int num43 = 0; num43 < list3.Count; num43++)
+					{
+						bool flag171 = list3[num43].Contains(StringTable.StringTable.mA9PHmqYTe(5710));
+						if (flag171)
+						{
+							flag170 = true;
+						}
+						else
+						{
+							bool flag172 = flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9242));
+							if (flag172)
+							{
+								length = num43;
+								break;
+							}
+							bool flag173 = !flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(10592));
+							if (flag173)
+							{
+								flag168 = true;
+								num42 = num43;
+							}
+						}
+					}
+					bool flag174 = flag168 && length > 0;
+					if (flag174)
+					{
+						list3.Insert(length, list3[num42]);
+						list3.RemoveAt(num42);
+					}
+					else
+					{
+						flag168 = false;
+					}
+				}
+				while (flag168);
+				c = list3.ToArray();
+				result = true;
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using IncreaseActions;
+using ReplaceSeatPairs;
+using SeatPairs;
+using SeatReplacements;
+using SeatReplacementTriples;
+namespace HandConversion {
+internal partial class HandConverterPanel : UserControl {
+/// <summary>
+/// Fills the keyword lists once per type before any panel is created, and starts the active count
+/// at zero.
+/// </summary>
+static HandConverterPanel ( ) {
+ActiveCount = 0 ;
+IncreaseKeywords = new [] { StringTable.StringTable.GetString(12558), StringTable.StringTable.GetString(12584), StringTable.StringTable.GetString(6762), StringTable.StringTable.GetString(6774), StringTable.StringTable.GetString(6746), StringTable.StringTable.GetString(17464), StringTable.StringTable.GetString(12036) } ;
+DecreaseKeywords = new [] { StringTable.StringTable.GetString(17494) } ;
+CounterKeywords = new [] { StringTable.StringTable.GetString(17558), StringTable.StringTable.GetString(10826), StringTable.StringTable.GetString(10700) } ;
+}
+private class SeatRecord {
+private string label ;
+private string seat ;
+private string row ;
+private string section ;
+private bool isReserved ;
+private string holder ;
+private decimal price ;
+private string note ;
+public string GetLabel ( ) {
+return label ;
+}
+public void SetLabel ( string value ) {
+label = value ;
+}
+public string Seat {
+get {
+return seat ;
+}
+set {
+seat = value ;
+}
+}
+public string GetRow ( ) {
+return row ;
+}
+public void SetRow ( string value ) {
+row = value ;
+}
+public string GetSection ( ) {
+return section ;
+}
+public void SetSection ( string value ) {
+section = value ;
+}
+public bool GetIsReserved ( ) {
+return isReserved ;
+}
+public void SetIsReserved ( bool value ) {
+isReserved = value ;
+}
+public string GetHolder ( ) {
+return holder ;
+}
+public void SetHolder ( string value ) {
+holder = value ;
+}
+public decimal GetPrice ( ) {
+return price ;
+}
+public void SetPrice ( decimal value ) {
+price = value ;
+}
+public string GetNote ( ) {
+return note ;
+}
+public void SetNote ( string value ) {
+note = value ;
+}
+/// <summary>
+/// Shows the section when it has one, otherwise falls back to the type name from object.ToString.
+/// </summary>
+public override string ToString ( ) {
+if ( string.IsNullOrEmpty ( GetSection ( ) ) ) {
+return base . ToString ( ) ;
+}
+return GetSection ( ) ;
+}
+}
+[Serializable]
+private sealed class DelegateCache {
+public static readonly HandConverterPanel.DelegateCache Instance ;
+public static Func<KeyValuePair<string, int>, int> KeyLengthSelector ;
+public static Func<KeyValuePair<string, int>, string> KeySelector ;
+public static Func<KeyValuePair<string, int>, int> ValueSelector ;
+public static Func<string, bool> NotHeaderFilter ;
+public static Func<string, bool> HeaderFilter ;
+public static Func<string, int> SeatIndexParser ;
+public static Func<string, int> SeatNumberParser ;
+public static Func<int, int, SeatIndexPair<int, int>> SeatPairFactory ;
+public static Func<SeatIndexPair<int, int>, ReplaceSeatPair<SeatIndexPair<int, int>, int>> SeatIndexFactory ;
+public static Func <ReplaceSeatPair<SeatIndexPair<int, int>, int>, SeatReplacementPair<ReplaceSeatPair<SeatIndexPair<int, int>, int>, int>> ReplacementFactory ;
+public static Func <SeatReplacementPair<ReplaceSeatPair<SeatIndexPair<int, int>, int>, int>, SeatReplacementTriple<int, int, int>> SeatChangeFactory ;
+public static Func<SeatReplacementTriple<int, int, int>, int> SeatOfChange ;
+public static Func<SeatReplacementTriple<int, int, int>, SeatReplacementTriple<int, int, int>> ChangeIdentity ;
+public static Func<string, bool> ContainsFilter ;
+public static Func<string, string> IdentityText ;
+public static Func<string, bool> AlwaysFalse ;
+public static Predicate<string> CaseInsensitivePrefix ;
+public static Func<KeyValuePair<string, bool>, bool> UnreservedFilter ;
+public static Func<KeyValuePair<string, bool>, string> PairKeySelector ;
+public static Func <string, IncreaseActionPair<bool, string>> ParseSuccess ;
+public static Func <string, IncreaseActionPair<bool, string>> ParseFailure ;
+static DelegateCache ( ) {
+Instance = new HandConverterPanel.DelegateCache();
+}
+internal int GetKeyLength ( KeyValuePair <string, int> pair ) {
+return pair.Key.Length;
+}
+internal string GetKey ( KeyValuePair <string, int> pair ) {
+return pair.Key;
+}
+internal int GetValue ( KeyValuePair <string, int> pair ) {
+return pair.Value;
+}
+/// <summary>
+/// Filters out lines that begin with the header prefix; IsHeader below keeps exactly the lines this
+/// rejects.
+/// </summary>
+internal bool IsNotHeader ( string line ) {
+return !line.StartsWith(StringTable.StringTable.GetString(4144));
+}
+internal bool IsHeader ( string line ) {
+return line.StartsWith(StringTable.StringTable.GetString(4144));
+}
+internal int ParseSeatFromLine ( string seatLine ) {
+int markerIndex = seatLine.IndexOf(StringTable.StringTable.GetString(9014));
+// Skips the first five characters of the seat line and takes the text up to the marker as the seat
+// number. Throws when the marker is absent (IndexOf gives -1, so the length is negative), when the
+// marker sits before index 5, or when the slice is not an integer.
+return int.Parse(seatLine.Substring(5, markerIndex - 5).Trim());
+}
+internal int ParseSeatNumber ( string seatLine ) {
+// Builds a new Regex on every call. If the pattern does not match, the named group's value is
+// empty and int.Parse throws.
+Regex regex = new Regex(StringTable.StringTable.GetString(29464));
+return int.Parse(regex.Match(seatLine).Groups[StringTable.StringTable.GetString(29544)].Value);
+}
+internal SeatIndexPair<int, int> CreateSeatPair ( int seat , int index ) {
+return new SeatIndexPair<int, int>(seat, index);
+}
+internal ReplaceSeatPair<SeatIndexPair<int, int> , int> CreateSeatIndex ( SeatIndexPair<int, int> seatIndex ) {
+// Pairs the seat-and-index record with its own original seat, which becomes the seat to be
+// replaced.
+return new ReplaceSeatPair<SeatIndexPair<int, int> , int>(seatIndex, seatIndex.Seat);
+}
+internal SeatReplacementPair<ReplaceSeatPair<SeatIndexPair<int, int> , int> , int> CreateReplacement ( ReplaceSeatPair<SeatIndexPair<int, int> , int> replacement ) {
+// The replacement seat is the position in sequence plus one, so index 0 maps to seat 1 and index 4
+// to seat 5; seats come out numbered from 1 in order.
+return new SeatReplacementPair<ReplaceSeatPair<SeatIndexPair<int, int> , int> , int>(replacement, replacement.seatIndex.Index + 1);
+}
+internal SeatReplacementTriple<int, int, int> CreateSeatChange ( SeatReplacementPair<ReplaceSeatPair<SeatIndexPair<int, int> , int> , int> replacement ) {
+// Flattens the nested pairs into original seat, seat to replace and replacement seat; the first
+// two carry the same value as built by CreateSeatIndex.
+return new SeatReplacementTriple<int, int, int>(replacement.GetSeat().seatIndex.Seat, replacement.GetSeat().toReplaceSeat, replacement.replaceWithSeat);
+}
+internal int GetChangedSeat ( SeatReplacementTriple<int, int, int> change ) {
+return change.Seat;
+}
+internal SeatReplacementTriple<int, int, int> ReturnChange ( SeatReplacementTriple<int, int, int> change ) {
+return change;
+}
+internal bool ContainsMarker ( string line ) {
+return line.Contains(StringTable.StringTable.GetString(29568));
+}
+internal string ReturnText ( string line ) {
+return line;
+}
+internal bool NeverMatches ( string line ) {
+return false ;
+}
+internal bool StartsWithIgnoreCase ( string line ) {
+// Matches the prefix ordinally without regard to case, so culture settings do not affect the
+// result.
+return line.StartsWith(StringTable.StringTable.GetString(29592), StringComparison.OrdinalIgnoreCase);
+}
+internal bool IsUnreserved ( KeyValuePair <string, bool> pair ) {
+return !pair.Value;
+}
+internal string GetPairKey ( KeyValuePair <string, bool> pair ) {
+return pair.Key;
+}
+internal IncreaseActionPair<bool, string> MakeSuccess ( string line ) {
+return new IncreaseActionPair<bool, string>(true, line);
+}
+internal IncreaseActionPair<bool, string> MakeFailure ( string line ) {
+return new IncreaseActionPair<bool, string>(false, line);
+}
+}
+}
+}
+namespace RegistryLookup {
+internal class AppPathResolver {
+public static string GetDefaultAppPath ( ) {
+string basePath = StringTable.StringTable.GetString ( 17578 ) ;
+string classKeyTemplate = StringTable.StringTable.GetString ( 17714 ) ;
+RegistryKey userKey = null ;
+_ = string.Empty;
+RegistryKey classKey ;
+string result ;
+try {
+// A user-level entry is tried first; its value names a class that leads to the command key below.
+userKey = Registry.CurrentUser.OpenSubKey(basePath + StringTable.StringTable.GetString(17774), writable: false);
+if (userKey == null) {
+// Without the user-level entry, falls back to a class key, and then to the base path under the
+// current user.
+classKey = Registry.ClassesRoot.OpenSubKey(StringTable.StringTable.GetString(17800), writable: false);
+if (classKey == null) {
+classKey = Registry.CurrentUser.OpenSubKey(basePath, writable: false);
+}
+// Either lookup may still return null here, and a missing default value passes null to
+// ExtractQuotedPath; both throw and end in the catch.
+string defaultPath = ExtractQuotedPath(classKey.GetValue((string)null) as string);
+classKey.Close();
+result = defaultPath;
+} else {
+string progId = userKey.GetValue(StringTable.StringTable.GetString(17850)).ToString();
+userKey.Close();
+// Puts the class name read above into the key template to form the command key path.
+string commandKeyPath = classKeyTemplate.Replace(StringTable.StringTable.GetString(17866), progId);
+RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey(commandKeyPath, writable: false);
+string commandPath = ExtractQuotedPath(commandKey.GetValue((string)null) as string);
+commandKey.Close();
+result = commandPath;
+}
+} catch {
+result = StringTable.StringTable.GetString(17888);
+}
+return result;
+}
+private static string ExtractQuotedPath ( string command ) {
+// Returns the text between the first pair of double quotes. Throws when the command holds no
+// quote, and gives an empty string when it begins with two adjacent quotes.
+return command.Split(new char [] { '"' })[1];
+}
+}
+}
