@@ -16,6 +16,11 @@ namespace ConversionUtilities
 {
     internal static partial class TextHelpers
     {
+        internal enum ConverterState
+        {
+            Browse
+        }
+
         private static readonly Regex MoneyPattern = new Regex(StringTable.StringTable.mA9PHmqYTe(27746), RegexOptions.Compiled);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static ConverterState GetDefaultState()

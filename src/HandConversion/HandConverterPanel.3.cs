@@ -28,7 +28,7 @@ namespace HandConversion {
                     .Select(n => DelegateCache.Instance.CreateSeatIndex(n))
                     .Select(n => DelegateCache.Instance.CreateReplacement(n))
                     .Select(n => DelegateCache.Instance.CreateSeatChange(n))
-                    .ToDictionary(n => DelegateCache.Instance.GetChangedSeat(n), n => DelegateCache.Instance.SelectChange(n));
+                    .ToDictionary(n => DelegateCache.Instance.GetChangedSeat(n), n => DelegateCache.Instance.ReturnChange(n));
 
                 // Lines are rewritten in place; a seat on such a line that is absent from the map
                 // throws KeyNotFoundException.

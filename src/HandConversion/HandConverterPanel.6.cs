@@ -73,7 +73,7 @@ namespace HandConversion
             // The loop skips the first four lines and never reads the last one.
             for (int index = 4; index < lines.Length - 1; index += 1)
             {
-                if (!this.ContainsText(lines[index], "Hero Call"))
+                if (!ContainsText(lines[index], "Hero Call"))
                 {
                     if (lines[index].Contains("Raises ") || lines[index].Contains("Calls ") || lines[index].Contains("Bets "))
                     {
@@ -201,9 +201,9 @@ namespace HandConversion
                     // such line names the player but another one exists, the flag stays true.
                     for (int back = heroIndex - 1; back > 4; back--)
                     {
-                        if (this.ContainsText(lines[back], "Dealt to"))
+                        if (ContainsText(lines[back], "Dealt to"))
                         {
-                            if (this.ContainsText(lines[back], playerName))
+                            if (ContainsText(lines[back], playerName))
                             {
                                 dealtToOther = false;
                                 break;
@@ -259,15 +259,15 @@ namespace HandConversion
             // verdict, the default is Check.
             if (isTournament)
             {
-                if (this.ContainsText(lines[heroIndex], "Hero checks"))
+                if (ContainsText(lines[heroIndex], "Hero checks"))
                 {
                     action = "Check";
                 }
-                else if (this.ContainsText(lines[heroIndex], "Hero calls"))
+                else if (ContainsText(lines[heroIndex], "Hero calls"))
                 {
                     action = "Call";
                 }
-                else if (this.ContainsText(lines[heroIndex], "Hero folds"))
+                else if (ContainsText(lines[heroIndex], "Hero folds"))
                 {
                     action = "Fold";
                 }
@@ -318,7 +318,7 @@ namespace HandConversion
             for (int index = 0; index < array.Length; index++)
             {
                 string line = array[index];
-                if (this.ContainsText(line, pattern))
+                if (ContainsText(line, pattern))
                 {
                     return true;
                 }
@@ -337,7 +337,7 @@ namespace HandConversion
                 {
                     heroSeated = true;
                 }
-                if (this.ContainsText(lines[index], pattern))
+                if (ContainsText(lines[index], pattern))
                 {
                     return true;
                 }

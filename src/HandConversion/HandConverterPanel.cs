@@ -65,7 +65,7 @@ namespace HandConversion
 		private Label noteLabel;
 		private ProgressBarX progressBar;
 		private Label percentLabel;
-		private Label captionLabel;
+		private Label countLabel;
 		private Label pathLabel;
 		private OpenFileDialog historyFileDialog;
 		private FolderBrowserDialog outputFolderDialog;
@@ -90,8 +90,43 @@ namespace HandConversion
 		private vButton helpButton;
 		private PanelEx leftPanel;
 		private PanelEx rightPanel;
-		private PictureBox leftImage;
+		private PictureBox outputFolderIcon;
 		private PictureBox rightImage;
+
+        /// <summary>
+        /// The game formats DetectGameType tells apart. The cash-format names that IsTournamentType
+        /// reads are the same values as the tournament formats.
+        /// </summary>
+        internal enum GameFormat
+        {
+            Unknown,
+            BovadaCashNL,
+            BovadaCashOmaha,
+            BovadaTourney,
+            BovadaTourneyOmaha,
+            POKER_STARS_BITAMIN_CASH = BovadaTourney,
+            POKER_STARS_BITAMIN_CASH_OMAHA = BovadaTourneyOmaha
+        }
+
+        /// <summary>
+        /// What DetectSite finds, under the names the export methods (KASH, TOURNEY, BOTH, ALL) and
+        /// RewriteHandHistory (FixedLimit, NoLimit, Mixed, PotLimit) read it.
+        /// </summary>
+        internal enum ExtractKind
+        {
+            Tournament,
+            Cash,
+            HoldemAlt,
+            Holdem,
+            KASH = HoldemAlt,
+            TOURNEY = Holdem,
+            BOTH = Tournament,
+            ALL = Cash,
+            FixedLimit = HoldemAlt,
+            NoLimit = Holdem,
+            Mixed = Tournament,
+            PotLimit = Cash
+        }
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = true)]
         private static extern IntPtr GetForegroundWindow();
@@ -169,7 +204,7 @@ namespace HandConversion
 
             // With no site type chosen, the tutorial selector opens even if the prompt above
             // already opened one.
-            if (settings.pst == Settings.SiteType.Unselected)
+            if (settings.pst == PokerSystemType.None)
             {
                 frmSelectTutorial frmSelectTutorial = new frmSelectTutorial(false);
                 frmSelectTutorial.Show();
@@ -545,7 +580,7 @@ namespace HandConversion
 				// its file is moved.
 				if (game == GameFormat.BovadaCashNL || game == GameFormat.BovadaTourney)
 				{
-                    this.ExportHoldemHandsForHero(lines, game, gameTypeRut, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
+                    this.ExportHands(lines, game, gameTypeRut, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
 				}
 				else if (game == GameFormat.BovadaCashOmaha || game == GameFormat.BovadaTourneyOmaha)
 				{
