@@ -24,7 +24,7 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportHands(string[] lines, GameFormat format, ExtractKind kind, bool rewriteOption, string sourceName, bool rewriteFlag, int splitOption)
         {    
-            string str = $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now}";
+            string str = $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now:yyyyMMddHHmmss}";
             string text = "";
             // Kinds other than these four leave the label empty, so the file name has no category
             // part.
@@ -42,7 +42,9 @@ namespace HandConversion
             }
           
             Dictionary<string, int> dictionary = new Dictionary<string, int>();
-            StreamWriter streamWriter = new StreamWriter(this.outputBox.Text + "isReplayer/" + text +"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt");
+            string fileName = this.outputBox.Text + "isReplayer/" + text +"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+            StreamWriter streamWriter = new StreamWriter(fileName);
 
             List<string[]> list = this.SplitIntoBlocks(lines, splitOption);
             List<string[]> list2 = new List<string[]>();
@@ -188,7 +190,7 @@ namespace HandConversion
                     return;
                 }
                 // When matchAnyName is false, only seat names starting with "Hero" match.
-                string pattern = "Seat \\d: (" + (matchAnyName ? "" : "Hero") + "\\w{1,}) \\(\\d{1,},\\d{1,}\\)";
+                string pattern = "Seat \\d: (?<name>" + (matchAnyName ? "" : "Hero") + "\\w{1,}) \\((?<id>\\d{1,}),\\d{1,}\\)";
                 Match match = Regex.Match(lines[i2], pattern);
                 if (match.Success)
                 {
@@ -223,7 +225,7 @@ namespace HandConversion
                 }
                 else
                 {
-                    string pattern2 = "Seat\\s(\\S*)\\smuck";
+                    string pattern2 = "Seat\\s(?<name>\\S*)\\smuck";
                     Match match2 = Regex.Match(lines[i2], pattern2);
                     if (match2.Success)
                     {
@@ -270,7 +272,7 @@ namespace HandConversion
         private void ExportHandsForHero(string[] lines, GameFormat format, ExtractKind kind, bool rewriteOption, string sourceName, bool rewriteFlag, int splitOption)
         {   
             string str =
-                $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now}";
+                $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now:yyyyMMddHHmmss}";
             string text = this.heroNameBox.Text;
             string category = "";
             if (kind == ExtractKind.KASH)
@@ -286,7 +288,9 @@ namespace HandConversion
                 category = "Cash and Tourney";
             }
             Dictionary<string, int> dictionary = new Dictionary<string, int>();
-            StreamWriter streamWriter = new StreamWriter(this.outputBox.Text + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIKM253Fa4XMuPh_Ws4I1YW/" + category + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt");
+            string fileName = this.outputBox.Text + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIKM253Fa4XMuPh_Ws4I1YW/" + category + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+            StreamWriter streamWriter = new StreamWriter(fileName);
             List<string[]> list = this.SplitIntoBlocks(lines, splitOption);
             List<string[]> list2 = new List<string[]>();
             this.skippedCount += list.Count;
