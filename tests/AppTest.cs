@@ -4,12 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using BovadaHandConverter;
 using HandConversion;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     /// <summary>
     /// Gives each test its own settings folder, and reaches the main window and its panel as

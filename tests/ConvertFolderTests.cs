@@ -4,9 +4,10 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using BovadaHandConverter;
 using Xunit;
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     public class ConvertFolderTests : AppTest
     {

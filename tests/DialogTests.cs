@@ -1,11 +1,12 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using BovadaHandConverter;
 using HandConversion;
 using Ui.Controls;
 using Xunit;
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     /// <summary>The panel's dialogs: settings, registration, the update check and the tutorial.</summary>
     public class DialogTests : AppTest

@@ -2,11 +2,12 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using BovadaHandConverter;
 using HandConversion;
 using Xunit;
 using static StringTable.StringTable;
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     /// <summary>
     /// The conversion behind the licence check, called on the panel as ConvertFile calls it.

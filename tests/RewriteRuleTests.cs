@@ -3,7 +3,7 @@ using HandConversion;
 using Xunit;
 using static StringTable.StringTable;
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     /// <summary>The rules the conversion rests on, on the panel's own methods.</summary>
     public class RewriteRuleTests : AppTest

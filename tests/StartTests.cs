@@ -1,9 +1,10 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using BovadaHandConverter;
 using Xunit;
 
-namespace BovadaHandConverter.Tests
+namespace HandConverter.Tests
 {
     public class StartTests : AppTest
     {
