@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using BovadaHandConverter;
@@ -71,7 +74,24 @@ namespace HandConverter.Tests
             List<string> none = Answering(() => Call(panel, "ConvertFolder", empty, output, done));
 
             Assert.Equal(new[] { "No Bovada state files were found." }, none);
+
+            // A subfolder that cannot be read (its name is not valid text) is reported, and the
+            // user's culture comes back.
+            byte[] unreadable = Encoding.UTF8.GetBytes(Path.Combine(history, "bad")).Concat(new byte[] { 0xff, 0 }).ToArray();
+            mkdir(unreadable, Convert.ToUInt32("755", 8));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            List<string> error = Answering(() => Call(panel, "ConvertFolder", history, output, done));
+            rmdir(unreadable);
+
+            Assert.Single(error);
+            Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
         }
+
+        [DllImport("libc")]
+        private static extern int mkdir(byte[] path, uint mode);
+
+        [DllImport("libc")]
+        private static extern int rmdir(byte[] path);
 
         [Fact]
         public void FileButtonConvertsTheChosenFiles()

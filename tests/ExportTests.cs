@@ -106,6 +106,11 @@ namespace HandConverter.Tests
             Assert.Equal(2, written.Count(l => l == ids[0] + ": folds"));
             Assert.DoesNotContain(written, l => l.Contains("PlayerA"));
 
+            // A hand that opens with its "Poker Hand" header is anonymized as well.
+            string[] headed = { "Poker Hand #3: Tournament", "Seat 1: PlayerA (1001,1300)", "PlayerA: folds" };
+            Call(panel, "RandomizePlayerIds", headed, "Hero7", true, true);
+            Assert.Equal(new[] { "Poker Hand #3: Tournament", "Seat 1: " + ids[0] + " (1001,1300)", ids[0] + ": folds" }, headed);
+
             Settings settings = Settings.Load();
             settings.randomizePlayerID = false;
             settings.Save();

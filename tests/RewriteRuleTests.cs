@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using HandConversion;
 using Xunit;
 using static StringTable.StringTable;
@@ -54,6 +56,19 @@ namespace HandConverter.Tests
                 Assert.Equal(c.kind, Call(panel, "DetectSite", lines, c.file));
                 Assert.Equal(c.game, Call(panel, "DetectGameType", new object[] { lines }));
             }
+        }
+
+        [Fact]
+        public void ExtractPriceLineKeepsTheStreetsHighestBetAndShowsItsAmount()
+        {
+            Func<int, string[], string> price = (hero, lines) => (string)Call(panel, "ExtractPriceLine",
+                new[] { "", "", "", "header", "*** FLOP ***" }.Concat(lines).Concat(new[] { "" }).ToArray(), hero + 5, "*** FLOP ***", "Hero", "Hero",
+                HandConverterPanel.ExtractKind.NoLimit, HandConverterPanel.GameFormat.POKER_STARS_BITAMIN_CASH, 0.0, 0.0, false, false, false, false, null);
+
+            // An all-in in the thousands is read whole, and the caption shows it.
+            Assert.Equal("Hero - Fold ( Call Amount: 1500)", price(1, new[] { "Villain : Raises to 1,500 All-in", "Hero folds" }));
+            // A smaller call after a bet leaves the bet as the street's highest.
+            Assert.StartsWith("Hero - Check", price(2, new[] { "Villain : Bets 100", "Other : Calls 50", "Hero : 80 All-in" }));
         }
 
         [Fact]

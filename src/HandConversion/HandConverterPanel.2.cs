@@ -183,11 +183,10 @@ namespace HandConversion
             }
             for (int i2 = 0; i2 < lines.Length; i2++)
             {
-                // This returns at once, even on the first line. In that case the mucked-player
-                // removal below does not run for this hand.
+                // The hand's header line names no player, so it is passed over.
                 if (lines[i2].StartsWith("Poker Hand"))
                 {
-                    return;
+                    continue;
                 }
                 // When matchAnyName is false, only seat names starting with "Hero" match.
                 string pattern = "Seat \\d: (?<name>" + (matchAnyName ? "" : "Hero") + "\\w{1,}) \\((?<id>\\d{1,}),\\d{1,}\\)";

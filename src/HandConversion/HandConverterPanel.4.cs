@@ -516,8 +516,8 @@ namespace HandConversion
 								':'
 							})[0].Trim();
 							// The amount is the small blind plus the big blind. For example, 0.25
-							// + 0.50 gives 0.75. The tournament form concatenates the two raw
-							// numbers without adding them.
+							// + 0.50 gives 0.75. The tournament form writes the sum unformatted and
+							// without the currency prefix.
 							c[j] = text18 + StringTable.StringTable.mA9PHmqYTe(7334) + (double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) + double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
 							bool flag50 = flag;
 							if (flag50)
@@ -526,7 +526,7 @@ namespace HandConversion
 								{
 									text18,
 									StringTable.StringTable.mA9PHmqYTe(7334),
-									double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")),
+									double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) +
 									double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))
 								});
 								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
@@ -640,12 +640,16 @@ namespace HandConversion
 						bool flag63 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8584));
 						if (flag63)
 						{
-							// The amount is read after the first '$'. A line without '$' throws.
-							// An amount above the small blind is written as a big-blind post.
+							// The amount is read after the first '$', or in a tournament, where
+							// chips have no sign, from the last word of the line. An amount above
+							// the small blind is written as a big-blind post.
 							// Anything else is written as a small-blind post. flag27 becomes true
 							// only if the first such post was a small blind, and any later
 							// big-blind post resets it to false.
-							double num12 = double.Parse(c[j].Split(new char[]
+							double num12 = double.Parse(flag ? c[j].Trim().Split(new char[]
+							{
+								' '
+							}).Last() : c[j].Split(new char[]
 							{
 								'$'
 							})[1].Trim());
@@ -750,7 +754,7 @@ namespace HandConversion
 										if (flag79)
 										{
 											List<string> list = new List<string>(c);
-											list.Insert(flag74 ? (l + 1) : (l - 1), logLine);
+											list.Insert(flag74 ? (l + 1) : l, logLine);
 											list.RemoveAt(j);
 											c = list.ToArray();
 											j--;
@@ -1128,7 +1132,7 @@ namespace HandConversion
 											string text39 = nameValueCollection[text36];
 											for (int num26 = 0; num26 <= array3.Length - 1; num26++)
 											{
-												array3[num26] = array3[num26][0].ToString();
+												array3[num26] = array3[num26].Length > 0 ? array3[num26][0].ToString() : string.Empty;
 											}
 											string text40 = this.BuildFormulaText(text38, array3).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num27 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
@@ -1200,7 +1204,7 @@ namespace HandConversion
 											string text44 = nameValueCollection[text41];
 											for (int num31 = 0; num31 <= array4.Length - 1; num31++)
 											{
-												array4[num31] = array4[num31][0].ToString();
+												array4[num31] = array4[num31].Length > 0 ? array4[num31][0].ToString() : string.Empty;
 											}
 											string text45 = this.BuildFormulaText(text43, array4).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num32 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());

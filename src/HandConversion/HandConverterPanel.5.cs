@@ -416,7 +416,7 @@ namespace HandConversion
                         tournament = true;
                     }
                     // Two blanks in a row end a block. A single blank is swallowed, not copied,
-                    // and its count carries past non-blank lines until the next blank.
+                    // and the next non-blank line clears its count.
                     if (line == "" && blankCount < 1)
                     {
                         blankCount++;
@@ -444,6 +444,7 @@ namespace HandConversion
                     }
                     else
                     {
+                        blankCount = 0;
                         block.Add(line);
                     }
                     // Once any tournament marker has been seen, the check is off for the rest of

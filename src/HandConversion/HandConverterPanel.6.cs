@@ -17,7 +17,7 @@ namespace HandConversion
             // parts must hold at least one element.
             if (key.ToUpper() == "TITLE")
             {
-                return "All Time High Tournament Top 15 Awards Ceremony starting soon" + this.LookupLabel(parts[0]) + "!";
+                return "All Time High Tournament Top 15 Awards Ceremony starting soon " + this.LookupLabel(parts[0]) + "!";
             }
             if (key.ToUpper() == "PLAYER")
             {
@@ -75,11 +75,10 @@ namespace HandConversion
             {
                 if (!ContainsText(lines[index], "Hero Call"))
                 {
-                    if (lines[index].Contains("Raises ") || lines[index].Contains("Calls ") || lines[index].Contains("Bets "))
+                    if (lines[index].StartsWith("*** "))
                     {
-                        // Any raise, call or bet line resets highestBet before that same line is
-                        // parsed. As a result, highestBet holds only the most recent such line
-                        // that yields an amount, not a running maximum.
+                        // Each street line resets highestBet, so it holds the largest amount
+                        // seen on the street since then.
                         highestBet = 0.0;
                     }
                     // The non-short-circuit | is deliberate. Once actionLine is reached, tracking
@@ -93,26 +92,26 @@ namespace HandConversion
                             if (lines[index].Contains(" to "))
                             {
                                 // In cash format the amount must sit between '$' signs, while
-                                // tournament amounts are bare digits. \d+ captures only the digits
-                                // before the first comma or period.
-                                Match allInMatch = Regex.Match(lines[index], (isTournament ? "" : "\\$") + "(?<Amount>(\\d+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
+                                // tournament amounts are bare digits. The digits and thousands
+                                // commas are captured up to the first period.
+                                Match allInMatch = Regex.Match(lines[index], (isTournament ? "" : "\\$") + "(?<Amount>([\\d,]+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
                                 double allInAmount = double.Parse(allInMatch.Groups["Amount"].Value);
                                 if (highestBet < allInAmount)
                                 {
                                     highestBet = allInAmount;
                                 }
-                                stackText = allInMatch.Groups["Stack"].Value;
+                                stackText = allInMatch.Groups["Amount"].Value;
                                 amountText = allInMatch.Groups["Amount"].Value;
                             }
                             else
                             {
                                 Match raiseMatch = Regex.Match(lines[index], "raises.*?to.*?" + (isTournament ? "" : "\\$") + "(?<Amount>([\\d, ]+))", RegexOptions.IgnoreCase);
-                                double raiseAmount = double.Parse(raiseMatch.Groups["Amount"].Value.Replace("[^0-9.]", ""));
+                                double raiseAmount = double.Parse(Regex.Replace(raiseMatch.Groups["Amount"].Value, "[^0-9.]", ""));
                                 if (highestBet < raiseAmount)
                                 {
                                     highestBet = raiseAmount;
                                 }
-                                stackText = raiseMatch.Groups["Stack"].Value;
+                                stackText = raiseMatch.Groups["Amount"].Value;
                                 amountText = raiseMatch.Groups["Amount"].Value;
                             }
                         }
@@ -124,13 +123,13 @@ namespace HandConversion
                                 {
                                     if (lines[index].ToUpper().Contains("AND IS ALL-IN"))
                                     {
-                                        Match betMatch = Regex.Match(lines[index], "raises.*?to.*?" + (isTournament ? "" : "\\$") + "(?<Amount>(\\d+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
+                                        Match betMatch = Regex.Match(lines[index], "raises.*?to.*?" + (isTournament ? "" : "\\$") + "(?<Amount>([\\d,]+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
                                         double betAmount = double.Parse(betMatch.Groups["Amount"].Value);
                                         if (highestBet < betAmount)
                                         {
                                             highestBet = betAmount;
                                         }
-                                        stackText = betMatch.Groups["Stack"].Value;
+                                        stackText = betMatch.Groups["Amount"].Value;
                                         amountText = betMatch.Groups["Amount"].Value;
                                     }
                                     else if (isTournament)
@@ -138,7 +137,7 @@ namespace HandConversion
                                         double lastAmount;
                                         // This parses the last space-separated token. If it is not
                                         // a number, highestBet is left unchanged.
-                                        if (double.TryParse(lines[index].Substring(lines[index].Trim().LastIndexOf(' ')), out lastAmount) && highestBet < lastAmount)
+                                        if (double.TryParse(lines[index].Trim().Substring(lines[index].Trim().LastIndexOf(' ')), out lastAmount) && highestBet < lastAmount)
                                         {
                                             highestBet = lastAmount;
                                         }
@@ -159,9 +158,9 @@ namespace HandConversion
                             {
                                 if (lines[index].ToUpper().Contains("AND IS ALL-IN"))
                                 {
-                                    Match raisedAllInMatch = Regex.Match(lines[index], "raises.*?to.*?" + (isTournament ? "" : "\\$") + "(?<Amount>(\\d+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
+                                    Match raisedAllInMatch = Regex.Match(lines[index], "raises.*?to.*?" + (isTournament ? "" : "\\$") + "(?<Amount>([\\d,]+))" + (isTournament ? "" : "\\$") + ".*all-?in", RegexOptions.IgnoreCase);
                                     heroAmount = double.Parse(raisedAllInMatch.Groups["Amount"].Value);
-                                    stackText = raisedAllInMatch.Groups["Stack"].Value;
+                                    stackText = raisedAllInMatch.Groups["Amount"].Value;
                                     amountText = raisedAllInMatch.Groups["Amount"].Value;
                                     // The first hero all-in line ends the scan, so later lines
                                     // cannot change heroAmount.

@@ -363,13 +363,20 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConvertFolder(string historyFolder, string outputFolder, string processedFolder)
 		{
-			// The locale override covers validation and the whole conversion. An exception thrown
-			// in between skips RestoreLocale.
+			// The locale override covers validation and the whole conversion, and is restored even
+			// when a folder cannot be read; that error is shown.
 			LocaleSync.CaptureLocaleName();
 			LocaleSync.ApplyLocaleOverride();
-			if (this.ValidateFolders(historyFolder, outputFolder, processedFolder))
+			try
 			{
-                this.ProcessQueue();
+				if (this.ValidateFolders(historyFolder, outputFolder, processedFolder))
+				{
+					this.ProcessQueue();
+				}
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, "Bovada Hand Replayer", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			LocaleSync.RestoreLocale();
 		}

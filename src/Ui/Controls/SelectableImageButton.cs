@@ -99,6 +99,7 @@ namespace Ui.Controls
             }
             this.label.ForeColor = Color.Black;
             this.hovered = false;
+            this.OnMouseLeave(e);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
