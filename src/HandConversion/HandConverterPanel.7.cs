@@ -701,8 +701,10 @@ namespace HandConversion
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void OnSettingsClick(object sender, EventArgs e)
         {
-            var dlg = new BovadaHandConverter.DlgSettings();
-            dlg.ShowDialog();
+            using (var dlg = new BovadaHandConverter.DlgSettings())
+            {
+                dlg.ShowDialog();
+            }
         }
 
         /// <summary>

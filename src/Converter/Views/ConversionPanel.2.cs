@@ -20,7 +20,7 @@ namespace Converter.Views
         private void ExportHands(string[] lines, ConversionMode mode, ActionKind gameType, bool firstFlag, string gameInfo, bool secondFlag,
             int blockSize)
         {
-            var fileName = $"HandConverter by TORDEZA {DateTime.Now}";
+            var fileName = $"HandConverter by TORDEZA {DateTime.Now:yyyyMMddHHmmss}";
             var folder = "";
             // Other game types leave folder empty, and the file goes straight under the output
             // directory.
@@ -38,7 +38,9 @@ namespace Converter.Views
             }
 
             var playerSeats = new Dictionary<string, int>();
-            var writer = new StreamWriter(outputDirTextBox.Text + @"\" + folder + @"\" + fileName + @".txt");
+            var path = outputDirTextBox.Text + @"\" + folder + @"\" + fileName + @".txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var writer = new StreamWriter(path);
             var blocks = SplitIntoBlocks(lines, blockSize);
             var convertedHands = new List<string[]>();
             // Every block is added before conversion, so this counter grows by the number of hands
@@ -183,9 +185,8 @@ namespace Converter.Views
             {
                 if (lines[index].StartsWith("Poker Hand #"))
                 {
-                    // Only lines before the first "Poker Hand #" line are processed. Returning
-                    // here also skips the queued alias removals below.
-                    return;
+                    // The hand's header line names no player, so it is passed over.
+                    continue;
                 }
 
                 // Outside extended mode, only seats followed by " (artificial player)" are
@@ -276,7 +277,7 @@ namespace Converter.Views
         private void ExportHandsWithHero(string[] lines, ConversionMode mode, ActionKind gameType, bool firstFlag, string gameInfo, bool secondFlag,
             int blockSize)
         {
-            var fileName = string.Format("HandConverter by TORDEZA {0}", DateTime.Now);
+            var fileName = string.Format("HandConverter by TORDEZA {0:yyyyMMddHHmmss}", DateTime.Now);
             var heroName = heroNameTextBox.Text;
             var folder = "";
             if (gameType == ActionKind.Omaha)
@@ -295,8 +296,9 @@ namespace Converter.Views
             var playerSeats = new Dictionary<string, int>();
             // Same flow as ExportHands, but output goes under "BovadaTournaments". Errors are
             // logged without a stack trace, and seats are renumbered only in extended mode.
-            var writer = new StreamWriter(outputDirTextBox.Text + @"\BovadaTournaments\" + folder + @"\" + fileName +
-                                      @".txt");
+            var path = outputDirTextBox.Text + @"\BovadaTournaments\" + folder + @"\" + fileName + @".txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var writer = new StreamWriter(path);
             var blocks = SplitIntoBlocks(lines, blockSize);
             var convertedHands = new List<string[]>();
             skippedCount += blocks.Count;
@@ -453,7 +455,7 @@ namespace Converter.Views
                         // lookup throws.
                         if (isHandLine == false || hasSeatNine != true)
                         {
-                            var format = isSeatLine ? "Seat {0}: " : "#";
+                            var format = isSeatLine ? "Seat {0}: " : "#{0}";
                             var key = isSeatLine ? parseSeat(lines[index]) : parseHandSeat(lines[index]);
                             var oldText = string.Format(format, replacements[key].ToReplaceSeat);
                             var newText = string.Format(format, replacements[key].ReplaceWithSeat);

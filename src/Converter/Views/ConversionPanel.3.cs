@@ -365,7 +365,7 @@ namespace Converter.Views {
                         // Example: 0.10 and 0.25 give 0.35.
                         lines[row] = playerName + StringTable.Get(7168) + (double.Parse(smallBlind.Replace(StringTable.Get(4218), "")) + double.Parse(bigBlind.Replace(StringTable.Get(4218), ""))).ToString(StringTable.Get(7226));
                         if (extendedMode) {
-                            lines[row] = playerName + StringTable.Get(7168) + double.Parse(smallBlind.Replace(StringTable.Get(4218), "")) + double.Parse(bigBlind.Replace(StringTable.Get(4218), ""));
+                            lines[row] = playerName + StringTable.Get(7168) + (double.Parse(smallBlind.Replace(StringTable.Get(4218), "")) + double.Parse(bigBlind.Replace(StringTable.Get(4218), "")));
                             lines[row] = lines[row].Replace(StringTable.Get(4218), "");
                         }
                     }
@@ -523,16 +523,16 @@ namespace Converter.Views {
                                     if (lineOwner.Equals(neighborName)) {
                                         List<string> reordered = new List<string>(lines);
                                         // The original goes after the neighbour's line, or before
-                                        // it when the actor is the first seat key. Because the
-                                        // insert index is above row, RemoveAt(row) does not
-                                        // disturb it.
-                                        reordered.Insert(notFirst ? k + 1 : k - 1, originalLine);
+                                        // it when the actor is the first seat key. RemoveAt(row)
+                                        // then moves both down one, so they stay together.
+                                        reordered.Insert(notFirst ? k + 1 : k, originalLine);
                                         reordered.RemoveAt(row);
                                         lines = reordered.ToArray();
                                         // After RemoveAt, index row holds the line that used to
                                         // follow it. Stepping back lets the outer loop's increment
                                         // land on that line instead of skipping it.
                                         row--;
+                                        break;
                                     }
                                 }
                                 if (lines[k].Contains(StringTable.Get(5398))) {
@@ -760,7 +760,7 @@ namespace Converter.Views {
                                     string[] cards = shownCards.ContainsKey(player) ? shownCards[player] : new string[] { String.Empty };
                                     string playerCards = seatInfo[player];
                                     for (int k = 0; k <= cards.Length - 1; k++) {
-                                        cards[k] = cards[k][0].ToString();
+                                        cards[k] = cards[k].Length > 0 ? cards[k][0].ToString() : String.Empty;
                                     }
                                     string expression = BuildExpression(handName, cards).Replace(StringTable.Get(9944), StringTable.Get(9956));
                                     double amount = double.Parse(seatMatch.Groups[StringTable.Get(7430)].Value.Trim());
@@ -803,7 +803,7 @@ namespace Converter.Views {
                                     string[] cards = shownCards.ContainsKey(player) ? shownCards[player] : new string[] { String.Empty };
                                     string playerCards = seatInfo[player];
                                     for (int k = 0; k <= cards.Length - 1; k++) {
-                                        cards[k] = cards[k][0].ToString();
+                                        cards[k] = cards[k].Length > 0 ? cards[k][0].ToString() : String.Empty;
                                     }
                                     string expression = BuildExpression(handName, cards).Replace(StringTable.Get(9944), StringTable.Get(9956));
                                     double amount = double.Parse(seatMatch.Groups[StringTable.Get(7430)].Value.Trim());

@@ -48,7 +48,7 @@ namespace Converter.Views
                     {
                         var idxT = original.IndexOf("]", StringComparison.OrdinalIgnoreCase);
                         var model = new SeatRecord {Seat = original.Substring(4, idx - 4).Trim()};
-                        model.Serial = original.Substring(idx + 1, idxT - idx - 1).Trim();
+                        model.Serial = original.Substring(idx + 3, idxT - idx - 3).Trim();
                         // A second seat line with the same serial throws ArgumentException.
                         players.Add(model.Serial, model);
                     }
@@ -106,7 +106,7 @@ namespace Converter.Views
                     }
                     // players[name] throws KeyNotFoundException when no seat line for this name
                     // came earlier.
-                    if (TryExtractName(original, out name))
+                    if (TryExtractName(line, out name))
                     {
                         if (ContainsIgnoreCase(original, "posts the small blind"))
                         {

@@ -290,8 +290,10 @@ namespace Converter.Views
 
         private void OnSettingsClick(object sender, EventArgs e)
         {
-            DlgSettings dialog = new DlgSettings();
-            dialog.ShowDialog();
+            using (DlgSettings dialog = new DlgSettings())
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private void OnLinkMouseEnter(object sender, EventArgs e)

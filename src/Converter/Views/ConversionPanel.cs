@@ -417,7 +417,7 @@ namespace Converter.Views
                 // logged and the loop carries on with the next file.
                 if (result == 1)
                 {
-                    ++failures;
+                    ++successful;
                     BovadaHandConverter.Logger.Write(StringTable.StringTable.Get(2220) + processedDirTextBox.Text.TrimEnd('\\') + StringTable.StringTable.Get(2256) + fileInfo.Name);
 
                     try
@@ -435,7 +435,7 @@ namespace Converter.Views
                 }
                 else if (result == 0)
                 {
-                    ++successful;
+                    ++failures;
                 }
                 else
                 {
