@@ -54,21 +54,5 @@ namespace BovadaHandConverter
                 new XmlSerializer(typeof(Settings)).Serialize(stream, this);
             }
         }
-
-        /// <summary>
-        /// The settings in force.
-        /// </summary>
-        public static Settings wi6K07Mtd0()
-        {
-            return Load();
-        }
-
-        /// <summary>
-        /// Saves the settings in force.
-        /// </summary>
-        public void Y1L5pDLif9()
-        {
-            Save();
-        }
     }
 }

@@ -20,7 +20,7 @@ namespace BovadaHandConverter
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
-            PokerSystemType chosen = Settings.wi6K07Mtd0().pst;
+            PokerSystemType chosen = Settings.Load().pst;
             int left = 12;
             foreach (PokerSystemType system in Enum.GetValues(typeof(PokerSystemType)))
             {
@@ -41,9 +41,9 @@ namespace BovadaHandConverter
         private void OnSystemClick(object sender, EventArgs e)
         {
             SelectableImageButton button = (SelectableImageButton)sender;
-            Settings settings = Settings.wi6K07Mtd0();
+            Settings settings = Settings.Load();
             settings.pst = (PokerSystemType)(int)button.Tag;
-            settings.Y1L5pDLif9();
+            settings.Save();
             foreach (SelectableImageButton other in buttons)
             {
                 if (other != button)

@@ -177,7 +177,7 @@ namespace HandConversion
             Dictionary<string, int> dictionary = new Dictionary<string, int>();
             List<HandData> list = new List<HandData>();
             // When the setting is off, the hand is left exactly as it came in.
-            if (!BovadaHandConverter.Settings.wi6K07Mtd0().randomizePlayerID)
+            if (!BovadaHandConverter.Settings.Load().randomizePlayerID)
             {
                 return;
             }

@@ -284,7 +284,7 @@ namespace HandConversion
 
                         // Settings are fetched per matching line, so the current hero name is used
                         // at the moment of the call.
-                        var settings = BovadaHandConverter.Settings.wi6K07Mtd0();
+                        var settings = BovadaHandConverter.Settings.Load();
                         // NameValueCollection keeps duplicate keys by joining values with commas,
                         // so a player seen in several lines ends up with a combined card string,
                         // not the latest one.
@@ -569,10 +569,10 @@ namespace HandConversion
             {
                 // Settings are saved before the conversion starts, so the folder and hero name are
                 // kept even if the conversion fails.
-                var rsw = BovadaHandConverter.Settings.wi6K07Mtd0();
+                var rsw = BovadaHandConverter.Settings.Load();
                 rsw.HistoryDirectory = historyFolderDialog.SelectedPath;
                 rsw.heroName = heroNameBox.Text;
-                rsw.Y1L5pDLif9();
+                rsw.Save();
                 ConvertFolder(
                     historyFolderDialog.SelectedPath,
                     outputBox.Text,
@@ -592,10 +592,10 @@ namespace HandConversion
             {
                 // save the directory
                 FileInfo firstFile = new FileInfo(historyFileDialog.FileNames[0]);
-                var rsw = BovadaHandConverter.Settings.wi6K07Mtd0();
+                var rsw = BovadaHandConverter.Settings.Load();
                 rsw.HistoryDirectory = firstFile.Directory.FullName;
                 rsw.heroName = heroNameBox.Text;
-                rsw.Y1L5pDLif9();
+                rsw.Save();
                 historyFileDialog.InitialDirectory = firstFile.Directory.FullName;
                 ConvertFiles(historyFileDialog.FileNames);
             }
@@ -611,9 +611,9 @@ namespace HandConversion
         {
             if (outputFolderDialog.ShowDialog() == DialogResult.OK)
             {
-                var rsw = BovadaHandConverter.Settings.wi6K07Mtd0();
+                var rsw = BovadaHandConverter.Settings.Load();
                 rsw.OutputDirectory = outputFolderDialog.SelectedPath;
-                rsw.Y1L5pDLif9();
+                rsw.Save();
                 outputBox.Text = outputFolderDialog.SelectedPath;
             }
         }
@@ -629,9 +629,9 @@ namespace HandConversion
         {
             if (processedFolderDialog.ShowDialog() == DialogResult.OK)
             {
-                var rsw = BovadaHandConverter.Settings.wi6K07Mtd0();
+                var rsw = BovadaHandConverter.Settings.Load();
                 rsw.ProcessedDirectory = processedFolderDialog.SelectedPath;
-                rsw.Y1L5pDLif9();
+                rsw.Save();
                 processedBox.Text = processedFolderDialog.SelectedPath;
             }
         }

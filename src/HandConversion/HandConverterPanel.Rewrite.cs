@@ -28,7 +28,7 @@ namespace HandConversion
 			// str is the currency prefix for amounts. It is empty for tournaments, so chip amounts
 			// are written without a symbol.
 			string str = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212));
-			Settings current = Settings.wi6K07Mtd0();
+			Settings current = Settings.Load();
 			bool enableHoleCards = current.enableHoleCards;
 			string text = null;
 			double num = 0.0;
