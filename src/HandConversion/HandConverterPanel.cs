@@ -19,7 +19,7 @@ using ConversionUtilities;
 using Data.Models;
 using Dialogs;
 using LocaleSettings;
-using i8GSV1wOHjAuR2efZO;
+using Licensing;
 
 namespace HandConversion
 {

@@ -2,7 +2,7 @@ using System;
 using BovadaHandConverter;
 using DeployLX.Licensing.v5;
 
-namespace i8GSV1wOHjAuR2efZO
+namespace Licensing
 {
     /// <summary>
     /// Asks the licence server whether a version newer than the running one is offered.
