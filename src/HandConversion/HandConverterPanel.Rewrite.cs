@@ -152,14 +152,12 @@ namespace HandConversion
 			// The first hand seen for a table fixes its seat-count bucket: more than 6, exactly 2,
 			// or other. A later cash hand at the same table with a different bucket gets its table
 			// name prefixed with the new bucket. Tournament names are never changed this way.
-			bool flag8 = playerSeatOccurrences.ContainsKey(text9);
-			if (flag8)
+			if (playerSeatOccurrences.ContainsKey(text9))
 			{
 				int num8 = playerSeatOccurrences[text9];
 				string a = (num8 > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((num8 != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
 				string text10 = (ActiveCount > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((ActiveCount != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
-				bool flag9 = !flag && !a.Equals(text10);
-				if (flag9)
+				if (!flag && !a.Equals(text10))
 				{
 					text9 = StringTable.StringTable.mA9PHmqYTe(4946) + text10 + text9.Replace(StringTable.StringTable.mA9PHmqYTe(4946), "");
 				}
@@ -177,8 +175,7 @@ namespace HandConversion
 			}, StringSplitOptions.None)[1].Trim());
 			// A nonzero timeOffset shifts the parsed time by that many whole or fractional hours
 			// before formatting.
-			bool flag10 = current.timeOffset != 0;
-			if (flag10)
+			if (current.timeOffset != 0)
 			{
 				dt = dt.AddHours((double)current.timeOffset);
 			}
@@ -191,22 +188,19 @@ namespace HandConversion
 			}
 			else
 			{
-				bool flag11 = s == ExtractKind.NoLimit;
-				if (flag11)
+				if (s == ExtractKind.NoLimit)
 				{
 					text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(4990);
 				}
 				else
 				{
-					bool flag12 = s == ExtractKind.PotLimit;
-					if (flag12)
+					if (s == ExtractKind.PotLimit)
 					{
 						text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5012);
 					}
 					else
 					{
-						bool flag13 = s == ExtractKind.Mixed;
-						if (flag13)
+						if (s == ExtractKind.Mixed)
 						{
 							text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5036);
 						}
@@ -216,24 +210,21 @@ namespace HandConversion
 			bool flag14 = false;
 			foreach (string text12 in c)
 			{
-				bool flag15 = text12.Equals(StringTable.StringTable.mA9PHmqYTe(5072));
-				if (flag15)
+				if (text12.Equals(StringTable.StringTable.mA9PHmqYTe(5072)))
 				{
 					flag14 = true;
 					break;
 				}
 			}
-			bool flag16 = !flag14;
 			bool result;
-			if (flag16)
+			if (!flag14)
 			{
 				result = false;
 			}
 			else
 			{
 				string text13 = "";
-				bool flag17 = s == ExtractKind.FixedLimit;
-				if (flag17)
+				if (s == ExtractKind.FixedLimit)
 				{
 					// In fixed limit the second stake shown is twice the big blind. For example, a
 					// big blind of 2 gives stakes of 2 and 4.
@@ -245,12 +236,10 @@ namespace HandConversion
 				{
 					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text4 + StringTable.StringTable.mA9PHmqYTe(5134) + text3 + StringTable.StringTable.mA9PHmqYTe(4416);
 				}
-				bool flag18 = flag;
-				if (flag18)
+				if (flag)
 				{
 					// For tournaments, a captured stake text replaces the blind pair entirely.
-					bool flag20 = !string.IsNullOrEmpty(text8);
-					if (flag20)
+					if (!string.IsNullOrEmpty(text8))
 					{
 						text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text8 + StringTable.StringTable.mA9PHmqYTe(4416);
 					}
@@ -266,22 +255,19 @@ namespace HandConversion
 				c[3] = value;
 				// The flag2 replacement takes priority over the seat-count replacements. The
 				// seat-count ones use ActiveCount, which means more than 6 players or exactly 2.
-				bool flag21 = flag2;
-				if (flag21)
+				if (flag2)
 				{
 					c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5430));
 				}
 				else
 				{
-					bool flag22 = ActiveCount > 6;
-					if (flag22)
+					if (ActiveCount > 6)
 					{
 						c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5446));
 					}
 					else
 					{
-						bool flag23 = ActiveCount == 2;
-						if (flag23)
+						if (ActiveCount == 2)
 						{
 							c[3] = c[3].Replace(StringTable.StringTable.mA9PHmqYTe(5414), StringTable.StringTable.mA9PHmqYTe(5462));
 						}
@@ -303,20 +289,17 @@ namespace HandConversion
 				{
 					try
 					{
-						bool flag28 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5478));
-						if (flag28)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5478)))
 						{
 							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
 						}
-						bool flag29 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5494));
-						if (flag29)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(5494)))
 						{
 							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
 						}
 						// One wrapping character is stripped only when the line is wrapped by a
 						// single instance, not a doubled one, at both ends.
-						bool flag30 = c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5534)) && c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5534));
-						if (flag30)
+						if (c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(5534)) && c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5528)) && !c[j].EndsWith(StringTable.StringTable.mA9PHmqYTe(5534)))
 						{
 							c[j] = c[j].Substring(1, c[j].Length - 2);
 						}
@@ -326,34 +309,28 @@ namespace HandConversion
 						// firstDealtCardsString tracks the most recent section marker seen. Later
 						// steps branch on which section the current line belongs to. The marker at
 						// line 292 stores a fixed value instead of the line itself.
-						bool flag31 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5564));
-						if (flag31)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5564)))
 						{
 							firstDealtCardsString = c[j];
 						}
-						bool flag32 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5604));
-						if (flag32)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5604)))
 						{
 							firstDealtCardsString = c[j];
 							flag7 = true;
 						}
-						bool flag33 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5632));
-						if (flag33)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5632)))
 						{
 							firstDealtCardsString = c[j];
 						}
-						bool flag34 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5660));
-						if (flag34)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5660)))
 						{
 							firstDealtCardsString = c[j];
 						}
-						bool flag35 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690));
-						if (flag35)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690)))
 						{
 							firstDealtCardsString = StringTable.StringTable.mA9PHmqYTe(5710);
 						}
-						bool flag36 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5072));
-						if (flag36)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5072)))
 						{
 							firstDealtCardsString = c[j];
 						}
@@ -382,53 +359,43 @@ namespace HandConversion
 						// text16 records which original seat label is the hero's. The last label
 						// matched in the hand wins. That label is then used to rename the hero
 						// wherever a parsed name equals text16.
-						bool flag37 = c[j].Contains(value2) || c[j].Contains(value8);
-						if (flag37)
+						if (c[j].Contains(value2) || c[j].Contains(value8))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6370);
 						}
-						bool flag38 = c[j].Contains(value3) || c[j].Contains(value9);
-						if (flag38)
+						if (c[j].Contains(value3) || c[j].Contains(value9))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6380);
 						}
-						bool flag39 = c[j].Contains(value4) || c[j].Contains(value10);
-						if (flag39)
+						if (c[j].Contains(value4) || c[j].Contains(value10))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6400);
 						}
-						bool flag40 = c[j].Contains(value5) || c[j].Contains(value11);
-						if (flag40)
+						if (c[j].Contains(value5) || c[j].Contains(value11))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6420);
 						}
-						bool flag41 = c[j].Contains(value6) || c[j].Contains(value12);
-						if (flag41)
+						if (c[j].Contains(value6) || c[j].Contains(value12))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6442);
 						}
-						bool flag42 = c[j].Contains(value7) || c[j].Contains(value13);
-						if (flag42)
+						if (c[j].Contains(value7) || c[j].Contains(value13))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6468);
 						}
-						bool flag43 = c[j].Contains(value14) || c[j].Contains(value18);
-						if (flag43)
+						if (c[j].Contains(value14) || c[j].Contains(value18))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6484);
 						}
-						bool flag44 = c[j].Contains(value15) || c[j].Contains(value19);
-						if (flag44)
+						if (c[j].Contains(value15) || c[j].Contains(value19))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6504);
 						}
-						bool flag45 = c[j].Contains(value16) || c[j].Contains(value20);
-						if (flag45)
+						if (c[j].Contains(value16) || c[j].Contains(value20))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6524);
 						}
-						bool flag46 = c[j].Contains(value17) || c[j].Contains(value21);
-						if (flag46)
+						if (c[j].Contains(value17) || c[j].Contains(value21))
 						{
 							text16 = StringTable.StringTable.mA9PHmqYTe(6544);
 						}
@@ -451,13 +418,11 @@ namespace HandConversion
 						// These two hero labels set flag26 and flag24. These flags choose whether
 						// the blind-posting lines are attributed to the hero or to a generic
 						// poster.
-						bool flag47 = text16 == StringTable.StringTable.mA9PHmqYTe(6420);
-						if (flag47)
+						if (text16 == StringTable.StringTable.mA9PHmqYTe(6420))
 						{
 							flag26 = true;
 						}
-						bool flag48 = text16 == StringTable.StringTable.mA9PHmqYTe(6442);
-						if (flag48)
+						if (text16 == StringTable.StringTable.mA9PHmqYTe(6442))
 						{
 							flag24 = true;
 						}
@@ -508,8 +473,7 @@ namespace HandConversion
 						c[j] = c[j].Replace(value40, StringTable.StringTable.mA9PHmqYTe(7240));
 						c[j] = c[j].Replace(value41, StringTable.StringTable.mA9PHmqYTe(7268));
 						c[j] = c[j].Replace(value42, StringTable.StringTable.mA9PHmqYTe(7292));
-						bool flag49 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(7310));
-						if (flag49)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(7310)))
 						{
 							string text18 = c[j].Split(new char[]
 							{
@@ -519,8 +483,7 @@ namespace HandConversion
 							// + 0.50 gives 0.75. The tournament form writes the sum unformatted and
 							// without the currency prefix.
 							c[j] = text18 + StringTable.StringTable.mA9PHmqYTe(7334) + (double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) + double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
-							bool flag50 = flag;
-							if (flag50)
+							if (flag)
 							{
 								c[j] = string.Concat(new object[]
 								{
@@ -532,15 +495,13 @@ namespace HandConversion
 								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
 							}
 						}
-						bool flag51 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(7406));
-						if (flag51)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(7406)))
 						{
 							Match match3 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7430) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
 							c[j] = match3.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value + StringTable.StringTable.mA9PHmqYTe(7558) + match3.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim();
 						}
 						Match match4 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7612), RegexOptions.IgnoreCase);
-						bool success = match4.Success;
-						if (success)
+						if (match4.Success)
 						{
 							string text19 = match4.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 							// num11 selects the wording: 1 uses one phrasing, and 2, 3 and
@@ -550,12 +511,10 @@ namespace HandConversion
 							int num11 = int.Parse(match4.Groups[StringTable.StringTable.mA9PHmqYTe(7690)].Value.Trim());
 							c[j] = text19 + StringTable.StringTable.mA9PHmqYTe(2412) + ((num11 == 1) ? StringTable.StringTable.mA9PHmqYTe(7702) : (StringTable.StringTable.mA9PHmqYTe(7744) + num11 + ((num11 == 2) ? StringTable.StringTable.mA9PHmqYTe(7818) : ((num11 == 3) ? StringTable.StringTable.mA9PHmqYTe(7810) : StringTable.StringTable.mA9PHmqYTe(7802))) + StringTable.StringTable.mA9PHmqYTe(7826)));
 							Match match5 = Regex.Match(c[j + 1], StringTable.StringTable.mA9PHmqYTe(7842), RegexOptions.IgnoreCase);
-							bool success2 = match5.Success;
-							if (success2)
+							if (match5.Success)
 							{
 								c[j] += StringTable.StringTable.mA9PHmqYTe(7980) + ((num11 == 1) ? StringTable.StringTable.mA9PHmqYTe(8014) : StringTable.StringTable.mA9PHmqYTe(7994)) + StringTable.StringTable.mA9PHmqYTe(2412) + double.Parse(match5.Groups[StringTable.StringTable.mA9PHmqYTe(8034)].Value).ToString(match5.Groups[StringTable.StringTable.mA9PHmqYTe(8056)].Value + StringTable.StringTable.mA9PHmqYTe(4398));
-								bool flag52 = num11 == 1;
-								if (flag52)
+								if (num11 == 1)
 								{
 									c[j] += StringTable.StringTable.mA9PHmqYTe(8086);
 								}
@@ -566,23 +525,19 @@ namespace HandConversion
 								c[j + 1] = StringTable.StringTable.mA9PHmqYTe(3634);
 							}
 						}
-						bool flag53 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8134)) || ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8156));
-						if (flag53)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8134)) || ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8156)))
 						{
 							c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
 						}
-						bool flag54 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8184));
-						if (flag54)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8184)))
 						{
 							// Blind-line attribution depends on flag5, flag6 and flag24. With
 							// neither flag5 nor flag6 set, flag24 decides between the hero and a
 							// generic poster. flag5 alone gives the generic text. flag6 gives the
 							// hero.
-							bool flag55 = !flag5 & !flag6;
-							if (flag55)
+							if (!flag5 & !flag6)
 							{
-								bool flag56 = flag24;
-								if (flag56)
+								if (flag24)
 								{
 									c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
 								}
@@ -593,26 +548,22 @@ namespace HandConversion
 							}
 							else
 							{
-								bool flag57 = flag5;
-								if (flag57)
+								if (flag5)
 								{
 									c[j] = StringTable.StringTable.mA9PHmqYTe(8330) + text4;
 								}
 								else
 								{
-									bool flag58 = flag6;
-									if (flag58)
+									if (flag6)
 									{
 										c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
 									}
 								}
 							}
 						}
-						bool flag59 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8386));
-						if (flag59)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(8386)))
 						{
-							bool flag60 = flag26;
-							if (flag60)
+							if (flag26)
 							{
 								c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
 							}
@@ -621,14 +572,12 @@ namespace HandConversion
 								c[j] = StringTable.StringTable.mA9PHmqYTe(8460) + text3;
 							}
 						}
-						bool flag61 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8518));
-						if (flag61)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8518)))
 						{
 							// Only the hero's version of this line is kept, rebuilt with the
 							// hero's cards from the player map. Every other player's version is
 							// blanked.
-							bool flag62 = c[j].Contains(current.heroName);
-							if (flag62)
+							if (c[j].Contains(current.heroName))
 							{
 								c[j] = StringTable.StringTable.mA9PHmqYTe(8562) + current.heroName + StringTable.StringTable.mA9PHmqYTe(2412) + nameValueCollection[current.heroName];
 							}
@@ -637,8 +586,7 @@ namespace HandConversion
 								c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
 							}
 						}
-						bool flag63 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8584));
-						if (flag63)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8584)))
 						{
 							// The amount is read after the first '$', or in a tournament, where
 							// chips have no sign, from the last word of the line. An amount above
@@ -657,8 +605,7 @@ namespace HandConversion
 							{
 								':'
 							})[0].Trim();
-							bool flag64 = num12 > double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim());
-							if (flag64)
+							if (num12 > double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim()))
 							{
 								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
 								flag27 = new bool?(false);
@@ -666,26 +613,22 @@ namespace HandConversion
 							else
 							{
 								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
-								bool flag65 = flag27 == null;
-								if (flag65)
+								if (flag27 == null)
 								{
 									flag27 = new bool?(true);
 								}
 							}
 						}
-						bool flag66 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8608)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8680)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8704)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8732)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8760));
-						if (flag66)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8608)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8680)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8704)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8732)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8760)))
 						{
 							// These lines are blanked unless the line contains the marker tested
 							// here and randomizePlayerID is set.
-							bool flag67 = !c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || !current.randomizePlayerID;
-							if (flag67)
+							if (!c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8644)) || !current.randomizePlayerID)
 							{
 								c[j] = StringTable.StringTable.mA9PHmqYTe(3634);
 							}
 						}
-						bool flag68 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8790));
-						if (flag68)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8790)))
 						{
 							string digitPattern = StringTable.StringTable.mA9PHmqYTe(8840) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488);
 							Match match6 = Regex.Match(c[j], digitPattern, RegexOptions.IgnoreCase);
@@ -696,8 +639,7 @@ namespace HandConversion
 							})[0].Trim();
 							c[j] = StringTable.StringTable.mA9PHmqYTe(8906) + amount + StringTable.StringTable.mA9PHmqYTe(8938) + text15;
 						}
-						bool flag69 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8970));
-						if (flag69)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8970)))
 						{
 							string str3 = c[j].Split(new char[]
 							{
@@ -711,21 +653,18 @@ namespace HandConversion
 							// or when the player is not found, since num13 stays 0. Otherwise it
 							// is the previous key.
 							c[j] = this.ExtractPriceLine(c, j, firstDealtCardsString, str3, heroNameBox.Text, s, o, double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(str3), flag24, flag26, flag5, out flag70);
-							bool flag71 = flag70;
-							if (flag71)
+							if (flag70)
 							{
 								int num13 = 0;
 								for (int k = 0; k < nameValueCollection.Count; k++)
 								{
-									bool flag72 = nameValueCollection.Keys[k].Equals(str3);
-									if (flag72)
+									if (nameValueCollection.Keys[k].Equals(str3))
 									{
 										num13 = k;
 										break;
 									}
 								}
-								bool flag73 = num13 != 0;
-								bool flag74 = flag73;
+								bool flag74 = num13 != 0;
 								string textToEqualizeFirstAction = nameValueCollection.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
 								bool flag75 = false;
 								// Only lines after the section marker from line 662 are compared.
@@ -735,23 +674,19 @@ namespace HandConversion
 								// is processed next.
 								for (int l = j; l < c.Length; l++)
 								{
-									bool flag76 = flag75;
-									if (flag76)
+									if (flag75)
 									{
-										bool flag77 = c[l].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(8990));
-										if (flag77)
+										if (c[l].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(8990)))
 										{
 											continue;
 										}
 										string text21 = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(9014)) ? c[l].Substring(0, c[l].IndexOf(StringTable.StringTable.mA9PHmqYTe(9014))).Trim() : "";
-										bool flag78 = text21.Contains(StringTable.StringTable.mA9PHmqYTe(9020));
-										if (flag78)
+										if (text21.Contains(StringTable.StringTable.mA9PHmqYTe(9020)))
 										{
 											text21 = current.heroName;
 										}
 										text21 = text21.Trim().ToUpper();
-										bool flag79 = text21.Equals(textToEqualizeFirstAction);
-										if (flag79)
+										if (text21.Equals(textToEqualizeFirstAction))
 										{
 											List<string> list = new List<string>(c);
 											list.Insert(flag74 ? (l + 1) : l, logLine);
@@ -761,8 +696,7 @@ namespace HandConversion
 											break;
 										}
 									}
-									bool flag80 = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(5564));
-									if (flag80)
+									if (c[l].Contains(StringTable.StringTable.mA9PHmqYTe(5564)))
 									{
 										flag75 = true;
 									}
@@ -772,18 +706,15 @@ namespace HandConversion
 						// Showdown lines are rewritten only after the section line has been
 						// inserted once (flag25). Each name is mapped back to the hero when it
 						// equals text16.
-						bool flag81 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) & flag25 && c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690));
-						if (flag81)
+						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) & flag25 && c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690)))
 						{
-							bool flag82 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032));
-							if (flag82)
+							if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032)))
 							{
 								string text22 = c[j].Split(new char[]
 								{
 									':'
 								})[0].Trim();
-								bool flag83 = text22 == text16;
-								if (flag83)
+								if (text22 == text16)
 								{
 									text22 = current.heroName;
 								}
@@ -816,8 +747,7 @@ namespace HandConversion
 								}
 								// Only the first card list seen per player is kept. Later sections
 								// reuse it at lines 995 and 1067.
-								bool flag84 = !containsObject.ContainsKey(text22);
-								if (flag84)
+								if (!containsObject.ContainsKey(text22))
 								{
 									containsObject.Add(text22, array);
 								}
@@ -837,8 +767,7 @@ namespace HandConversion
 								{
 									':'
 								})[0].Trim();
-								bool flag85 = text25 == text16;
-								if (flag85)
+								if (text25 == text16)
 								{
 									text25 = current.heroName;
 								}
@@ -856,8 +785,7 @@ namespace HandConversion
 								{
 									' '
 								});
-								bool flag86 = !containsObject.ContainsKey(text25);
-								if (flag86)
+								if (!containsObject.ContainsKey(text25))
 								{
 									containsObject.Add(text25, array2);
 								}
@@ -873,15 +801,13 @@ namespace HandConversion
 						// The section line is inserted at j once, by shifting every line from j to
 						// c.Length - 2 down by one. The array length does not change. flag25 stops
 						// this from happening again.
-						bool flag87 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) && !flag25;
-						if (flag87)
+						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) && !flag25)
 						{
 							string text28 = "";
 							int num14 = j;
 							while (num14 < c.Length - 1)
 							{
-								bool flag88 = num14 == j;
-								if (flag88)
+								if (num14 == j)
 								{
 									text28 = c[num14];
 									c[num14] = firstDealtCardsString;
@@ -896,8 +822,7 @@ namespace HandConversion
 							}
 							flag25 = true;
 						}
-						bool flag89 = ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(9086));
-						if (flag89)
+						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(9086)))
 						{
 							Match match7 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9116) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
 							double num15 = double.Parse(match7.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
@@ -907,8 +832,7 @@ namespace HandConversion
 							string text29 = match7.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 							bool flag90 = c[j].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9202));
 							string text30 = (flag90 ? StringTable.StringTable.mA9PHmqYTe(9214) : "");
-							bool flag91 = flag4 && text30 == "";
-							if (flag91)
+							if (flag4 && text30 == "")
 							{
 								text30 = StringTable.StringTable.mA9PHmqYTe(9228);
 							}
@@ -917,8 +841,7 @@ namespace HandConversion
 							// small blind is taken out of the amount and inserted as its own
 							// posting line just before. j is then incremented to skip the inserted
 							// line. For example, 0.50 and 0.25 give a separate 0.25 line.
-							bool flag93 = current.pst == PokerSystemType.PotLimit && flag92;
-							if (flag93)
+							if (current.pst == PokerSystemType.PotLimit && flag92)
 							{
 								double num16 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 								num16 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
@@ -935,8 +858,7 @@ namespace HandConversion
 								c = list2.ToArray();
 								j++;
 							}
-							bool flag94 = flag90;
-							if (flag94)
+							if (flag90)
 							{
 								string text31 = "";
 								decimal num17;
@@ -944,8 +866,7 @@ namespace HandConversion
 								// changes the pot total at line 843 and the summary amounts at
 								// line 1078.
 								seatTotalFound = TryGetSeatTotal(c, out text31, out num17);
-								bool flag95 = seatTotalFound;
-								if (flag95)
+								if (seatTotalFound)
 								{
 									double num18 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 									num18 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
@@ -955,8 +876,7 @@ namespace HandConversion
 							string str4 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num15.ToString();
 							c[j] = text29 + StringTable.StringTable.mA9PHmqYTe(9242) + str4 + StringTable.StringTable.mA9PHmqYTe(9268) + text30 + StringTable.StringTable.mA9PHmqYTe(9284);
 						}
-						bool flag96 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9294));
-						if (flag96)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9294)))
 						{
 							num10 = double.Parse(c[j].Split(new char[]
 							{
@@ -966,16 +886,14 @@ namespace HandConversion
 							// before the blind adjustment below. For cash games it is shown after
 							// the total.
 							string text32 = (num10 - num6).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
-							bool flag97 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x) || seatTotalFound;
-							if (flag97)
+							if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x) || seatTotalFound)
 							{
 								double num20 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 								double num21 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 								num10 -= num20 - num21;
 							}
 							string str5 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num10.ToString();
-							bool flag98 = flag;
-							if (flag98)
+							if (flag)
 							{
 								c[j] = StringTable.StringTable.mA9PHmqYTe(9318) + str5 + StringTable.StringTable.mA9PHmqYTe(9342);
 							}
@@ -984,15 +902,13 @@ namespace HandConversion
 								c[j] = StringTable.StringTable.mA9PHmqYTe(9318) + str5 + StringTable.StringTable.mA9PHmqYTe(9364) + text32.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
 							}
 						}
-						bool flag99 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9384));
-						if (flag99)
+						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9384)))
 						{
 							string text33 = c[j].Split(new char[]
 							{
 								':'
 							})[0].Trim();
-							bool flag100 = enableHoleCards;
-							if (flag100)
+							if (enableHoleCards)
 							{
 								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text33];
 							}
@@ -1002,26 +918,22 @@ namespace HandConversion
 							}
 							dictionary2[text33] = true;
 						}
-						bool flag101 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072) && c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(4144));
-						if (flag101)
+						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072) && c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(4144)))
 						{
 							// Inline amounts are summed only when heroNameExt equals the marker. A
 							// null heroNameExt skips this step.
-							bool flag102 = heroNameExt != null && heroNameExt.Equals(StringTable.StringTable.mA9PHmqYTe(4100));
-							if (flag102)
+							if (heroNameExt != null && heroNameExt.Equals(StringTable.StringTable.mA9PHmqYTe(4100)))
 							{
 								c[j] = this.SumInlineAmounts(c[j]);
 							}
 							Match match8 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9548), RegexOptions.IgnoreCase);
 							Match match9 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9614), RegexOptions.IgnoreCase);
-							bool success3 = match9.Success;
-							if (success3)
+							if (match9.Success)
 							{
 								int seat = int.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
 								string text34 = match9.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim().Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
 								string str6 = nameValueCollection[text34];
-								bool flag103 = text34.Equals(text16);
-								if (flag103)
+								if (text34.Equals(text16))
 								{
 									text34 = current.heroName;
 								}
@@ -1029,16 +941,13 @@ namespace HandConversion
 								// Seat labels are checked in a fixed order: the playersCount seat
 								// first, then the big-blind seat, then num3. A later match
 								// overwrites an earlier one, so num3 wins when seats coincide.
-								bool flag106 = seat == playersCount;
-								if (flag106)
+								if (seat == playersCount)
 								{
 									text35 = StringTable.StringTable.mA9PHmqYTe(9820);
 								}
-								bool flag107 = seat == bigBlindSeat;
-								if (flag107)
+								if (seat == bigBlindSeat)
 								{
-									bool flag108 = flag5 | flag6;
-									if (flag108)
+									if (flag5 | flag6)
 									{
 										text35 = StringTable.StringTable.mA9PHmqYTe(9850);
 									}
@@ -1047,22 +956,19 @@ namespace HandConversion
 										text35 = StringTable.StringTable.mA9PHmqYTe(9902);
 									}
 								}
-								bool flag109 = seat == num3;
-								if (flag109)
+								if (seat == num3)
 								{
 									text35 = StringTable.StringTable.mA9PHmqYTe(9936);
 								}
 								double num22 = double.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-								bool flag110 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x);
-								if (flag110)
+								if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x))
 								{
 									double num23 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 									double num24 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 									num22 -= num23 - num24;
 								}
 								string str7 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num22 + StringTable.StringTable.mA9PHmqYTe(4416);
-								bool flag111 = enableHoleCards;
-								if (flag111)
+								if (enableHoleCards)
 								{
 									// A player missing from the map (null str6) gets the no-cards
 									// text instead of a card list.
@@ -1075,36 +981,29 @@ namespace HandConversion
 							}
 							else
 							{
-								bool success4 = match8.Success;
-								if (success4)
+								if (match8.Success)
 								{
-									bool flag112 = flag7;
-									if (flag112)
+									if (flag7)
 									{
-										bool flag113 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10024));
-										if (flag113)
+										if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10024)))
 										{
 											string text36 = match8.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 											int num25 = int.Parse(c[j].Split(new char[]
 											{
 												':'
 											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
-											bool flag114 = text36 == text16;
-											if (flag114)
+											if (text36 == text16)
 											{
 												text36 = current.heroName;
 											}
 											string text37 = StringTable.StringTable.mA9PHmqYTe(2412);
-											bool flag115 = num25 == playersCount;
-											if (flag115)
+											if (num25 == playersCount)
 											{
 												text37 = StringTable.StringTable.mA9PHmqYTe(9820);
 											}
-											bool flag116 = num25 == bigBlindSeat;
-											if (flag116)
+											if (num25 == bigBlindSeat)
 											{
-												bool flag117 = flag5 | flag6;
-												if (flag117)
+												if (flag5 | flag6)
 												{
 													text37 = StringTable.StringTable.mA9PHmqYTe(9850);
 												}
@@ -1113,8 +1012,7 @@ namespace HandConversion
 													text37 = StringTable.StringTable.mA9PHmqYTe(9902);
 												}
 											}
-											bool flag118 = num25 == num3;
-											if (flag118)
+											if (num25 == num3)
 											{
 												text37 = StringTable.StringTable.mA9PHmqYTe(9936);
 											}
@@ -1136,16 +1034,14 @@ namespace HandConversion
 											}
 											string text40 = this.BuildFormulaText(text38, array3).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num27 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-											bool flag119 = current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x);
-											if (flag119)
+											if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x))
 											{
 												double num28 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												double num29 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												num27 -= num28 - num29;
 											}
 											string str8 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num27 + StringTable.StringTable.mA9PHmqYTe(4416);
-											bool flag120 = this.HasFollowingLine(c, text36) || enableHoleCards;
-											if (flag120)
+											if (this.HasFollowingLine(c, text36) || enableHoleCards)
 											{
 												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num25.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text36 + text37 + StringTable.StringTable.mA9PHmqYTe(9960) + text39 + StringTable.StringTable.mA9PHmqYTe(9978) + str8 + StringTable.StringTable.mA9PHmqYTe(10038) + text40.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
 											}
@@ -1161,22 +1057,18 @@ namespace HandConversion
 											{
 												':'
 											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
-											bool flag121 = text41 == text16;
-											if (flag121)
+											if (text41 == text16)
 											{
 												text41 = current.heroName;
 											}
 											string text42 = StringTable.StringTable.mA9PHmqYTe(2412);
-											bool flag122 = num30 == playersCount;
-											if (flag122)
+											if (num30 == playersCount)
 											{
 												text42 = StringTable.StringTable.mA9PHmqYTe(9820);
 											}
-											bool flag123 = num30 == bigBlindSeat;
-											if (flag123)
+											if (num30 == bigBlindSeat)
 											{
-												bool flag124 = flag5 | flag6;
-												if (flag124)
+												if (flag5 | flag6)
 												{
 													text42 = StringTable.StringTable.mA9PHmqYTe(9850);
 												}
@@ -1185,8 +1077,7 @@ namespace HandConversion
 													text42 = StringTable.StringTable.mA9PHmqYTe(9902);
 												}
 											}
-											bool flag125 = num30 == num3;
-											if (flag125)
+											if (num30 == num3)
 											{
 												text42 = StringTable.StringTable.mA9PHmqYTe(9936);
 											}
@@ -1208,16 +1099,14 @@ namespace HandConversion
 											}
 											string text45 = this.BuildFormulaText(text43, array4).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num32 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-											bool flag126 = (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x)) || seatTotalFound;
-											if (flag126)
+											if ((current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x)) || seatTotalFound)
 											{
 												double num33 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												double num34 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												num32 -= num33 - num34;
 											}
 											string str9 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num32 + StringTable.StringTable.mA9PHmqYTe(4416);
-											bool flag127 = this.HasFollowingLine(c, text41) || enableHoleCards;
-											if (flag127)
+											if (this.HasFollowingLine(c, text41) || enableHoleCards)
 											{
 												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num30.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text41 + text42 + StringTable.StringTable.mA9PHmqYTe(9960) + text44 + StringTable.StringTable.mA9PHmqYTe(9978) + str9 + StringTable.StringTable.mA9PHmqYTe(10038) + text45.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
 											}
@@ -1235,22 +1124,18 @@ namespace HandConversion
 										Match match10 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(10080) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(10168) + (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9054)) ? StringTable.StringTable.mA9PHmqYTe(4360) : StringTable.StringTable.mA9PHmqYTe(10234)));
 										string text46 = match10.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 										int num35 = int.Parse(match10.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
-										bool flag128 = text46 == text16;
-										if (flag128)
+										if (text46 == text16)
 										{
 											text46 = current.heroName;
 										}
 										string text47 = StringTable.StringTable.mA9PHmqYTe(2412);
-										bool flag129 = num35 == playersCount;
-										if (flag129)
+										if (num35 == playersCount)
 										{
 											text47 = StringTable.StringTable.mA9PHmqYTe(9820);
 										}
-										bool flag130 = num35 == bigBlindSeat;
-										if (flag130)
+										if (num35 == bigBlindSeat)
 										{
-											bool flag131 = flag5 | flag6;
-											if (flag131)
+											if (flag5 | flag6)
 											{
 												text47 = StringTable.StringTable.mA9PHmqYTe(9850);
 											}
@@ -1259,25 +1144,21 @@ namespace HandConversion
 												text47 = StringTable.StringTable.mA9PHmqYTe(9902);
 											}
 										}
-										bool flag132 = num35 == num3;
-										if (flag132)
+										if (num35 == num3)
 										{
 											text47 = StringTable.StringTable.mA9PHmqYTe(9936);
 										}
 										string str10 = StringTable.StringTable.mA9PHmqYTe(10240) + match10.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim() + StringTable.StringTable.mA9PHmqYTe(4416);
-										bool flag133 = flag;
-										if (flag133)
+										if (flag)
 										{
 											str10 = str10.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
 										}
 										// In a single-seat section, this player's amount is
 										// replaced by the small blind text. When flag26 is set,
 										// the second name tested here is treated the same way.
-										bool flag134 = text46.Equals(StringTable.StringTable.mA9PHmqYTe(6420)) || (flag26 && text46.Equals(StringTable.StringTable.mA9PHmqYTe(10248)));
-										if (flag134)
+										if (text46.Equals(StringTable.StringTable.mA9PHmqYTe(6420)) || (flag26 && text46.Equals(StringTable.StringTable.mA9PHmqYTe(10248))))
 										{
-											bool flag135 = this.IsSingleSeatSection(c, nameValueCollection, x);
-											if (flag135)
+											if (this.IsSingleSeatSection(c, nameValueCollection, x))
 											{
 												str10 = text4;
 											}
@@ -1287,8 +1168,7 @@ namespace HandConversion
 								}
 								else
 								{
-									bool flag136 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10260));
-									if (flag136)
+									if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10260)))
 									{
 										int num36 = int.Parse(c[j].Split(new char[]
 										{
@@ -1301,22 +1181,18 @@ namespace HandConversion
 										{
 											StringTable.StringTable.mA9PHmqYTe(10280)
 										}, StringSplitOptions.None)[0].Trim();
-										bool flag137 = text48 == text16;
-										if (flag137)
+										if (text48 == text16)
 										{
 											text48 = current.heroName;
 										}
 										string text49 = StringTable.StringTable.mA9PHmqYTe(2412);
-										bool flag138 = num36 == playersCount;
-										if (flag138)
+										if (num36 == playersCount)
 										{
 											text49 = StringTable.StringTable.mA9PHmqYTe(9820);
 										}
-										bool flag139 = num36 == bigBlindSeat;
-										if (flag139)
+										if (num36 == bigBlindSeat)
 										{
-											bool flag140 = flag5 | flag6;
-											if (flag140)
+											if (flag5 | flag6)
 											{
 												text49 = StringTable.StringTable.mA9PHmqYTe(9850);
 											}
@@ -1325,13 +1201,11 @@ namespace HandConversion
 												text49 = StringTable.StringTable.mA9PHmqYTe(9902);
 											}
 										}
-										bool flag141 = num36 == num3;
-										if (flag141)
+										if (num36 == num3)
 										{
 											text49 = StringTable.StringTable.mA9PHmqYTe(9936);
 										}
-										bool flag142 = enableHoleCards || this.HasFollowingLine(c, text48);
-										if (flag142)
+										if (enableHoleCards || this.HasFollowingLine(c, text48))
 										{
 											c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num36.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text48 + text49 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text48];
 										}
@@ -1342,14 +1216,12 @@ namespace HandConversion
 									}
 									else
 									{
-										bool flag143 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10320)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10342));
-										if (flag143)
+										if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10320)) || c[j].Contains(StringTable.StringTable.mA9PHmqYTe(10342)))
 										{
 											// The card range after '-' is used only when the line
 											// lacks the first marker and contains the second.
 											// Otherwise the whole bracket content is used.
-											bool flag144 = c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032)) || !c[j].Contains(StringTable.StringTable.mA9PHmqYTe(4354));
-											if (flag144)
+											if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032)) || !c[j].Contains(StringTable.StringTable.mA9PHmqYTe(4354)))
 											{
 												int num37 = int.Parse(c[j].Split(new char[]
 												{
@@ -1363,22 +1235,18 @@ namespace HandConversion
 													StringTable.StringTable.mA9PHmqYTe(10364),
 													StringTable.StringTable.mA9PHmqYTe(10380)
 												}, StringSplitOptions.None)[0].Trim();
-												bool flag145 = text50 == text16;
-												if (flag145)
+												if (text50 == text16)
 												{
 													text50 = current.heroName;
 												}
 												string text51 = StringTable.StringTable.mA9PHmqYTe(2412);
-												bool flag146 = num37 == playersCount;
-												if (flag146)
+												if (num37 == playersCount)
 												{
 													text51 = StringTable.StringTable.mA9PHmqYTe(9820);
 												}
-												bool flag147 = num37 == bigBlindSeat;
-												if (flag147)
+												if (num37 == bigBlindSeat)
 												{
-													bool flag148 = flag5 | flag6;
-													if (flag148)
+													if (flag5 | flag6)
 													{
 														text51 = StringTable.StringTable.mA9PHmqYTe(9850);
 													}
@@ -1387,8 +1255,7 @@ namespace HandConversion
 														text51 = StringTable.StringTable.mA9PHmqYTe(9902);
 													}
 												}
-												bool flag149 = num37 == num3;
-												if (flag149)
+												if (num37 == num3)
 												{
 													text51 = StringTable.StringTable.mA9PHmqYTe(9936);
 												}
@@ -1450,22 +1317,18 @@ namespace HandConversion
 													StringTable.StringTable.mA9PHmqYTe(10364),
 													StringTable.StringTable.mA9PHmqYTe(10430)
 												}, StringSplitOptions.None)[0].Trim();
-												bool flag151 = text55 == text16;
-												if (flag151)
+												if (text55 == text16)
 												{
 													text55 = current.heroName;
 												}
 												string text56 = StringTable.StringTable.mA9PHmqYTe(2412);
-												bool flag153 = num39 == playersCount;
-												if (flag153)
+												if (num39 == playersCount)
 												{
 													text56 = StringTable.StringTable.mA9PHmqYTe(9820);
 												}
-												bool flag154 = num39 == bigBlindSeat;
-												if (flag154)
+												if (num39 == bigBlindSeat)
 												{
-													bool flag155 = flag5 | flag6;
-													if (flag155)
+													if (flag5 | flag6)
 													{
 														text56 = StringTable.StringTable.mA9PHmqYTe(9850);
 													}
@@ -1474,8 +1337,7 @@ namespace HandConversion
 														text56 = StringTable.StringTable.mA9PHmqYTe(9902);
 													}
 												}
-												bool flag156 = num39 == num3;
-												if (flag156)
+												if (num39 == num3)
 												{
 													text56 = StringTable.StringTable.mA9PHmqYTe(9936);
 												}
@@ -1540,22 +1402,18 @@ namespace HandConversion
 											{
 												StringTable.StringTable.mA9PHmqYTe(10442)
 											}, StringSplitOptions.None)[0].Trim().Replace(StringTable.StringTable.mA9PHmqYTe(10462), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
-											bool flag158 = text60 == text16;
-											if (flag158)
+											if (text60 == text16)
 											{
 												text60 = current.heroName;
 											}
 											string text61 = StringTable.StringTable.mA9PHmqYTe(2412);
-											bool flag159 = num41 == playersCount;
-											if (flag159)
+											if (num41 == playersCount)
 											{
 												text61 = StringTable.StringTable.mA9PHmqYTe(9820);
 											}
-											bool flag160 = num41 == bigBlindSeat;
-											if (flag160)
+											if (num41 == bigBlindSeat)
 											{
-												bool flag161 = flag5 | flag6;
-												if (flag161)
+												if (flag5 | flag6)
 												{
 													text61 = StringTable.StringTable.mA9PHmqYTe(9850);
 												}
@@ -1564,23 +1422,20 @@ namespace HandConversion
 													text61 = StringTable.StringTable.mA9PHmqYTe(9902);
 												}
 											}
-											bool flag162 = num41 == num3;
-											if (flag162)
+											if (num41 == num3)
 											{
 												text61 = StringTable.StringTable.mA9PHmqYTe(9936);
 											}
 											// When no pot total was parsed (num10 is 0) and this
 											// is the player from line 601, a fixed amount line is
 											// written for that player.
-											bool flag163 = num10 == 0.0 && text60 == text15;
-											if (flag163)
+											if (num10 == 0.0 && text60 == text15)
 											{
 												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(10498) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + StringTable.StringTable.mA9PHmqYTe(10524);
 											}
 											else
 											{
-												bool flag164 = enableHoleCards || this.HasFollowingLine(c, text60);
-												if (flag164)
+												if (enableHoleCards || this.HasFollowingLine(c, text60))
 												{
 													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text60];
 												}
@@ -1597,18 +1452,15 @@ namespace HandConversion
 						}
 						// With hole cards enabled, the placeholder text is swapped depending on
 						// which section marker is current.
-						bool flag165 = enableHoleCards;
-						if (flag165)
+						if (enableHoleCards)
 						{
-							bool flag166 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710);
-							if (flag166)
+							if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710))
 							{
 								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10532), StringTable.StringTable.mA9PHmqYTe(10546));
 							}
 							else
 							{
-								bool flag167 = firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072);
-								if (flag167)
+								if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072))
 								{
 									c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10304), StringTable.StringTable.mA9PHmqYTe(10560));
 								}
@@ -1625,8 +1477,7 @@ namespace HandConversion
 				}
 				bool flag168 = false;
 				List<string> list3 = new List<string>(c);
-				bool flag169 = enableHoleCards;
-				if (flag169)
+				if (enableHoleCards)
 				{
 					// Summary entries are added before the reordering below, so the reordering can
 					// move them too.
@@ -1645,29 +1496,25 @@ namespace HandConversion
 					int length = 0;
 					for (int num43 = 0; num43 < list3.Count; num43++)
 					{
-						bool flag171 = list3[num43].Contains(StringTable.StringTable.mA9PHmqYTe(5710));
-						if (flag171)
+						if (list3[num43].Contains(StringTable.StringTable.mA9PHmqYTe(5710)))
 						{
 							flag170 = true;
 						}
 						else
 						{
-							bool flag172 = flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9242));
-							if (flag172)
+							if (flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9242)))
 							{
 								length = num43;
 								break;
 							}
-							bool flag173 = !flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(10592));
-							if (flag173)
+							if (!flag170 && list3[num43].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(10592)))
 							{
 								flag168 = true;
 								num42 = num43;
 							}
 						}
 					}
-					bool flag174 = flag168 && length > 0;
-					if (flag174)
+					if (flag168 && length > 0)
 					{
 						list3.Insert(length, list3[num42]);
 						list3.RemoveAt(num42);
