@@ -19,28 +19,28 @@ namespace HandConversion
 		/// inserted or reordered.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private bool RewriteHandHistory(ref string[] c, string x, int i, GameFormat o, ExtractKind s, string heroNameExt, bool isFinalTable, string firstLine, Dictionary<string, int> playerSeatOccurrences, bool rebuy)
+		private bool RewriteHandHistory(ref string[] c, string heroName, int handNumber, GameFormat format, ExtractKind kind, string heroNameExt, bool loadZoneAsZoom, string sourceName, Dictionary<string, int> playerSeatOccurrences, bool moveFolder)
 		{
-			bool flag = IsTournamentType(o);
+			bool isTournament = IsTournamentType(format);
 			// Only tournaments can set flag2, and only when the marker sits after the first
-			// character of firstLine. An index of 0 does not count, because the test is "> 0".
-			bool flag2 = flag && firstLine.IndexOf(StringTable.StringTable.mA9PHmqYTe(3536), StringComparison.OrdinalIgnoreCase) > 0;
-			// str is the currency prefix for amounts. It is empty for tournaments, so chip amounts
+			// character of sourceName. An index of 0 does not count, because the test is "> 0".
+			bool flag2 = isTournament && sourceName.IndexOf(StringTable.StringTable.mA9PHmqYTe(3536), StringComparison.OrdinalIgnoreCase) > 0;
+			// currencySymbol is the currency prefix for amounts. It is empty for tournaments, so chip amounts
 			// are written without a symbol.
-			string str = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212));
+			string currencySymbol = (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212));
 			Settings current = Settings.Load();
 			bool enableHoleCards = current.enableHoleCards;
 			string text = null;
 			double num = 0.0;
 			double num2 = 0.0;
-			Match match = Regex.Match(firstLine, StringTable.StringTable.mA9PHmqYTe(4218));
+			Match match = Regex.Match(sourceName, StringTable.StringTable.mA9PHmqYTe(4218));
 			if (match.Success)
 			{
 				// Blinds parsed from the first line are used only by tournaments and fixed-limit
 				// games. In cash no-limit and pot-limit games, num and num2 stay 0.
-				if (flag || s == ExtractKind.FixedLimit)
+				if (isTournament || kind == ExtractKind.FixedLimit)
 				{
-					if (flag)
+					if (isTournament)
 					{
 						text = match.Value.Replace(StringTable.StringTable.mA9PHmqYTe(4354), StringTable.StringTable.mA9PHmqYTe(4360));
 					}
@@ -50,45 +50,45 @@ namespace HandConversion
 					double.TryParse(match.Groups[StringTable.StringTable.mA9PHmqYTe(4382)].Value, out num2);
 				}
 			}
-			// This is read before c[3] is moved into c[2] at line 89, so text2 always holds the
+			// This is read before c[3] is moved into c[2] at line 89, so headerLine always holds the
 			// original header line.
-			string text2 = c[3];
-			bool flag3 = HasInlineMarker(text2);
+			string headerLine = c[3];
+			bool flag3 = HasInlineMarker(headerLine);
 			if (flag3)
 			{
 				ProcessReport(ref c);
 			}
 			bool flag4 = ContainsMarker(c);
-			int num3 = GetBestRowIndex(c, flag);
-			string text3 = ExtractMatchedValue(c, s, o);
-			string text4 = ExtractFirstValue(c, o);
+			int num3 = GetBestRowIndex(c, isTournament);
+			string bigBlind = ExtractMatchedValue(c, kind, format);
+			string smallBlind = ExtractFirstValue(c, format);
 			int bigBlindSeat = DetectLimitType(c);
 			// When extraction returns only the prefix followed by the default-formatted zero,
 			// fixed limit falls back to half the first-line value. For example, num2 = 4 gives a
 			// blind of 2.
-			if (text3 == str + StringTable.StringTable.mA9PHmqYTe(4398) && s == ExtractKind.FixedLimit)
+			if (bigBlind == currencySymbol + StringTable.StringTable.mA9PHmqYTe(4398) && kind == ExtractKind.FixedLimit)
 			{
-				text3 = str + (num2 / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+				bigBlind = currencySymbol + (num2 / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
 			}
-			if (text4 == str + StringTable.StringTable.mA9PHmqYTe(4398) && s == ExtractKind.FixedLimit)
+			if (smallBlind == currencySymbol + StringTable.StringTable.mA9PHmqYTe(4398) && kind == ExtractKind.FixedLimit)
 			{
-				text4 = str + (num / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+				smallBlind = currencySymbol + (num / 2.0).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
 			}
 			// A small blind that is still empty is derived from the big blind. For cash games,
 			// 0.25 maps to 0.1 and 0.05 maps to 0.02. Any other value is halved and floored to
-			// cents, so 0.50 gives 0.25 and 0.15 gives 0.07. text3 must already parse as a number
+			// cents, so 0.50 gives 0.25 and 0.15 gives 0.07. bigBlind must already parse as a number
 			// here, or double.Parse throws.
-			if (text4 == str + StringTable.StringTable.mA9PHmqYTe(4398))
+			if (smallBlind == currencySymbol + StringTable.StringTable.mA9PHmqYTe(4398))
 			{
-				double num4 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-				double num5 = ((!flag && (num4 == 0.25 || num4 == 0.05)) ? ((num4 == 0.25) ? 0.1 : 0.02) : (Math.Floor(num4 / 2.0 * 100.0) / 100.0));
-				text4 = str + double.Parse(num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "")).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
+				double num4 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+				double num5 = ((!isTournament && (num4 == 0.25 || num4 == 0.05)) ? ((num4 == 0.25) ? 0.1 : 0.02) : (Math.Floor(num4 / 2.0 * 100.0) / 100.0));
+				smallBlind = currencySymbol + double.Parse(num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "")).ToString(StringTable.StringTable.mA9PHmqYTe(4398));
 				// The tournament form drops the format string and strips the currency prefix, so
 				// chip blinds keep the raw double text.
-				if (flag)
+				if (isTournament)
 				{
-					text4 = str + num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
-					text4 = text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
+					smallBlind = currencySymbol + num5.ToString().Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
+					smallBlind = smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
 				}
 			}
 			int playersCount = DetectGameType2(c);
@@ -102,34 +102,34 @@ namespace HandConversion
 			}
 			double num6 = 0.0;
 			var flag7 = false;
-            var containsObject = new Dictionary<string, string[]>();
+            var cardsByPlayer = new Dictionary<string, string[]>();
 			currentRecordText = c[0];
-			NameValueCollection nameValueCollection = BuildPlayerMap(c);
-			ActiveCount = nameValueCollection.Count;
+			NameValueCollection playerCards = BuildPlayerMap(c);
+			ActiveCount = playerCards.Count;
 			// Every player starts as not shown. Entries are set to true as hole-card or showdown
 			// lines are written, and InsertSummaryEntries later reads these flags.
-			var dictionary2 = nameValueCollection.AllKeys.ToDictionary((string key) => key, (string key) => false);
-			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4422), StringTable.StringTable.mA9PHmqYTe(4450));
-			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4466), StringTable.StringTable.mA9PHmqYTe(4450));
-			text2 = text2.Replace(StringTable.StringTable.mA9PHmqYTe(4480), StringTable.StringTable.mA9PHmqYTe(4450));
+			var shownPlayers = playerCards.AllKeys.ToDictionary((string key) => key, (string key) => false);
+			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4422), StringTable.StringTable.mA9PHmqYTe(4450));
+			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4466), StringTable.StringTable.mA9PHmqYTe(4450));
+			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4480), StringTable.StringTable.mA9PHmqYTe(4450));
 			// The header line moves up to c[2] and c[3] is emptied. Both are overwritten again at
 			// lines 217 and 218 once the new header and table line are built.
 			c[2] = c[3];
 			c[3] = "";
-			string pattern = StringTable.StringTable.mA9PHmqYTe(4500) + (flag ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4612) + (flag ? StringTable.StringTable.mA9PHmqYTe(4670) : "");
-			string pattern2 = StringTable.StringTable.mA9PHmqYTe(4500) + (flag ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4758);
+			string pattern = StringTable.StringTable.mA9PHmqYTe(4500) + (isTournament ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4612) + (isTournament ? StringTable.StringTable.mA9PHmqYTe(4670) : "");
+			string pattern2 = StringTable.StringTable.mA9PHmqYTe(4500) + (isTournament ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4758);
 			// The fuller pattern is tried first. The shorter pattern2 is used only as a fallback.
 			// If both fail, every group value below is an empty string.
-			Match match2 = Regex.Match(text2, pattern, RegexOptions.IgnoreCase);
+			Match match2 = Regex.Match(headerLine, pattern, RegexOptions.IgnoreCase);
 			if (!match2.Success)
 			{
-				match2 = Regex.Match(text2, pattern2, RegexOptions.IgnoreCase);
+				match2 = Regex.Match(headerLine, pattern2, RegexOptions.IgnoreCase);
 			}
 			string text5 = match2.Groups[StringTable.StringTable.mA9PHmqYTe(4806)].Value;
-			string text6 = (flag ? match2.Groups[StringTable.StringTable.mA9PHmqYTe(4830)].Value : string.Empty);
+			string text6 = (isTournament ? match2.Groups[StringTable.StringTable.mA9PHmqYTe(4830)].Value : string.Empty);
 			string text7 = string.Empty;
 			string text8 = string.Empty;
-			if (flag)
+			if (isTournament)
 			{
 				if (match2.Groups[StringTable.StringTable.mA9PHmqYTe(4866)] != null && !string.IsNullOrEmpty(match2.Groups[StringTable.StringTable.mA9PHmqYTe(4866)].Value))
 				{
@@ -157,7 +157,7 @@ namespace HandConversion
 				int num8 = playerSeatOccurrences[text9];
 				string a = (num8 > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((num8 != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
 				string text10 = (ActiveCount > 6 ? StringTable.StringTable.mA9PHmqYTe(4940) : ((ActiveCount != 2) ? StringTable.StringTable.mA9PHmqYTe(4928) : StringTable.StringTable.mA9PHmqYTe(4934)));
-				if (!flag && !a.Equals(text10))
+				if (!isTournament && !a.Equals(text10))
 				{
 					text9 = StringTable.StringTable.mA9PHmqYTe(4946) + text10 + text9.Replace(StringTable.StringTable.mA9PHmqYTe(4946), "");
 				}
@@ -169,7 +169,7 @@ namespace HandConversion
 			currentDetail = text5;
 			// The date is the second piece after splitting on the separator. If the header lacks
 			// that separator, indexing [1] throws, and DateTime.Parse uses the current culture.
-			DateTime dt = DateTime.Parse(text2.Split(new string[]
+			DateTime dt = DateTime.Parse(headerLine.Split(new string[]
 			{
 				StringTable.StringTable.mA9PHmqYTe(4952)
 			}, StringSplitOptions.None)[1].Trim());
@@ -182,25 +182,25 @@ namespace HandConversion
 			string text11 = string.Empty;
 			// Only the four known ExtractKind values produce a game label. Any other kind leaves
 			// text11 empty in the header.
-			if (s == ExtractKind.FixedLimit)
+			if (kind == ExtractKind.FixedLimit)
 			{
 				text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(4962);
 			}
 			else
 			{
-				if (s == ExtractKind.NoLimit)
+				if (kind == ExtractKind.NoLimit)
 				{
 					text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(4990);
 				}
 				else
 				{
-					if (s == ExtractKind.PotLimit)
+					if (kind == ExtractKind.PotLimit)
 					{
 						text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5012);
 					}
 					else
 					{
-						if (s == ExtractKind.Mixed)
+						if (kind == ExtractKind.Mixed)
 						{
 							text11 = heroNameExt + StringTable.StringTable.mA9PHmqYTe(5036);
 						}
@@ -224,19 +224,19 @@ namespace HandConversion
 			else
 			{
 				string text13 = "";
-				if (s == ExtractKind.FixedLimit)
+				if (kind == ExtractKind.FixedLimit)
 				{
 					// In fixed limit the second stake shown is twice the big blind. For example, a
 					// big blind of 2 gives stakes of 2 and 4.
-					double num9 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) * 2.0;
+					double num9 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) * 2.0;
 					string str2 = StringTable.StringTable.mA9PHmqYTe(4212) + string.Format(StringTable.StringTable.mA9PHmqYTe(5106), num9);
-					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text3 + StringTable.StringTable.mA9PHmqYTe(5134) + str2 + StringTable.StringTable.mA9PHmqYTe(4416);
+					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + bigBlind + StringTable.StringTable.mA9PHmqYTe(5134) + str2 + StringTable.StringTable.mA9PHmqYTe(4416);
 				}
 				else
 				{
-					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + text4 + StringTable.StringTable.mA9PHmqYTe(5134) + text3 + StringTable.StringTable.mA9PHmqYTe(4416);
+					text13 = StringTable.StringTable.mA9PHmqYTe(5126) + smallBlind + StringTable.StringTable.mA9PHmqYTe(5134) + bigBlind + StringTable.StringTable.mA9PHmqYTe(4416);
 				}
-				if (flag)
+				if (isTournament)
 				{
 					// For tournaments, a captured stake text replaces the blind pair entirely.
 					if (!string.IsNullOrEmpty(text8))
@@ -246,10 +246,10 @@ namespace HandConversion
 				}
 				// The final-table tag is added only when the record had the inline marker and the
 				// caller flagged a final table.
-				string text14 = StringTable.StringTable.mA9PHmqYTe(5140) + ((flag3 & isFinalTable) ? StringTable.StringTable.mA9PHmqYTe(5164) : "") + StringTable.StringTable.mA9PHmqYTe(5178) + text5 + StringTable.StringTable.mA9PHmqYTe(5194) + (flag ? (StringTable.StringTable.mA9PHmqYTe(5202) + text6 + StringTable.StringTable.mA9PHmqYTe(5228)) : "") + ((text != null) ? (text + StringTable.StringTable.mA9PHmqYTe(2412)) : (flag ? StringTable.StringTable.mA9PHmqYTe(5236) : "")) + text11 + (flag ? (StringTable.StringTable.mA9PHmqYTe(5252) + text7) : "") + text13 + string.Format(StringTable.StringTable.mA9PHmqYTe(5274), dt);
+				string text14 = StringTable.StringTable.mA9PHmqYTe(5140) + ((flag3 & loadZoneAsZoom) ? StringTable.StringTable.mA9PHmqYTe(5164) : "") + StringTable.StringTable.mA9PHmqYTe(5178) + text5 + StringTable.StringTable.mA9PHmqYTe(5194) + (isTournament ? (StringTable.StringTable.mA9PHmqYTe(5202) + text6 + StringTable.StringTable.mA9PHmqYTe(5228)) : "") + ((text != null) ? (text + StringTable.StringTable.mA9PHmqYTe(2412)) : (isTournament ? StringTable.StringTable.mA9PHmqYTe(5236) : "")) + text11 + (isTournament ? (StringTable.StringTable.mA9PHmqYTe(5252) + text7) : "") + text13 + string.Format(StringTable.StringTable.mA9PHmqYTe(5274), dt);
 				// For tournaments, the table name combines the tournament id with the table id,
 				// with the bucket prefix removed.
-				string tableName = flag ? (text6 + StringTable.StringTable.mA9PHmqYTe(2412) + text9).Replace(StringTable.StringTable.mA9PHmqYTe(4946), string.Empty) : text9;
+				string tableName = isTournament ? (text6 + StringTable.StringTable.mA9PHmqYTe(2412) + text9).Replace(StringTable.StringTable.mA9PHmqYTe(4946), string.Empty) : text9;
 				string value = string.Format(StringTable.StringTable.mA9PHmqYTe(5328), tableName, num3);
 				c[2] = text14;
 				c[3] = value;
@@ -277,8 +277,8 @@ namespace HandConversion
 				bool flag25 = false;
 				bool flag26 = false;
 				bool? flag27 = null;
-				string text16 = "";
-				string firstDealtCardsString = "";
+				string heroLabel = "";
+				string currentSection = "";
                 bool seatTotalFound = false;
                 double num10 = 0.0;
                 string text15 = null;
@@ -306,33 +306,33 @@ namespace HandConversion
 						c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(5542), "");
 						currentRecordText = c[j];
 						currentLineNumber = j;
-						// firstDealtCardsString tracks the most recent section marker seen. Later
+						// currentSection tracks the most recent section marker seen. Later
 						// steps branch on which section the current line belongs to. The marker at
 						// line 292 stores a fixed value instead of the line itself.
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5564)))
 						{
-							firstDealtCardsString = c[j];
+							currentSection = c[j];
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5604)))
 						{
-							firstDealtCardsString = c[j];
+							currentSection = c[j];
 							flag7 = true;
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5632)))
 						{
-							firstDealtCardsString = c[j];
+							currentSection = c[j];
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5660)))
 						{
-							firstDealtCardsString = c[j];
+							currentSection = c[j];
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690)))
 						{
-							firstDealtCardsString = StringTable.StringTable.mA9PHmqYTe(5710);
+							currentSection = StringTable.StringTable.mA9PHmqYTe(5710);
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5072)))
 						{
-							firstDealtCardsString = c[j];
+							currentSection = c[j];
 						}
 						string value2 = StringTable.StringTable.mA9PHmqYTe(5748);
 						string value3 = StringTable.StringTable.mA9PHmqYTe(5770);
@@ -356,48 +356,48 @@ namespace HandConversion
 						string value21 = StringTable.StringTable.mA9PHmqYTe(6258);
 						string value22 = StringTable.StringTable.mA9PHmqYTe(6284);
 						c[j] = c[j].Replace(value22, StringTable.StringTable.mA9PHmqYTe(6326));
-						// text16 records which original seat label is the hero's. The last label
+						// heroLabel records which original seat label is the hero's. The last label
 						// matched in the hand wins. That label is then used to rename the hero
-						// wherever a parsed name equals text16.
+						// wherever a parsed name equals heroLabel.
 						if (c[j].Contains(value2) || c[j].Contains(value8))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6370);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6370);
 						}
 						if (c[j].Contains(value3) || c[j].Contains(value9))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6380);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6380);
 						}
 						if (c[j].Contains(value4) || c[j].Contains(value10))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6400);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6400);
 						}
 						if (c[j].Contains(value5) || c[j].Contains(value11))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6420);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6420);
 						}
 						if (c[j].Contains(value6) || c[j].Contains(value12))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6442);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6442);
 						}
 						if (c[j].Contains(value7) || c[j].Contains(value13))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6468);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6468);
 						}
 						if (c[j].Contains(value14) || c[j].Contains(value18))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6484);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6484);
 						}
 						if (c[j].Contains(value15) || c[j].Contains(value19))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6504);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6504);
 						}
 						if (c[j].Contains(value16) || c[j].Contains(value20))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6524);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6524);
 						}
 						if (c[j].Contains(value17) || c[j].Contains(value21))
 						{
-							text16 = StringTable.StringTable.mA9PHmqYTe(6544);
+							heroLabel = StringTable.StringTable.mA9PHmqYTe(6544);
 						}
 						string value23 = StringTable.StringTable.mA9PHmqYTe(6564);
 						string value24 = StringTable.StringTable.mA9PHmqYTe(6616);
@@ -418,16 +418,16 @@ namespace HandConversion
 						// These two hero labels set flag26 and flag24. These flags choose whether
 						// the blind-posting lines are attributed to the hero or to a generic
 						// poster.
-						if (text16 == StringTable.StringTable.mA9PHmqYTe(6420))
+						if (heroLabel == StringTable.StringTable.mA9PHmqYTe(6420))
 						{
 							flag26 = true;
 						}
-						if (text16 == StringTable.StringTable.mA9PHmqYTe(6442))
+						if (heroLabel == StringTable.StringTable.mA9PHmqYTe(6442))
 						{
 							flag24 = true;
 						}
 						// Every known hero label is replaced with the configured hero name. This
-						// must run after text16 is set above, because the labels are no longer
+						// must run after heroLabel is set above, because the labels are no longer
 						// present afterwards.
 						c[j] = c[j].Replace(value2, current.heroName);
 						c[j] = c[j].Replace(value3, current.heroName);
@@ -482,22 +482,22 @@ namespace HandConversion
 							// The amount is the small blind plus the big blind. For example, 0.25
 							// + 0.50 gives 0.75. The tournament form writes the sum unformatted and
 							// without the currency prefix.
-							c[j] = text18 + StringTable.StringTable.mA9PHmqYTe(7334) + (double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) + double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
-							if (flag)
+							c[j] = text18 + StringTable.StringTable.mA9PHmqYTe(7334) + (double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) + double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
+							if (isTournament)
 							{
 								c[j] = string.Concat(new object[]
 								{
 									text18,
 									StringTable.StringTable.mA9PHmqYTe(7334),
-									double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) +
-									double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))
+									double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")) +
+									double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""))
 								});
 								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
 							}
 						}
 						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(7406)))
 						{
-							Match match3 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7430) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
+							Match match3 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7430) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
 							c[j] = match3.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value + StringTable.StringTable.mA9PHmqYTe(7558) + match3.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim();
 						}
 						Match match4 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(7612), RegexOptions.IgnoreCase);
@@ -539,24 +539,24 @@ namespace HandConversion
 							{
 								if (flag24)
 								{
-									c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+									c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + smallBlind;
 								}
 								else
 								{
-									c[j] = StringTable.StringTable.mA9PHmqYTe(8264) + text4;
+									c[j] = StringTable.StringTable.mA9PHmqYTe(8264) + smallBlind;
 								}
 							}
 							else
 							{
 								if (flag5)
 								{
-									c[j] = StringTable.StringTable.mA9PHmqYTe(8330) + text4;
+									c[j] = StringTable.StringTable.mA9PHmqYTe(8330) + smallBlind;
 								}
 								else
 								{
 									if (flag6)
 									{
-										c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+										c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8220) + smallBlind;
 									}
 								}
 							}
@@ -565,11 +565,11 @@ namespace HandConversion
 						{
 							if (flag26)
 							{
-								c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
+								c[j] = current.heroName + StringTable.StringTable.mA9PHmqYTe(8420) + bigBlind;
 							}
 							else
 							{
-								c[j] = StringTable.StringTable.mA9PHmqYTe(8460) + text3;
+								c[j] = StringTable.StringTable.mA9PHmqYTe(8460) + bigBlind;
 							}
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8518)))
@@ -579,7 +579,7 @@ namespace HandConversion
 							// blanked.
 							if (c[j].Contains(current.heroName))
 							{
-								c[j] = StringTable.StringTable.mA9PHmqYTe(8562) + current.heroName + StringTable.StringTable.mA9PHmqYTe(2412) + nameValueCollection[current.heroName];
+								c[j] = StringTable.StringTable.mA9PHmqYTe(8562) + current.heroName + StringTable.StringTable.mA9PHmqYTe(2412) + playerCards[current.heroName];
 							}
 							else
 							{
@@ -594,7 +594,7 @@ namespace HandConversion
 							// Anything else is written as a small-blind post. flag27 becomes true
 							// only if the first such post was a small blind, and any later
 							// big-blind post resets it to false.
-							double num12 = double.Parse(flag ? c[j].Trim().Split(new char[]
+							double num12 = double.Parse(isTournament ? c[j].Trim().Split(new char[]
 							{
 								' '
 							}).Last() : c[j].Split(new char[]
@@ -605,14 +605,14 @@ namespace HandConversion
 							{
 								':'
 							})[0].Trim();
-							if (num12 > double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim()))
+							if (num12 > double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "").Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "").Trim()))
 							{
-								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8420) + text3;
+								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8420) + bigBlind;
 								flag27 = new bool?(false);
 							}
 							else
 							{
-								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8220) + text4;
+								c[j] = text20 + StringTable.StringTable.mA9PHmqYTe(8220) + smallBlind;
 								if (flag27 == null)
 								{
 									flag27 = new bool?(true);
@@ -630,9 +630,9 @@ namespace HandConversion
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8790)))
 						{
-							string digitPattern = StringTable.StringTable.mA9PHmqYTe(8840) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488);
+							string digitPattern = StringTable.StringTable.mA9PHmqYTe(8840) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488);
 							Match match6 = Regex.Match(c[j], digitPattern, RegexOptions.IgnoreCase);
-							string amount = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + match6.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
+							string amount = (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + match6.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
 							text15 = c[j].Split(new char[]
 							{
 								':'
@@ -652,20 +652,20 @@ namespace HandConversion
 							// in the map. The neighbour is the next key when this player is first,
 							// or when the player is not found, since num13 stays 0. Otherwise it
 							// is the previous key.
-							c[j] = this.ExtractPriceLine(c, j, firstDealtCardsString, str3, heroNameBox.Text, s, o, double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(str3), flag24, flag26, flag5, out flag70);
+							c[j] = this.ExtractPriceLine(c, j, currentSection, str3, heroNameBox.Text, kind, format, double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(str3), flag24, flag26, flag5, out flag70);
 							if (flag70)
 							{
 								int num13 = 0;
-								for (int k = 0; k < nameValueCollection.Count; k++)
+								for (int k = 0; k < playerCards.Count; k++)
 								{
-									if (nameValueCollection.Keys[k].Equals(str3))
+									if (playerCards.Keys[k].Equals(str3))
 									{
 										num13 = k;
 										break;
 									}
 								}
 								bool flag74 = num13 != 0;
-								string textToEqualizeFirstAction = nameValueCollection.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
+								string textToEqualizeFirstAction = playerCards.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
 								bool flag75 = false;
 								// Only lines after the section marker from line 662 are compared.
 								// The line is inserted after the neighbour when num13 != 0, and
@@ -705,8 +705,8 @@ namespace HandConversion
 						}
 						// Showdown lines are rewritten only after the section line has been
 						// inserted once (flag25). Each name is mapped back to the hero when it
-						// equals text16.
-						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) & flag25 && c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690)))
+						// equals heroLabel.
+						if (currentSection == StringTable.StringTable.mA9PHmqYTe(5710) & flag25 && c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5690)))
 						{
 							if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9032)))
 							{
@@ -714,7 +714,7 @@ namespace HandConversion
 								{
 									':'
 								})[0].Trim();
-								if (text22 == text16)
+								if (text22 == heroLabel)
 								{
 									text22 = current.heroName;
 								}
@@ -740,16 +740,16 @@ namespace HandConversion
 								}
 								catch (Exception)
 								{
-									array = nameValueCollection[text22].Replace(StringTable.StringTable.mA9PHmqYTe(9054), "").Replace(StringTable.StringTable.mA9PHmqYTe(9060), "").Split(new char[]
+									array = playerCards[text22].Replace(StringTable.StringTable.mA9PHmqYTe(9054), "").Replace(StringTable.StringTable.mA9PHmqYTe(9060), "").Split(new char[]
 									{
 										' '
 									});
 								}
 								// Only the first card list seen per player is kept. Later sections
 								// reuse it at lines 995 and 1067.
-								if (!containsObject.ContainsKey(text22))
+								if (!cardsByPlayer.ContainsKey(text22))
 								{
-									containsObject.Add(text22, array);
+									cardsByPlayer.Add(text22, array);
 								}
 								// Each card token is reduced to its first character before
 								// BuildFormulaText is called. An empty token would throw here.
@@ -758,8 +758,8 @@ namespace HandConversion
 									array[m] = array[m][0].ToString();
 								}
 								string text24 = this.BuildFormulaText(text23, array);
-								c[j] = text22 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text22] + StringTable.StringTable.mA9PHmqYTe(2412) + text24;
-								dictionary2[text22] = true;
+								c[j] = text22 + StringTable.StringTable.mA9PHmqYTe(9066) + playerCards[text22] + StringTable.StringTable.mA9PHmqYTe(2412) + text24;
+								shownPlayers[text22] = true;
 							}
 							else
 							{
@@ -767,7 +767,7 @@ namespace HandConversion
 								{
 									':'
 								})[0].Trim();
-								if (text25 == text16)
+								if (text25 == heroLabel)
 								{
 									text25 = current.heroName;
 								}
@@ -785,23 +785,23 @@ namespace HandConversion
 								{
 									' '
 								});
-								if (!containsObject.ContainsKey(text25))
+								if (!cardsByPlayer.ContainsKey(text25))
 								{
-									containsObject.Add(text25, array2);
+									cardsByPlayer.Add(text25, array2);
 								}
 								for (int n = 0; n <= array2.Length - 1; n++)
 								{
 									array2[n] = array2[n][0].ToString();
 								}
 								string text27 = this.BuildFormulaText(text26, array2);
-								c[j] = text25 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text25] + StringTable.StringTable.mA9PHmqYTe(2412) + text27;
-								dictionary2[text25] = true;
+								c[j] = text25 + StringTable.StringTable.mA9PHmqYTe(9066) + playerCards[text25] + StringTable.StringTable.mA9PHmqYTe(2412) + text27;
+								shownPlayers[text25] = true;
 							}
 						}
 						// The section line is inserted at j once, by shifting every line from j to
 						// c.Length - 2 down by one. The array length does not change. flag25 stops
 						// this from happening again.
-						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710) && !flag25)
+						if (currentSection == StringTable.StringTable.mA9PHmqYTe(5710) && !flag25)
 						{
 							string text28 = "";
 							int num14 = j;
@@ -810,7 +810,7 @@ namespace HandConversion
 								if (num14 == j)
 								{
 									text28 = c[num14];
-									c[num14] = firstDealtCardsString;
+									c[num14] = currentSection;
 								}
 								else
 								{
@@ -824,7 +824,7 @@ namespace HandConversion
 						}
 						if (ContainsText(c[j], StringTable.StringTable.mA9PHmqYTe(9086)))
 						{
-							Match match7 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9116) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
+							Match match7 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9116) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
 							double num15 = double.Parse(match7.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
 							// num6 collects every amount on these lines so that line 842 can
 							// compute the remainder of the pot total.
@@ -836,24 +836,24 @@ namespace HandConversion
 							{
 								text30 = StringTable.StringTable.mA9PHmqYTe(9228);
 							}
-							bool flag92 = this.IsSingleSeatSection(c, nameValueCollection, x);
+							bool flag92 = this.IsSingleSeatSection(c, playerCards, heroName);
 							// In pot limit with a single seat, the difference between the big and
 							// small blind is taken out of the amount and inserted as its own
 							// posting line just before. j is then incremented to skip the inserted
 							// line. For example, 0.50 and 0.25 give a separate 0.25 line.
 							if (current.pst == PokerSystemType.PotLimit && flag92)
 							{
-								double num16 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-								num16 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								double num16 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								num16 -= double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 								num15 -= num16;
 								List<string> list2 = new List<string>(c);
 								list2.Insert(j, string.Concat(new object[]
 								{
 									StringTable.StringTable.mA9PHmqYTe(8906),
-									flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212),
+									isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212),
 									num16,
 									StringTable.StringTable.mA9PHmqYTe(8938),
-									flag26 ? x : StringTable.StringTable.mA9PHmqYTe(6420)
+									flag26 ? heroName : StringTable.StringTable.mA9PHmqYTe(6420)
 								}));
 								c = list2.ToArray();
 								j++;
@@ -868,12 +868,12 @@ namespace HandConversion
 								seatTotalFound = TryGetSeatTotal(c, out text31, out num17);
 								if (seatTotalFound)
 								{
-									double num18 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-									num18 -= double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									double num18 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									num18 -= double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 									num15 -= num18;
 								}
 							}
-							string str4 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num15.ToString();
+							string str4 = (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num15.ToString();
 							c[j] = text29 + StringTable.StringTable.mA9PHmqYTe(9242) + str4 + StringTable.StringTable.mA9PHmqYTe(9268) + text30 + StringTable.StringTable.mA9PHmqYTe(9284);
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9294)))
@@ -886,14 +886,14 @@ namespace HandConversion
 							// before the blind adjustment below. For cash games it is shown after
 							// the total.
 							string text32 = (num10 - num6).ToString(StringTable.StringTable.mA9PHmqYTe(7392));
-							if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x) || seatTotalFound)
+							if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, playerCards, heroName) || seatTotalFound)
 							{
-								double num20 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-								double num21 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								double num20 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+								double num21 = double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 								num10 -= num20 - num21;
 							}
-							string str5 = (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num10.ToString();
-							if (flag)
+							string str5 = (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num10.ToString();
+							if (isTournament)
 							{
 								c[j] = StringTable.StringTable.mA9PHmqYTe(9318) + str5 + StringTable.StringTable.mA9PHmqYTe(9342);
 							}
@@ -910,15 +910,15 @@ namespace HandConversion
 							})[0].Trim();
 							if (enableHoleCards)
 							{
-								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9066) + nameValueCollection[text33];
+								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9066) + playerCards[text33];
 							}
 							else
 							{
 								c[j] = text33 + StringTable.StringTable.mA9PHmqYTe(9418);
 							}
-							dictionary2[text33] = true;
+							shownPlayers[text33] = true;
 						}
-						if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072) && c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(4144)))
+						if (currentSection == StringTable.StringTable.mA9PHmqYTe(5072) && c[j].StartsWith(StringTable.StringTable.mA9PHmqYTe(4144)))
 						{
 							// Inline amounts are summed only when heroNameExt equals the marker. A
 							// null heroNameExt skips this step.
@@ -926,14 +926,14 @@ namespace HandConversion
 							{
 								c[j] = this.SumInlineAmounts(c[j]);
 							}
-							Match match8 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9548), RegexOptions.IgnoreCase);
-							Match match9 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9614), RegexOptions.IgnoreCase);
+							Match match8 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9548), RegexOptions.IgnoreCase);
+							Match match9 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9460) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(9614), RegexOptions.IgnoreCase);
 							if (match9.Success)
 							{
 								int seat = int.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
 								string text34 = match9.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim().Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
-								string str6 = nameValueCollection[text34];
-								if (text34.Equals(text16))
+								string str6 = playerCards[text34];
+								if (text34.Equals(heroLabel))
 								{
 									text34 = current.heroName;
 								}
@@ -961,13 +961,13 @@ namespace HandConversion
 									text35 = StringTable.StringTable.mA9PHmqYTe(9936);
 								}
 								double num22 = double.Parse(match9.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-								if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x))
+								if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, playerCards, heroName))
 								{
-									double num23 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-									double num24 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									double num23 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+									double num24 = double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 									num22 -= num23 - num24;
 								}
-								string str7 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num22 + StringTable.StringTable.mA9PHmqYTe(4416);
+								string str7 = StringTable.StringTable.mA9PHmqYTe(4410) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num22 + StringTable.StringTable.mA9PHmqYTe(4416);
 								if (enableHoleCards)
 								{
 									// A player missing from the map (null str6) gets the no-cards
@@ -992,7 +992,7 @@ namespace HandConversion
 											{
 												':'
 											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
-											if (text36 == text16)
+											if (text36 == heroLabel)
 											{
 												text36 = current.heroName;
 											}
@@ -1023,24 +1023,24 @@ namespace HandConversion
 											{
 												'['
 											})[0].Trim();
-											string[] array3 = containsObject.ContainsKey(text36) ? containsObject[text36] : new string[]
+											string[] array3 = cardsByPlayer.ContainsKey(text36) ? cardsByPlayer[text36] : new string[]
 											{
 												string.Empty
 											};
-											string text39 = nameValueCollection[text36];
+											string text39 = playerCards[text36];
 											for (int num26 = 0; num26 <= array3.Length - 1; num26++)
 											{
 												array3[num26] = array3[num26].Length > 0 ? array3[num26][0].ToString() : string.Empty;
 											}
 											string text40 = this.BuildFormulaText(text38, array3).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num27 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-											if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x))
+											if (current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, playerCards, heroName))
 											{
-												double num28 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-												double num29 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num28 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num29 = double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												num27 -= num28 - num29;
 											}
-											string str8 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num27 + StringTable.StringTable.mA9PHmqYTe(4416);
+											string str8 = StringTable.StringTable.mA9PHmqYTe(4410) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num27 + StringTable.StringTable.mA9PHmqYTe(4416);
 											if (this.HasFollowingLine(c, text36) || enableHoleCards)
 											{
 												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num25.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text36 + text37 + StringTable.StringTable.mA9PHmqYTe(9960) + text39 + StringTable.StringTable.mA9PHmqYTe(9978) + str8 + StringTable.StringTable.mA9PHmqYTe(10038) + text40.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
@@ -1057,7 +1057,7 @@ namespace HandConversion
 											{
 												':'
 											})[0].Replace(StringTable.StringTable.mA9PHmqYTe(6848), ""));
-											if (text41 == text16)
+											if (text41 == heroLabel)
 											{
 												text41 = current.heroName;
 											}
@@ -1088,24 +1088,24 @@ namespace HandConversion
 											{
 												'['
 											})[0].Trim();
-											string[] array4 = containsObject.ContainsKey(text41) ? containsObject[text41] : new string[]
+											string[] array4 = cardsByPlayer.ContainsKey(text41) ? cardsByPlayer[text41] : new string[]
 											{
 												string.Empty
 											};
-											string text44 = nameValueCollection[text41];
+											string text44 = playerCards[text41];
 											for (int num31 = 0; num31 <= array4.Length - 1; num31++)
 											{
 												array4[num31] = array4[num31].Length > 0 ? array4[num31][0].ToString() : string.Empty;
 											}
 											string text45 = this.BuildFormulaText(text43, array4).Replace(StringTable.StringTable.mA9PHmqYTe(10054), StringTable.StringTable.mA9PHmqYTe(10066));
 											double num32 = double.Parse(match8.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-											if ((current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, nameValueCollection, x)) || seatTotalFound)
+											if ((current.pst == PokerSystemType.PotLimit && this.IsSingleSeatSection(c, playerCards, heroName)) || seatTotalFound)
 											{
-												double num33 = double.Parse(text3.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
-												double num34 = double.Parse(text4.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num33 = double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
+												double num34 = double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), ""));
 												num32 -= num33 - num34;
 											}
-											string str9 = StringTable.StringTable.mA9PHmqYTe(4410) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num32 + StringTable.StringTable.mA9PHmqYTe(4416);
+											string str9 = StringTable.StringTable.mA9PHmqYTe(4410) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + num32 + StringTable.StringTable.mA9PHmqYTe(4416);
 											if (this.HasFollowingLine(c, text41) || enableHoleCards)
 											{
 												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num30.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text41 + text42 + StringTable.StringTable.mA9PHmqYTe(9960) + text44 + StringTable.StringTable.mA9PHmqYTe(9978) + str9 + StringTable.StringTable.mA9PHmqYTe(10038) + text45.Replace(StringTable.StringTable.mA9PHmqYTe(4410), "").Replace(StringTable.StringTable.mA9PHmqYTe(4416), "");
@@ -1121,10 +1121,10 @@ namespace HandConversion
 										// The pattern's ending depends on whether the line
 										// contains the marker tested here, so both line shapes can
 										// be parsed.
-										Match match10 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(10080) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(10168) + (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9054)) ? StringTable.StringTable.mA9PHmqYTe(4360) : StringTable.StringTable.mA9PHmqYTe(10234)));
+										Match match10 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(10080) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(10168) + (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(9054)) ? StringTable.StringTable.mA9PHmqYTe(4360) : StringTable.StringTable.mA9PHmqYTe(10234)));
 										string text46 = match10.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 										int num35 = int.Parse(match10.Groups[StringTable.StringTable.mA9PHmqYTe(3902)].Value);
-										if (text46 == text16)
+										if (text46 == heroLabel)
 										{
 											text46 = current.heroName;
 										}
@@ -1149,7 +1149,7 @@ namespace HandConversion
 											text47 = StringTable.StringTable.mA9PHmqYTe(9936);
 										}
 										string str10 = StringTable.StringTable.mA9PHmqYTe(10240) + match10.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim() + StringTable.StringTable.mA9PHmqYTe(4416);
-										if (flag)
+										if (isTournament)
 										{
 											str10 = str10.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "");
 										}
@@ -1158,9 +1158,9 @@ namespace HandConversion
 										// the second name tested here is treated the same way.
 										if (text46.Equals(StringTable.StringTable.mA9PHmqYTe(6420)) || (flag26 && text46.Equals(StringTable.StringTable.mA9PHmqYTe(10248))))
 										{
-											if (this.IsSingleSeatSection(c, nameValueCollection, x))
+											if (this.IsSingleSeatSection(c, playerCards, heroName))
 											{
-												str10 = text4;
+												str10 = smallBlind;
 											}
 										}
 										c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num35.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text46 + text47 + StringTable.StringTable.mA9PHmqYTe(10000) + str10;
@@ -1181,7 +1181,7 @@ namespace HandConversion
 										{
 											StringTable.StringTable.mA9PHmqYTe(10280)
 										}, StringSplitOptions.None)[0].Trim();
-										if (text48 == text16)
+										if (text48 == heroLabel)
 										{
 											text48 = current.heroName;
 										}
@@ -1207,7 +1207,7 @@ namespace HandConversion
 										}
 										if (enableHoleCards || this.HasFollowingLine(c, text48))
 										{
-											c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num36.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text48 + text49 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text48];
+											c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num36.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text48 + text49 + StringTable.StringTable.mA9PHmqYTe(9960) + playerCards[text48];
 										}
 										else
 										{
@@ -1235,7 +1235,7 @@ namespace HandConversion
 													StringTable.StringTable.mA9PHmqYTe(10364),
 													StringTable.StringTable.mA9PHmqYTe(10380)
 												}, StringSplitOptions.None)[0].Trim();
-												if (text50 == text16)
+												if (text50 == heroLabel)
 												{
 													text50 = current.heroName;
 												}
@@ -1276,7 +1276,7 @@ namespace HandConversion
 												{
 													' '
 												});
-												string text53 = nameValueCollection[text50];
+												string text53 = playerCards[text50];
 												for (int num38 = 0; num38 <= array5.Length - 1; num38++)
 												{
 													array5[num38] = array5[num38][0].ToString();
@@ -1317,7 +1317,7 @@ namespace HandConversion
 													StringTable.StringTable.mA9PHmqYTe(10364),
 													StringTable.StringTable.mA9PHmqYTe(10430)
 												}, StringSplitOptions.None)[0].Trim();
-												if (text55 == text16)
+												if (text55 == heroLabel)
 												{
 													text55 = current.heroName;
 												}
@@ -1361,7 +1361,7 @@ namespace HandConversion
 												{
 													' '
 												});
-												string text58 = nameValueCollection[text55];
+												string text58 = playerCards[text55];
 												for (int num40 = 0; num40 <= array6.Length - 1; num40++)
 												{
 													array6[num40] = array6[num40][0].ToString();
@@ -1402,7 +1402,7 @@ namespace HandConversion
 											{
 												StringTable.StringTable.mA9PHmqYTe(10442)
 											}, StringSplitOptions.None)[0].Trim().Replace(StringTable.StringTable.mA9PHmqYTe(10462), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9706), string.Empty).Replace(StringTable.StringTable.mA9PHmqYTe(9716), string.Empty);
-											if (text60 == text16)
+											if (text60 == heroLabel)
 											{
 												text60 = current.heroName;
 											}
@@ -1431,13 +1431,13 @@ namespace HandConversion
 											// written for that player.
 											if (num10 == 0.0 && text60 == text15)
 											{
-												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(10498) + (flag ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + StringTable.StringTable.mA9PHmqYTe(10524);
+												c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(10498) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + StringTable.StringTable.mA9PHmqYTe(10524);
 											}
 											else
 											{
 												if (enableHoleCards || this.HasFollowingLine(c, text60))
 												{
-													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(9960) + nameValueCollection[text60];
+													c[j] = StringTable.StringTable.mA9PHmqYTe(6848) + num41.ToString() + StringTable.StringTable.mA9PHmqYTe(5194) + text60 + text61 + StringTable.StringTable.mA9PHmqYTe(9960) + playerCards[text60];
 												}
 												else
 												{
@@ -1454,13 +1454,13 @@ namespace HandConversion
 						// which section marker is current.
 						if (enableHoleCards)
 						{
-							if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5710))
+							if (currentSection == StringTable.StringTable.mA9PHmqYTe(5710))
 							{
 								c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10532), StringTable.StringTable.mA9PHmqYTe(10546));
 							}
 							else
 							{
-								if (firstDealtCardsString == StringTable.StringTable.mA9PHmqYTe(5072))
+								if (currentSection == StringTable.StringTable.mA9PHmqYTe(5072))
 								{
 									c[j] = c[j].Replace(StringTable.StringTable.mA9PHmqYTe(10304), StringTable.StringTable.mA9PHmqYTe(10560));
 								}
@@ -1481,7 +1481,7 @@ namespace HandConversion
 				{
 					// Summary entries are added before the reordering below, so the reordering can
 					// move them too.
-					InsertSummaryEntries(list3, dictionary2, nameValueCollection);
+					InsertSummaryEntries(list3, shownPlayers, playerCards);
 				}
 				// Each pass moves the last line matching the tested marker that appears before the
 				// section marker. It is placed just before the first matching line after that
