@@ -22,42 +22,42 @@ namespace HandConversion
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportHands(string[] lines, GameFormat format, ExtractKind kind, bool rewriteOption, string sourceName, bool rewriteFlag, int splitOption)
+        private void ExportHands(string[] lines, GameFormat format, ExtractKind kind, bool loadZoneAsZoom, string sourceName, bool moveFolder, int timeOffset)
         {    
-            string str = $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now:yyyyMMddHHmmss}";
-            string text = "";
+            string stamp = $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now:yyyyMMddHHmmss}";
+            string category = "";
             // Kinds other than these four leave the label empty, so the file name has no category
             // part.
             if (kind == ExtractKind.KASH)
             {
-                text = "Cash";
+                category = "Cash";
             }
             else if (kind == ExtractKind.TOURNEY)
             {
-                text = "Tourney";
+                category = "Tourney";
             }
             else if (kind == ExtractKind.BOTH || kind == ExtractKind.ALL)
             {
-                text = "Cash and Tourney";
+                category = "Cash and Tourney";
             }
           
-            Dictionary<string, int> dictionary = new Dictionary<string, int>();
-            string fileName = this.outputBox.Text + "isReplayer/" + text +"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt";
+            Dictionary<string, int> playerSeatOccurrences = new Dictionary<string, int>();
+            string fileName = this.outputBox.Text + "isReplayer/" + category +"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + stamp + ".txt";
             Directory.CreateDirectory(Path.GetDirectoryName(fileName));
             StreamWriter streamWriter = new StreamWriter(fileName);
 
-            List<string[]> list = this.SplitIntoBlocks(lines, splitOption);
-            List<string[]> list2 = new List<string[]>();
+            List<string[]> blocks = this.SplitIntoBlocks(lines, timeOffset);
+            List<string[]> converted = new List<string[]>();
             // Every block is added to this count before any conversion is attempted, whatever its
             // outcome.
-            this.skippedCount += list.Count;
-            int num = 1;
-            string text2 = this.heroNameBox.Text;
-            foreach (string[] array in list)
+            this.skippedCount += blocks.Count;
+            int handNumber = 1;
+            string heroName = this.heroNameBox.Text;
+            foreach (string[] block in blocks)
             {
                 // The rewrite works on a copy, so a failed rewrite leaves the original block
                 // untouched.
-                string[] array2 = (string[])array.Clone();
+                string[] hand = (string[])block.Clone();
                 try
                 {
                     // Resets the per-hand diagnostic state so the catch reports only this hand's
@@ -65,10 +65,10 @@ namespace HandConversion
                     this.currentRecordText = "";
                     this.currentLineNumber = 0;
                     this.currentDetail = "";
-                    if (this.RewriteHandHistory(ref array2, text2, num, format, kind, "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh", rewriteOption, sourceName, dictionary, rewriteFlag))
+                    if (this.RewriteHandHistory(ref hand, heroName, handNumber, format, kind, "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh", loadZoneAsZoom, sourceName, playerSeatOccurrences, moveFolder))
                     {
                         this.convertedCount++;
-                        list2.Add(array2);
+                        converted.Add(hand);
                         BovadaHandConverter.Logger.Log("HAND CONVERTED!");
                         BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail);
                     }
@@ -84,44 +84,44 @@ namespace HandConversion
                 {
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail + ": " + ex.Message + ": " + ex.StackTrace);
-                    string text3 = "Stuck on line ";
+                    string message = "Stuck on line ";
                     // Adds one to log the line number as 1-based.
-                    int num2 = this.currentLineNumber + 1;
-                    BovadaHandConverter.Logger.Log(text3 + num2.ToString() + ": " + this.currentRecordText);
+                    int lineNumber = this.currentLineNumber + 1;
+                    BovadaHandConverter.Logger.Log(message + lineNumber.ToString() + ": " + this.currentRecordText);
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     this.failedCount++;
                     this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
                 }
-                num++;
+                handNumber++;
             }
-            List<string[]> list3 = new List<string[]>();
-            bool flag = this.IsTournamentType(format);
-            bool flag2 = flag && !sourceName.Contains("Expert");
+            List<string[]> failed = new List<string[]>();
+            bool isTournament = this.IsTournamentType(format);
+            bool keepMucked = isTournament && !sourceName.Contains("Expert");
             // IndexOf must be greater than zero, so a name that starts with "archive" does not set
             // this flag.
-            bool flag3 = flag && sourceName.IndexOf("archive", StringComparison.OrdinalIgnoreCase) > 0;
-            foreach (string[] array3 in list2)
+            bool isArchive = isTournament && sourceName.IndexOf("archive", StringComparison.OrdinalIgnoreCase) > 0;
+            foreach (string[] hand in converted)
             {
                 try
                 {
-                    this.RandomizePlayerIds(array3, text2, flag, flag2);
-                    if (flag | flag3)
+                    this.RandomizePlayerIds(hand, heroName, isTournament, keepMucked);
+                    if (isTournament | isArchive)
                     {
-                        this.ReplaceSeatNumbers(array3);
+                        this.ReplaceSeatNumbers(hand);
                     }
-                    for (int i2 = 0; i2 < array3.Length; i2++)
+                    for (int i = 0; i < hand.Length; i++)
                     {
                         // Lines carrying either marker are swapped for the drop sentinel so the
                         // write loop below leaves them out.
-                        if (array3[i2].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh") || array3[i2].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/05b2c84c278a10f5366fd1eec54b2e2650c72e1d"))
+                        if (hand[i].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh") || hand[i].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/05b2c84c278a10f5366fd1eec54b2e2650c72e1d"))
                         {
-                            array3[i2] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
+                            hand[i] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
                         }
                     }
                 }
                 catch
                 {
-                    list3.Add(array3);
+                    failed.Add(hand);
                     this.failedCount++;
                     // Undoes the increment this hand got when its rewrite succeeded, so each hand
                     // is counted exactly once.
@@ -130,18 +130,18 @@ namespace HandConversion
                 }
             }
             // This skips hands that threw during anonymizing. Contains compares array references,
-            // so it matches only the exact arrays added to list3.
-            foreach (string[] array4 in from p in list2
-            where !list3.Contains(p)
+            // so it matches only the exact arrays added to failed.
+            foreach (string[] hand in from p in converted
+            where !failed.Contains(p)
             select p)
             {
-                foreach (string text4 in array4)
+                foreach (string line in hand)
                 {
                     // The sentinel and empty lines are never written. That covers lines removed
                     // during anonymizing and any blank lines inside a hand.
-                    if (!text4.Equals("1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3") && !(text4 == ""))
+                    if (!line.Equals("1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3") && !(line == ""))
                     {
-                        streamWriter.WriteLine(text4);
+                        streamWriter.WriteLine(line);
                     }
                 }
                 // Three blank lines separate consecutive hands in the output file.
@@ -158,14 +158,14 @@ namespace HandConversion
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private HandData FindPlayerMapping(int amount, List<HandData> entries)
+        private HandData FindPlayerMapping(int playerId, List<HandData> entries)
         {
-            foreach (HandData pokerPlayerID in entries)
+            foreach (HandData mapping in entries)
             {
-                // Returns the first entry whose Amount equals the id, or null when none matches.
-                if (pokerPlayerID.Amount == amount)
+                // Returns the first entry with this player id, or null when none matches.
+                if (mapping.PlayerId == playerId)
                 {
-                    return pokerPlayerID;
+                    return mapping;
                 }
             }
             return null;
@@ -174,86 +174,86 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RandomizePlayerIds(string[] lines, string heroName, bool matchAnyName, bool keepMucked)
         {
-            Dictionary<string, int> dictionary = new Dictionary<string, int>();
-            List<HandData> list = new List<HandData>();
+            Dictionary<string, int> seatedPlayers = new Dictionary<string, int>();
+            List<HandData> mucked = new List<HandData>();
             // When the setting is off, the hand is left exactly as it came in.
             if (!BovadaHandConverter.Settings.Load().randomizePlayerID)
             {
                 return;
             }
-            for (int i2 = 0; i2 < lines.Length; i2++)
+            for (int i = 0; i < lines.Length; i++)
             {
                 // The hand's header line names no player, so it is passed over.
-                if (lines[i2].StartsWith("Poker Hand"))
+                if (lines[i].StartsWith("Poker Hand"))
                 {
                     continue;
                 }
                 // When matchAnyName is false, only seat names starting with "Hero" match.
                 string pattern = "Seat \\d: (?<name>" + (matchAnyName ? "" : "Hero") + "\\w{1,}) \\((?<id>\\d{1,}),\\d{1,}\\)";
-                Match match = Regex.Match(lines[i2], pattern);
+                Match match = Regex.Match(lines[i], pattern);
                 if (match.Success)
                 {
-                    string value = match.Groups["name"].Value;
-                    int num = int.Parse(match.Groups["id"].Value);
-                    if (!value.Equals(heroName))
+                    string playerName = match.Groups["name"].Value;
+                    int playerId = int.Parse(match.Groups["id"].Value);
+                    if (!playerName.Equals(heroName))
                     {
                         // Mappings persist across hands and are keyed by the numeric id, so the
                         // same player keeps the same anonymous ID. Only the stored name is
                         // refreshed.
-                        HandData pokerPlayerID = this.FindPlayerMapping(num, this.parsedHands);
+                        HandData mapping = this.FindPlayerMapping(playerId, this.playerAliases);
                         // A name seen twice in one hand's seat lines makes Add throw. The caller
                         // catches it and counts the hand as failed.
-                        dictionary.Add(value, num);
-                        if (pokerPlayerID == null)
+                        seatedPlayers.Add(playerName, playerId);
+                        if (mapping == null)
                         {
-                            pokerPlayerID = new HandData();
-                            pokerPlayerID.SecondaryValue = value;
-                            pokerPlayerID.Amount = num;
+                            mapping = new HandData();
+                            mapping.PlayerName = playerName;
+                            mapping.PlayerId = playerId;
                             // The new ID is the prefix, then seven digits from 1111111 to 9999998
                             // (the upper bound is exclusive), then two letters A to Z. Example:
                             // prefix + "4820391" + "KQ".
-                            pokerPlayerID.PrimaryValue = "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WLC5RrQR94Ut" + this.random.Next(1111111, 9999999).ToString() + ((char)(65 + this.random.Next(0, 26))).ToString() + ((char)(65 + this.random.Next(0, 26))).ToString();
-                            this.parsedHands.Add(pokerPlayerID);
+                            mapping.Alias = "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WLC5RrQR94Ut" + this.random.Next(1111111, 9999999).ToString() + ((char)('A' + this.random.Next(0, 26))).ToString() + ((char)('A' + this.random.Next(0, 26))).ToString();
+                            this.playerAliases.Add(mapping);
                         }
                         else
                         {
-                            pokerPlayerID.SecondaryValue = value;
+                            mapping.PlayerName = playerName;
                         }
-                        lines[i2] = lines[i2].Replace(pokerPlayerID.SecondaryValue, pokerPlayerID.PrimaryValue);
+                        lines[i] = lines[i].Replace(mapping.PlayerName, mapping.Alias);
                     }
                 }
                 else
                 {
-                    string pattern2 = "Seat\\s(?<name>\\S*)\\smuck";
-                    Match match2 = Regex.Match(lines[i2], pattern2);
-                    if (match2.Success)
+                    string muckPattern = "Seat\\s(?<name>\\S*)\\smuck";
+                    Match muckMatch = Regex.Match(lines[i], muckPattern);
+                    if (muckMatch.Success)
                     {
                         if (!keepMucked)
                         {
-                            foreach (HandData pokerPlayerID2 in this.parsedHands)
+                            foreach (HandData mapping in this.playerAliases)
                             {
-                                if (pokerPlayerID2.SecondaryValue.Equals(match2.Groups["name"].Value))
+                                if (mapping.PlayerName.Equals(muckMatch.Groups["name"].Value))
                                 {
-                                    list.Add(pokerPlayerID2);
+                                    mucked.Add(mapping);
                                     break;
                                 }
                             }
                         }
                         // Mucked seat lines are always dropped from the output. The mapping is
                         // only queued for removal when keepMucked is false.
-                        lines[i2] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
+                        lines[i] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
                     }
                     // Longer names are tried first so a name that contains a shorter one is
                     // replaced whole. Example: "Bobby" before "Bob". The break allows only one
                     // name replacement per line.
-                    dictionary = Enumerable.ToDictionary<KeyValuePair<string, int>, string, int>(Enumerable.OrderByDescending<KeyValuePair<string, int>, int>(dictionary, (KeyValuePair<string, int> arg) => arg.Key.Length), (KeyValuePair<string, int> arg) => arg.Key, (KeyValuePair<string, int> arg) => arg.Value);
-                    foreach (KeyValuePair<string, int> keyValuePair in dictionary)
+                    seatedPlayers = seatedPlayers.OrderByDescending(arg => arg.Key.Length).ToDictionary(arg => arg.Key, arg => arg.Value);
+                    foreach (KeyValuePair<string, int> keyValuePair in seatedPlayers)
                     {
-                        if (lines[i2].Contains(keyValuePair.Key))
+                        if (lines[i].Contains(keyValuePair.Key))
                         {
-                            // Every key was added together with a mapping in parsedHands earlier
+                            // Every key was added together with a mapping in playerAliases earlier
                             // in this call, so this lookup finds an entry.
-                            lines[i2] = lines[i2].Replace(keyValuePair.Key, this.FindPlayerMapping(keyValuePair.Value, this.parsedHands).PrimaryValue);
+                            lines[i] = lines[i].Replace(keyValuePair.Key, this.FindPlayerMapping(keyValuePair.Value, this.playerAliases).Alias);
                             break;
                         }
                     }
@@ -261,18 +261,18 @@ namespace HandConversion
             }
             // Removal waits until the loop ends so later lines in this hand still resolve the
             // mucked player's ID. After that, the next hand gives that player a fresh ID.
-            foreach (HandData item in list)
+            foreach (HandData item in mucked)
             {
-                this.parsedHands.Remove(item);
+                this.playerAliases.Remove(item);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportHandsForHero(string[] lines, GameFormat format, ExtractKind kind, bool rewriteOption, string sourceName, bool rewriteFlag, int splitOption)
+        private void ExportHandsForHero(string[] lines, GameFormat format, ExtractKind kind, bool loadZoneAsZoom, string sourceName, bool moveFolder, int timeOffset)
         {   
-            string str =
+            string stamp =
                 $"catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V| {DateTime.Now:yyyyMMddHHmmss}";
-            string text = this.heroNameBox.Text;
+            string heroName = this.heroNameBox.Text;
             string category = "";
             if (kind == ExtractKind.KASH)
             {
@@ -286,28 +286,28 @@ namespace HandConversion
             {
                 category = "Cash and Tourney";
             }
-            Dictionary<string, int> dictionary = new Dictionary<string, int>();
-            string fileName = this.outputBox.Text + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIKM253Fa4XMuPh_Ws4I1YW/" + category + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + str + ".txt";
+            Dictionary<string, int> playerSeatOccurrences = new Dictionary<string, int>();
+            string fileName = this.outputBox.Text + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIKM253Fa4XMuPh_Ws4I1YW/" + category + "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W46TUUGI_Dg5XM5PbnaJQW" + stamp + ".txt";
             Directory.CreateDirectory(Path.GetDirectoryName(fileName));
             StreamWriter streamWriter = new StreamWriter(fileName);
-            List<string[]> list = this.SplitIntoBlocks(lines, splitOption);
-            List<string[]> list2 = new List<string[]>();
-            this.skippedCount += list.Count;
-            int num = 1;
-            foreach (string[] array in list)
+            List<string[]> blocks = this.SplitIntoBlocks(lines, timeOffset);
+            List<string[]> converted = new List<string[]>();
+            this.skippedCount += blocks.Count;
+            int handNumber = 1;
+            foreach (string[] block in blocks)
             {
-                string[] array2 = (string[])array.Clone();
+                string[] hand = (string[])block.Clone();
                 try
                 {
                     this.currentRecordText = "";
                     this.currentLineNumber = 0;
                     this.currentDetail = "";
-                    if (this.RewriteHandHistory(ref array2, text, num, format, kind, "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WGTVhDJB6B45RilJg1n", rewriteOption, sourceName, dictionary, rewriteFlag))
+                    if (this.RewriteHandHistory(ref hand, heroName, handNumber, format, kind, "catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WGTVhDJB6B45RilJg1n", loadZoneAsZoom, sourceName, playerSeatOccurrences, moveFolder))
                     {
                         BovadaHandConverter.Logger.Log("HAND CONVERTED!");
                         BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail);
                         this.convertedCount++;
-                        list2.Add(array2);
+                        converted.Add(hand);
                     }
                     else
                     {
@@ -322,55 +322,55 @@ namespace HandConversion
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     // Unlike ExportHands, this log line leaves out the stack trace.
                     BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail + ": " + ex.Message);
-                    string text2 = "Stuck on line ";
-                    int num2 = this.currentLineNumber + 1;
-                    BovadaHandConverter.Logger.Log(text2 + num2.ToString() + ": " + this.currentRecordText);
+                    string message = "Stuck on line ";
+                    int lineNumber = this.currentLineNumber + 1;
+                    BovadaHandConverter.Logger.Log(message + lineNumber.ToString() + ": " + this.currentRecordText);
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     this.failedCount++;
                     this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
                 }
-                num++;
+                handNumber++;
             }
-            List<string[]> list3 = new List<string[]>();
-            bool flag = this.IsTournamentType(format);
-            bool flag2 = flag && !sourceName.Contains("Expert");
-            foreach (string[] array3 in list2)
+            List<string[]> failed = new List<string[]>();
+            bool isTournament = this.IsTournamentType(format);
+            bool keepMucked = isTournament && !sourceName.Contains("Expert");
+            foreach (string[] hand in converted)
             {
                 try
                 {
-                    this.RandomizePlayerIds(array3, this.heroNameBox.Text, flag, flag2);
+                    this.RandomizePlayerIds(hand, this.heroNameBox.Text, isTournament, keepMucked);
                     // Seat numbers are replaced only for the formats accepted by IsTournamentType.
-                    if (flag)
+                    if (isTournament)
                     {
-                        this.ReplaceSeatNumbers(array3);
+                        this.ReplaceSeatNumbers(hand);
                     }
-                    for (int i2 = 0; i2 < array3.Length; i2++)
+                    for (int i = 0; i < hand.Length; i++)
                     {
                         // This list has one more marker than the one in ExportHands.
-                        if (array3[i2].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh") || array3[i2].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/05b2c84c278a10f5366fd1eec54b2e2650c72e1d") || array3[i2].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/079b9fd0401a8f78a97aa2d259c6b17d3a9b0772"))
+                        if (hand[i].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[WgtRIK53Ie5u7ZxK_4rUh") || hand[i].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/05b2c84c278a10f5366fd1eec54b2e2650c72e1d") || hand[i].Contains("catufpDpU4\\onQAUZTgyBBkz9=>aaaKJSvFjfylYOfzB6[SzOC2[W<!V|/079b9fd0401a8f78a97aa2d259c6b17d3a9b0772"))
                         {
-                            array3[i2] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
+                            hand[i] = "1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3";
                         }
                     }
                 }
                 catch
                 {
-                    list3.Add(array3);
+                    failed.Add(hand);
                     this.failedCount++;
                     this.convertedCount--;
                     this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
                 }
             }
-            foreach (string[] array4 in from p in list2
-            where !list3.Contains(p)
+            foreach (string[] hand in from p in converted
+            where !failed.Contains(p)
             select p)
             {
-                foreach (string text3 in array4)
+                foreach (string line in hand)
                 {
                     // The sentinel and empty lines are never written.
-                    if (!text3.Equals("1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3") && !(text3 == ""))
+                    if (!line.Equals("1A8W2F4PLM1PWADAYNWLEE2UEJGRZMF3") && !(line == ""))
                     {
-                        streamWriter.WriteLine(text3);
+                        streamWriter.WriteLine(line);
                     }
                 }
                 // Three blank lines separate consecutive hands in the output file.

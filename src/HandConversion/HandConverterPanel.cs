@@ -39,7 +39,7 @@ namespace HandConversion
 		private int failedCount;
 		private int errorCount;
 		private Random random;
-		private List<HandData> parsedHands;
+		private List<HandData> playerAliases;
 		public static int ActiveCount;
 		private static readonly string[] IncreaseKeywords;
 		private static readonly string[] DecreaseKeywords;
@@ -143,7 +143,7 @@ namespace HandConversion
 			this.currentRecordText = "";
 			this.currentDetail = "";
 			this.random = new Random();
-			this.parsedHands = new List<HandData>();
+			this.playerAliases = new List<HandData>();
 
 			this.InitializeComponent();
 
@@ -562,7 +562,7 @@ namespace HandConversion
 			try
 			{
 				// Reset per file, so hands from one file never carry into the next.
-				this.parsedHands = new List<HandData>();
+				this.playerAliases = new List<HandData>();
 				StreamReader streamReader = new StreamReader(file.FullName);
 				// Splitting on Environment.NewLine ("\r\n" on Windows) leaves a file with bare
 				// "\n" endings as one long line.

@@ -1,7 +1,7 @@
 namespace Data.Models
 {
     /// <summary>
-    /// Plain holder for one hand value; fields are public and start null or zero.
+    /// One player's anonymous alias, kept under the player's numeric id; fields start null or zero.
     /// </summary>
     class HandData
     {
@@ -10,8 +10,8 @@ namespace Data.Models
         {
             global::Initialization.Initializer.Touch();
         }
-        public string PrimaryValue;
-        public string SecondaryValue;
-        public int Amount;
+        public string Alias;
+        public string PlayerName;
+        public int PlayerId;
     }
 }
