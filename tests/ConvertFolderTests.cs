@@ -41,9 +41,9 @@ namespace HandConverter.Tests
             Assert.True(File.Exists(Path.Combine(history, "sub", "b.state")));
             Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(Home, "out")));
             Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(Home, "done")));
-            Assert.Equal("2", Get<Label>(panel, "folderLabel").Text);
-            Assert.Equal("2", Get<Label>(panel, "fileLabel").Text);
-            Assert.Equal("0", Get<Label>(panel, "detailLabel").Text);
+            Assert.Equal("2", Get<Label>(panel, "fileCountLabel").Text);
+            Assert.Equal("2", Get<Label>(panel, "processedFilesLabel").Text);
+            Assert.Equal("0", Get<Label>(panel, "failedFilesLabel").Text);
             Assert.Contains(Path.Combine(history, "sub", "a.state"), LogText());
             Assert.Contains(Path.Combine(history, "sub", "b.state"), LogText());
             Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
@@ -69,7 +69,7 @@ namespace HandConverter.Tests
 
             Assert.Equal(new[] { "Please select a valid history file folder." }, missing);
             Assert.Single(Get<List<FileInfo>>(panel, "pendingFiles"));
-            Assert.Equal("1", Get<Label>(panel, "fileLabel").Text);
+            Assert.Equal("1", Get<Label>(panel, "processedFilesLabel").Text);
 
             List<string> none = Answering(() => Call(panel, "ConvertFolder", empty, output, done));
 
@@ -108,7 +108,7 @@ namespace HandConverter.Tests
             List<string> shown = Answering(() => Call(panel, "ConvertFiles", new object[] { new[] { file } }));
 
             Assert.Equal(new[] { "Processing complete." }, shown);
-            Assert.Equal("1", Get<Label>(panel, "folderLabel").Text);
+            Assert.Equal("1", Get<Label>(panel, "fileCountLabel").Text);
             Assert.True(File.Exists(file));
             Assert.True(Directory.Exists(Path.Combine(Home, "done")));
         }

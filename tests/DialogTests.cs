@@ -69,7 +69,7 @@ namespace HandConverter.Tests
             SaveSettings(s => { });
             var panel = PanelOf(ShowMain());
 
-            var shown = Answering(() => Call(panel, "OnStopClick", null, EventArgs.Empty));
+            var shown = Answering(() => Call(panel, "OnUpdateClick", null, EventArgs.Empty));
 
             Assert.Equal(new[] { "Your version is our latest." }, shown);
         }

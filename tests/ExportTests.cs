@@ -69,7 +69,7 @@ namespace HandConverter.Tests
             Assert.DoesNotContain(written, l => l.Contains("chat line") || l.Contains(mA9PHmqYTe(5748)));
             Assert.Equal(new[] { "", "", "" }, written.SkipWhile(l => l != "Villain: folds").Skip(1).Take(3));
             Assert.Equal(2, Get<int>(panel, "convertedCount"));
-            Assert.Equal(0, Get<int>(panel, "errorCount"));
+            Assert.Equal(0, Get<int>(panel, "unconvertedCount"));
             Assert.Equal(0, Get<int>(panel, "failedCount"));
         }
 
@@ -85,7 +85,7 @@ namespace HandConverter.Tests
             Assert.Contains("Villain: folds", written);
             Assert.DoesNotContain("Other: folds", written);
             Assert.Equal(1, Get<int>(panel, "convertedCount"));
-            Assert.Equal(1, Get<int>(panel, "errorCount"));
+            Assert.Equal(1, Get<int>(panel, "unconvertedCount"));
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace HandConversion
             List<string[]> converted = new List<string[]>();
             // Every block is added to this count before any conversion is attempted, whatever its
             // outcome.
-            this.skippedCount += blocks.Count;
+            this.handCount += blocks.Count;
             int handNumber = 1;
             string heroName = this.heroNameBox.Text;
             foreach (string[] block in blocks)
@@ -76,9 +76,9 @@ namespace HandConversion
                     {
                         BovadaHandConverter.Logger.Log("HAND WAS NOT CONVERTED, ERROR!");
                         BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail);
-                        this.errorCount++;
+                        this.unconvertedCount++;
                     }
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
                 catch (Exception ex)
                 {
@@ -90,7 +90,7 @@ namespace HandConversion
                     BovadaHandConverter.Logger.Log(message + lineNumber.ToString() + ": " + this.currentRecordText);
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     this.failedCount++;
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
                 handNumber++;
             }
@@ -126,7 +126,7 @@ namespace HandConversion
                     // Undoes the increment this hand got when its rewrite succeeded, so each hand
                     // is counted exactly once.
                     this.convertedCount--;
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
             }
             // This skips hands that threw during anonymizing. Contains compares array references,
@@ -292,7 +292,7 @@ namespace HandConversion
             StreamWriter streamWriter = new StreamWriter(fileName);
             List<string[]> blocks = this.SplitIntoBlocks(lines, timeOffset);
             List<string[]> converted = new List<string[]>();
-            this.skippedCount += blocks.Count;
+            this.handCount += blocks.Count;
             int handNumber = 1;
             foreach (string[] block in blocks)
             {
@@ -313,9 +313,9 @@ namespace HandConversion
                     {
                         BovadaHandConverter.Logger.Log("HAND WAS NOT CONVERTED, ERROR!");
                         BovadaHandConverter.Logger.Log("Orignial Hand: " + this.currentDetail);
-                        this.errorCount++;
+                        this.unconvertedCount++;
                     }
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
                 catch (Exception ex)
                 {
@@ -327,7 +327,7 @@ namespace HandConversion
                     BovadaHandConverter.Logger.Log(message + lineNumber.ToString() + ": " + this.currentRecordText);
                     BovadaHandConverter.Logger.Log("!!!!!ERROR CONVERTING HAND!!!!!");
                     this.failedCount++;
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
                 handNumber++;
             }
@@ -358,7 +358,7 @@ namespace HandConversion
                     failed.Add(hand);
                     this.failedCount++;
                     this.convertedCount--;
-                    this.UpdateStatusLabels(this.skippedCount, this.failedCount, this.convertedCount, this.errorCount);
+                    this.UpdateStatusLabels(this.handCount, this.failedCount, this.convertedCount, this.unconvertedCount);
                 }
             }
             foreach (string[] hand in from p in converted

@@ -500,22 +500,20 @@ namespace HandConversion
         /// <summary>
         /// Update the stats window (when we've only named the hh candidates)
         /// </summary>
-        /// <param name="totalCount">Handle Count</param>
-        /// <param name="processedCount">Processed Count</param>
-        /// <param name="skippedCount">Nowork Count</param>
+        /// <param name="fileCount">Handle Count</param>
+        /// <param name="failedFiles">Failed Count</param>
+        /// <param name="processedFiles">Processed Count</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void UpdateProgressLabels(int totalCount, int processedCount, int skippedCount)
+        void UpdateProgressLabels(int fileCount, int failedFiles, int processedFiles)
         {
-            // The labels shown do not match the parameter names: processed goes to detail, total
-            // to folder and skipped to file.
-            detailLabel.Text = processedCount.ToString();
-            folderLabel.Text = totalCount.ToString();
-            fileLabel.Text = skippedCount.ToString();
+            failedFilesLabel.Text = failedFiles.ToString();
+            fileCountLabel.Text = fileCount.ToString();
+            processedFilesLabel.Text = processedFiles.ToString();
 
             // Values go through decimal and then double before rounding up, so 1 of 3 shows 34. If
-            // totalCount is 0, the decimal division throws DivideByZeroException.
+            // fileCount is 0, the decimal division throws DivideByZeroException.
             var percent = (int)Math.Ceiling(
-                (double)((decimal)(skippedCount + processedCount) / (decimal)totalCount) * 100d);
+                (double)((decimal)(processedFiles + failedFiles) / (decimal)fileCount) * 100d);
 
             finishLabel.Text = percent.ToString() + StringTable.StringTable.mA9PHmqYTe(14920);
 
@@ -527,18 +525,17 @@ namespace HandConversion
         /// <summary>
         /// Update the stats window
         /// </summary>
-        /// <param name="cashCount">Handle Count</param>
-        /// <param name="tournamentCount">Tournament Handle Count</param>
-        /// <param name="processedCount">Processed Count</param>
-        /// <param name="skippedCount">Nowork Count</param>
+        /// <param name="handCount">Handle Count</param>
+        /// <param name="failedCount">Failed Handle Count</param>
+        /// <param name="convertedCount">Converted Count</param>
+        /// <param name="unconvertedCount">Nowork Count</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void UpdateStatusLabels(int cashCount, int tournamentCount, int processedCount, int skippedCount)
+        void UpdateStatusLabels(int handCount, int failedCount, int convertedCount, int unconvertedCount)
         {
-            // As above, each count goes to a label whose name does not match the parameter.
-            convertedLabel.Text = tournamentCount.ToString();
-            statusLabel.Text = cashCount.ToString();
-            failedLabel.Text = processedCount.ToString();
-            headerLabel.Text = skippedCount.ToString();
+            failedHandsLabel.Text = failedCount.ToString();
+            handCountLabel.Text = handCount.ToString();
+            convertedHandsLabel.Text = convertedCount.ToString();
+            unconvertedHandsLabel.Text = unconvertedCount.ToString();
 
             Application.DoEvents();
         }
@@ -673,7 +670,7 @@ namespace HandConversion
         /// <param name="sender"></param>
         /// <param name="e"></param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnStopClick(object sender, EventArgs e)
+        void OnUpdateClick(object sender, EventArgs e)
         {
             PromptUpgrade(false);
         }

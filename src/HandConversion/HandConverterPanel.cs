@@ -35,9 +35,9 @@ namespace HandConversion
 		private int currentLineNumber;
 		private string currentDetail;
 		private int convertedCount;
-		private int skippedCount;
+		private int handCount;
 		private int failedCount;
-		private int errorCount;
+		private int unconvertedCount;
 		private Random random;
 		private List<HandData> playerAliases;
 		public static int ActiveCount;
@@ -45,7 +45,7 @@ namespace HandConversion
 		private static readonly string[] DecreaseKeywords;
 		private static readonly string[] CounterKeywords;
 		private IContainer components;
-		private Label headerLabel;
+		private Label unconvertedHandsLabel;
 		private PanelEx mainPanel;
 		private PictureBox logoBox;
 		private TextBox heroNameBox;
@@ -54,12 +54,12 @@ namespace HandConversion
 		private Label outputLabel;
 		private GroupPanel optionsGroup;
 		private Label descriptionLabel;
-		private Label convertedLabel;
-		private Label failedLabel;
-		private Label statusLabel;
-		private Label detailLabel;
-		private Label fileLabel;
-		private Label folderLabel;
+		private Label failedHandsLabel;
+		private Label convertedHandsLabel;
+		private Label handCountLabel;
+		private Label failedFilesLabel;
+		private Label processedFilesLabel;
+		private Label fileCountLabel;
 		private Label historyLabel;
 		private Label progressLabel;
 		private Label noteLabel;
@@ -73,7 +73,7 @@ namespace HandConversion
 		private TextBox processedBox;
 		private Label processedLabel;
 		private FolderBrowserDialog processedFolderDialog;
-		private vButton browseOutputButton;
+		private vButton browseFilesButton;
 		private vButton startButton;
 		private Panel topPanel;
 		private Panel bottomPanel;
@@ -85,13 +85,13 @@ namespace HandConversion
 		private Label registrationLabel;
 		private vButton tutorialButton;
 		private Label finishLabel;
-		private vButton registerButton;
+		private vButton updateButton;
 		private LinkLabel buyLink;
-		private vButton helpButton;
+		private vButton settingsButton;
 		private PanelEx leftPanel;
 		private PanelEx rightPanel;
 		private PictureBox outputFolderIcon;
-		private PictureBox rightImage;
+		private PictureBox processedFolderIcon;
 
         /// <summary>
         /// The game formats DetectGameType tells apart. The cash-format names that IsTournamentType
@@ -299,9 +299,9 @@ namespace HandConversion
 			// The counters are reset here, only after every folder exists or was created.
 			this.pendingFiles.Clear();
 			this.convertedCount = 0;
-			this.skippedCount = 0;
+			this.handCount = 0;
 			this.failedCount = 0;
-			this.errorCount = 0;
+			this.unconvertedCount = 0;
 			this.CollectFiles(historyFolder);
 			if (this.pendingFiles.Count == 0)
 			{
@@ -320,9 +320,9 @@ namespace HandConversion
 		{
 			this.pendingFiles.Clear();
 			this.convertedCount = 0;
-			this.skippedCount = 0;
+			this.handCount = 0;
 			this.failedCount = 0;
-			this.errorCount = 0;
+			this.unconvertedCount = 0;
 			foreach (string path in files)
 			{
 				this.pendingFiles.Add(new FileInfo(path));
@@ -439,27 +439,27 @@ namespace HandConversion
 
         /// <summary>
         /// ConvertFile result codes: 1 means converted, 0 means an exception, anything else (-1,
-        /// unlicensed) is counted with the successes but the file is not moved. num counts errors
-        /// and num2 counts the rest.
+        /// unlicensed) is counted with the successes but the file is not moved. failedFiles counts
+        /// errors and processedFiles counts the rest.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessQueue()
 		{
 			int count = this.pendingFiles.Count;
-			int num = 0;
-			int num2 = 0;
+			int failedFiles = 0;
+			int processedFiles = 0;
 			this.ConfigureProgressBar(count);
-			this.UpdateProgressLabels(count, num, num2);
+			this.UpdateProgressLabels(count, failedFiles, processedFiles);
 			// Passed to each export call as its move flag. It is read once per run, not per file.
 			bool moveFolder = (TextHelpers.GetDefaultState() == TextHelpers.ConverterState.Browse);
 			foreach (FileInfo cFileInfo in this.pendingFiles)
 			{
 				Logger.Log("Processing History File:");
 				Logger.Log(cFileInfo.FullName);
-				int num3 = this.ConvertFile(cFileInfo, moveFolder);
-				if (num3 == 1)
+				int result = this.ConvertFile(cFileInfo, moveFolder);
+				if (result == 1)
 				{
-					num2++;
+					processedFiles++;
 					Logger.Log("Moving file from " + this.processedBox.Text.TrimEnd(new char[]
 					{
 						'\\'
@@ -485,18 +485,18 @@ namespace HandConversion
 						Logger.Log(ex.Message + "\r\n" + ex.StackTrace);
 					}
 				}
-				else if (num3 == 0)
+				else if (result == 0)
 				{
-					num++;
+					failedFiles++;
 				}
 				else
 				{
-					num2++;
+					processedFiles++;
 				}
 				// One step per file, whatever the outcome, so the bar reaches its maximum after
 				// the last file.
 				this.progressBar.PerformStep();
-				this.UpdateProgressLabels(count, num, num2);
+				this.UpdateProgressLabels(count, failedFiles, processedFiles);
 			}
 			MessageBox.Show("Processing complete.", "Bovada Hand Replayer", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			finishLabel.Text = "last export completed at ";
