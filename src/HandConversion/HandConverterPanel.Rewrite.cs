@@ -13,7 +13,7 @@ namespace HandConversion
 	{
 		/// <summary>
 		/// Rewrites one hand, held as lines in c, into the target layout in place. Returns false
-		/// when no line in c equals the marker tested at line 178. By then c[2] and c[3] have
+		/// when no line in c equals the marker that flag14 looks for. By then c[2] and c[3] have
 		/// already been moved and blanked, so callers must not reuse c after a false result.
 		/// Because c is passed by ref, the array can be replaced with a longer one when lines are
 		/// inserted or reordered.
@@ -45,12 +45,12 @@ namespace HandConversion
 						text = match.Value.Replace(StringTable.StringTable.mA9PHmqYTe(4354), StringTable.StringTable.mA9PHmqYTe(4360));
 					}
 					// TryParse leaves the value at 0 when the group is missing or malformed. The
-					// fixed-limit fallbacks at lines 55 and 59 would then produce a blind of 0.
+					// fixed-limit fallbacks below would then produce a blind of 0.
 					double.TryParse(match.Groups[StringTable.StringTable.mA9PHmqYTe(4366)].Value, out num);
 					double.TryParse(match.Groups[StringTable.StringTable.mA9PHmqYTe(4382)].Value, out num2);
 				}
 			}
-			// This is read before c[3] is moved into c[2] at line 89, so headerLine always holds the
+			// This is read before c[3] is moved into c[2] below, so headerLine always holds the
 			// original header line.
 			string headerLine = c[3];
 			bool flag3 = HasInlineMarker(headerLine);
@@ -93,7 +93,7 @@ namespace HandConversion
 			}
 			int playersCount = DetectGameType2(c);
 			// flag6 (a matching line exists) overrides flag5, so at most one of them is true after
-			// line 78.
+			// the check below.
 			bool flag5 = HasNoHeaderSection(c);
 			bool flag6 = flag5 && HasMatchingLine(c);
 			if (flag6)
@@ -112,8 +112,8 @@ namespace HandConversion
 			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4422), StringTable.StringTable.mA9PHmqYTe(4450));
 			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4466), StringTable.StringTable.mA9PHmqYTe(4450));
 			headerLine = headerLine.Replace(StringTable.StringTable.mA9PHmqYTe(4480), StringTable.StringTable.mA9PHmqYTe(4450));
-			// The header line moves up to c[2] and c[3] is emptied. Both are overwritten again at
-			// lines 217 and 218 once the new header and table line are built.
+			// The header line moves up to c[2] and c[3] is emptied. Both are overwritten again
+			// once the new header and table line are built.
 			c[2] = c[3];
 			c[3] = "";
 			string pattern = StringTable.StringTable.mA9PHmqYTe(4500) + (isTournament ? StringTable.StringTable.mA9PHmqYTe(4550) : "") + StringTable.StringTable.mA9PHmqYTe(4612) + (isTournament ? StringTable.StringTable.mA9PHmqYTe(4670) : "");
@@ -141,7 +141,7 @@ namespace HandConversion
 				}
 				int num7;
 				// A numeric level is converted to Roman numerals. Non-numeric text, including the
-				// default from line 110, is kept as it is.
+				// default above, is kept as it is.
 				if (int.TryParse(text7, out num7))
 				{
 					text7 = ToRomanNumeral(num7);
@@ -307,8 +307,8 @@ namespace HandConversion
 						currentRecordText = c[j];
 						currentLineNumber = j;
 						// currentSection tracks the most recent section marker seen. Later
-						// steps branch on which section the current line belongs to. The marker at
-						// line 292 stores a fixed value instead of the line itself.
+						// steps branch on which section the current line belongs to. One marker
+						// below stores a fixed value instead of the line itself.
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(5564)))
 						{
 							currentSection = c[j];
@@ -667,7 +667,7 @@ namespace HandConversion
 								bool flag74 = num13 != 0;
 								string textToEqualizeFirstAction = playerCards.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
 								bool flag75 = false;
-								// Only lines after the section marker from line 662 are compared.
+								// Only lines after the next section marker are compared.
 								// The line is inserted after the neighbour when num13 != 0, and
 								// before the neighbour when num13 == 0. The insert happens before
 								// RemoveAt(j), and j is then decremented so that the line now at j
@@ -745,8 +745,8 @@ namespace HandConversion
 										' '
 									});
 								}
-								// Only the first card list seen per player is kept. Later sections
-								// reuse it at lines 995 and 1067.
+								// Only the first card list seen per player is kept. Later summary
+								// lines reuse it.
 								if (!cardsByPlayer.ContainsKey(text22))
 								{
 									cardsByPlayer.Add(text22, array);
@@ -826,8 +826,8 @@ namespace HandConversion
 						{
 							Match match7 = Regex.Match(c[j], StringTable.StringTable.mA9PHmqYTe(9116) + (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) + StringTable.StringTable.mA9PHmqYTe(7488), RegexOptions.IgnoreCase);
 							double num15 = double.Parse(match7.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value.Trim());
-							// num6 collects every amount on these lines so that line 842 can
-							// compute the remainder of the pot total.
+							// num6 collects every amount on these lines so that the pot total
+							// line can show the remainder.
 							num6 += num15;
 							string text29 = match7.Groups[StringTable.StringTable.mA9PHmqYTe(7542)].Value.Trim();
 							bool flag90 = c[j].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(9202));
@@ -863,8 +863,7 @@ namespace HandConversion
 								string text31 = "";
 								decimal num17;
 								// seatTotalFound stays set for the rest of the hand. It also
-								// changes the pot total at line 843 and the summary amounts at
-								// line 1078.
+								// changes the pot total and the summary amounts below.
 								seatTotalFound = TryGetSeatTotal(c, out text31, out num17);
 								if (seatTotalFound)
 								{
@@ -1427,7 +1426,7 @@ namespace HandConversion
 												text61 = StringTable.StringTable.mA9PHmqYTe(9936);
 											}
 											// When no pot total was parsed (num10 is 0) and this
-											// is the player from line 601, a fixed amount line is
+											// is the player named by text15, a fixed amount line is
 											// written for that player.
 											if (num10 == 0.0 && text60 == text15)
 											{
