@@ -45,7 +45,7 @@ namespace ConversionUtilities
                 // the machine's regional settings.
                 if (DateTime.TryParse(match.Value, out dateTime))
                 {
-                    DateTime shifted = dateTime.AddHours((double)hours);
+                    DateTime shifted = dateTime.AddHours(hours);
                     // Replace swaps every occurrence of that exact date string, not only the
                     // matched position.
                     return text.Replace(match.Value, shifted.ToString(StringTable.StringTable.mA9PHmqYTe(25254)));

@@ -312,11 +312,10 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool ContainsMarker(string[] lines) {
             string pattern = "Hero.*?(?<Amount>([\\d, ]+))$";
-            string[] array = lines;
             // This returns on the first line that ContainsText accepts for the pattern.
-            for (int index = 0; index < array.Length; index++)
+            for (int index = 0; index < lines.Length; index++)
             {
-                string line = array[index];
+                string line = lines[index];
                 if (ContainsText(line, pattern))
                 {
                     return true;
@@ -346,10 +345,9 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HasMatchingLine(string[] lines) {
             string pattern = ".*(bets|calls|raises) ";
-            string[] array = lines;
-            for (int index = 0; index < array.Length; index++)
+            for (int index = 0; index < lines.Length; index++)
             {
-                string line = array[index];
+                string line = lines[index];
                 // The scan stops at the first line that names Hero after its first character. The
                 // result tells whether a bet, call or raise line came before it.
                 if (line.IndexOf("Hero", StringComparison.OrdinalIgnoreCase) > 0)
@@ -371,10 +369,9 @@ namespace HandConversion
             string knockoutMarker = "KO!";
             if (!skipMarkers)
             {
-                string[] array = lines;
-                for (int index = 0; index < array.Length; index++)
+                for (int index = 0; index < lines.Length; index++)
                 {
-                    string line = array[index];
+                    string line = lines[index];
                     if (line.Contains(seatMarker) || line.Contains(knockoutMarker))
                     {
                         // The number inside the brackets is read after commas are removed, so
@@ -389,10 +386,9 @@ namespace HandConversion
             }
             int bestValue = 0;
             int result = -1;
-            string[] array2 = lines;
-            for (int index2 = 0; index2 < array2.Length; index2++)
+            for (int index2 = 0; index2 < lines.Length; index2++)
             {
-                string text = array2[index2];
+                string text = lines[index2];
                 // Lines are expected in the form "Seat N: name (stack)". The text between the
                 // colon and the last '(' is scored by ClassifyHeader, and N is returned.
                 if (text.StartsWith("Seat ", StringComparison.OrdinalIgnoreCase))

@@ -177,7 +177,7 @@ namespace HandConversion
 			// before formatting.
 			if (current.timeOffset != 0)
 			{
-				dt = dt.AddHours((double)current.timeOffset);
+				dt = dt.AddHours(current.timeOffset);
 			}
 			string text11 = string.Empty;
 			// Only the four known ExtractKind values produce a game label. Any other kind leaves

@@ -5,7 +5,6 @@ public static string GetDefaultAppPath ( ) {
 string basePath = StringTable.StringTable.GetString ( 17578 ) ;
 string classKeyTemplate = StringTable.StringTable.GetString ( 17714 ) ;
 RegistryKey userKey = null ;
-_ = string.Empty;
 RegistryKey classKey ;
 string result ;
 try {
