@@ -641,55 +641,55 @@ namespace HandConversion
 						}
 						if (c[j].Contains(StringTable.StringTable.mA9PHmqYTe(8970)))
 						{
-							string str3 = c[j].Split(new char[]
+							string playerName = c[j].Split(new char[]
 							{
 								':'
 							})[0].Trim();
-							bool flag70;
+							bool checkToFold;
 							string logLine = c[j];
 							// When ExtractPriceLine reports that the action is out of order, the
 							// original line is moved next to the action of the neighbouring player
 							// in the map. The neighbour is the next key when this player is first,
-							// or when the player is not found, since num13 stays 0. Otherwise it
+							// or when the player is not found, since playerIndex stays 0. Otherwise it
 							// is the previous key.
-							c[j] = this.ExtractPriceLine(c, j, currentSection, str3, heroNameBox.Text, kind, format, double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(str3), flag24, flag26, flag5, out flag70);
-							if (flag70)
+							c[j] = this.ExtractPriceLine(c, j, currentSection, playerName, heroNameBox.Text, kind, format, double.Parse(smallBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), double.Parse(bigBlind.Replace(StringTable.StringTable.mA9PHmqYTe(4212), "")), heroNameBox.Text.Equals(playerName), flag24, flag26, flag5, out checkToFold);
+							if (checkToFold)
 							{
-								int num13 = 0;
+								int playerIndex = 0;
 								for (int k = 0; k < playerCards.Count; k++)
 								{
-									if (playerCards.Keys[k].Equals(str3))
+									if (playerCards.Keys[k].Equals(playerName))
 									{
-										num13 = k;
+										playerIndex = k;
 										break;
 									}
 								}
-								bool flag74 = num13 != 0;
-								string textToEqualizeFirstAction = playerCards.Keys[num13 + ((!flag74) ? 1 : -1)].Trim().ToUpper();
-								bool flag75 = false;
+								bool neighbourIsPrevious = playerIndex != 0;
+								string neighbourName = playerCards.Keys[playerIndex + ((!neighbourIsPrevious) ? 1 : -1)].Trim().ToUpper();
+								bool afterSection = false;
 								// Only lines after the next section marker are compared.
-								// The line is inserted after the neighbour when num13 != 0, and
-								// before the neighbour when num13 == 0. The insert happens before
+								// The line is inserted after the neighbour when playerIndex != 0, and
+								// before the neighbour when playerIndex == 0. The insert happens before
 								// RemoveAt(j), and j is then decremented so that the line now at j
 								// is processed next.
 								for (int l = j; l < c.Length; l++)
 								{
-									if (flag75)
+									if (afterSection)
 									{
 										if (c[l].ToLower().Contains(StringTable.StringTable.mA9PHmqYTe(8990)))
 										{
 											continue;
 										}
-										string text21 = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(9014)) ? c[l].Substring(0, c[l].IndexOf(StringTable.StringTable.mA9PHmqYTe(9014))).Trim() : "";
-										if (text21.Contains(StringTable.StringTable.mA9PHmqYTe(9020)))
+										string lineName = c[l].Contains(StringTable.StringTable.mA9PHmqYTe(9014)) ? c[l].Substring(0, c[l].IndexOf(StringTable.StringTable.mA9PHmqYTe(9014))).Trim() : "";
+										if (lineName.Contains(StringTable.StringTable.mA9PHmqYTe(9020)))
 										{
-											text21 = current.heroName;
+											lineName = current.heroName;
 										}
-										text21 = text21.Trim().ToUpper();
-										if (text21.Equals(textToEqualizeFirstAction))
+										lineName = lineName.Trim().ToUpper();
+										if (lineName.Equals(neighbourName))
 										{
 											List<string> list = new List<string>(c);
-											list.Insert(flag74 ? (l + 1) : l, logLine);
+											list.Insert(neighbourIsPrevious ? (l + 1) : l, logLine);
 											list.RemoveAt(j);
 											c = list.ToArray();
 											j--;
@@ -698,7 +698,7 @@ namespace HandConversion
 									}
 									if (c[l].Contains(StringTable.StringTable.mA9PHmqYTe(5564)))
 									{
-										flag75 = true;
+										afterSection = true;
 									}
 								}
 							}
