@@ -196,11 +196,11 @@ namespace HandConversion
             // The tournament flag changes both the card regex, which drops its middle piece, and
             // the result, which gets no prefix. The flag also decides whether an unmatched file
             // yields the error value or the last registration name seen.
-            bool bSolo = IsTournamentType(format);
+            bool isTournament = IsTournamentType(format);
 
             var suitedCard =
                 StringTable.StringTable.mA9PHmqYTe(13856) +
-                (bSolo ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) +
+                (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) +
                 StringTable.StringTable.mA9PHmqYTe(13934);
             var usernameOfRegistration =
                 StringTable.StringTable.mA9PHmqYTe(13992);
@@ -228,10 +228,10 @@ namespace HandConversion
 
                     // The group is added to a string here, which calls its ToString and so gives
                     // the captured text.
-                    return (bSolo ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + 
+                    return (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + 
                         cardMatch.Groups[StringTable.StringTable.mA9PHmqYTe(7596)];
                 }
-                else if (bSolo)
+                else if (isTournament)
                 {
                     // we need to try and match the registration 
                     // after the solo
@@ -250,7 +250,7 @@ namespace HandConversion
             // if we are NOT solo and 
             // we have not found the match yet
             // return an error
-            if (!bSolo)
+            if (!isTournament)
             {
                 // Reached only when no card line matched in a non-tournament file.
                 return StringTable.StringTable.mA9PHmqYTe(7392);
@@ -316,10 +316,10 @@ namespace HandConversion
         {
             // now compile the regex based
             // on whether this is solo or not
-            bool bSolo = IsTournamentType(format);
+            bool isTournament = IsTournamentType(format);
 
             string cardPattern = StringTable.StringTable.mA9PHmqYTe(14388) +
-                (bSolo ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) +
+                (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(3816)) +
                 StringTable.StringTable.mA9PHmqYTe(13934);
             var registrationPattern =
                 StringTable.StringTable.mA9PHmqYTe(13992);
@@ -362,10 +362,10 @@ namespace HandConversion
 
                     // This version takes the group's Value explicitly, but the outcome is the same
                     // as the string concatenation in the similar method above.
-                    return (bSolo ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + 
+                    return (isTournament ? "" : StringTable.StringTable.mA9PHmqYTe(4212)) + 
                         cardMatch.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
                 }
-                else if (bSolo)
+                else if (isTournament)
                 {
                     // we need to try and match the registration 
                     // after the solo
@@ -382,7 +382,7 @@ namespace HandConversion
             // if we are NOT solo and 
             // we have not found the match yet
             // return an error
-            if (!bSolo)
+            if (!isTournament)
             {
                 return StringTable.StringTable.mA9PHmqYTe(7392);
             }
@@ -422,13 +422,13 @@ namespace HandConversion
             // Each match adds its amount to a single running total, but player is overwritten each
             // time, so the inserted line names only the last matched player. Amounts that fail to
             // parse are left out of the total, yet their text is still removed.
-            foreach (Match bp in matches)
+            foreach (Match match in matches)
             {
-                string prefix = bp.Groups[StringTable.StringTable.mA9PHmqYTe(14750)].Value;
-                string pat = bp.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
-                player = bp.Groups[StringTable.StringTable.mA9PHmqYTe(14766)].Value;
+                string prefix = match.Groups[StringTable.StringTable.mA9PHmqYTe(14750)].Value;
+                string amountText = match.Groups[StringTable.StringTable.mA9PHmqYTe(7596)].Value;
+                player = match.Groups[StringTable.StringTable.mA9PHmqYTe(14766)].Value;
                 double amount = 0;
-                if (double.TryParse(pat, out amount))
+                if (double.TryParse(amountText, out amount))
                     total += amount;
 
                 // and remove it
@@ -436,7 +436,7 @@ namespace HandConversion
                     StringTable.StringTable.mA9PHmqYTe(14786),
                     prefix,
                     player,
-                    pat);
+                    amountText);
                 // The matched text is rebuilt from the format and removed with Replace. If the
                 // rebuilt string does not exactly equal what the regex matched, nothing is
                 // removed. If it occurs more than once, every copy goes.
@@ -566,10 +566,10 @@ namespace HandConversion
             {
                 // Settings are saved before the conversion starts, so the folder and hero name are
                 // kept even if the conversion fails.
-                var rsw = BovadaHandConverter.Settings.Load();
-                rsw.HistoryDirectory = historyFolderDialog.SelectedPath;
-                rsw.heroName = heroNameBox.Text;
-                rsw.Save();
+                var settings = BovadaHandConverter.Settings.Load();
+                settings.HistoryDirectory = historyFolderDialog.SelectedPath;
+                settings.heroName = heroNameBox.Text;
+                settings.Save();
                 ConvertFolder(
                     historyFolderDialog.SelectedPath,
                     outputBox.Text,
@@ -589,10 +589,10 @@ namespace HandConversion
             {
                 // save the directory
                 FileInfo firstFile = new FileInfo(historyFileDialog.FileNames[0]);
-                var rsw = BovadaHandConverter.Settings.Load();
-                rsw.HistoryDirectory = firstFile.Directory.FullName;
-                rsw.heroName = heroNameBox.Text;
-                rsw.Save();
+                var settings = BovadaHandConverter.Settings.Load();
+                settings.HistoryDirectory = firstFile.Directory.FullName;
+                settings.heroName = heroNameBox.Text;
+                settings.Save();
                 historyFileDialog.InitialDirectory = firstFile.Directory.FullName;
                 ConvertFiles(historyFileDialog.FileNames);
             }
@@ -608,9 +608,9 @@ namespace HandConversion
         {
             if (outputFolderDialog.ShowDialog() == DialogResult.OK)
             {
-                var rsw = BovadaHandConverter.Settings.Load();
-                rsw.OutputDirectory = outputFolderDialog.SelectedPath;
-                rsw.Save();
+                var settings = BovadaHandConverter.Settings.Load();
+                settings.OutputDirectory = outputFolderDialog.SelectedPath;
+                settings.Save();
                 outputBox.Text = outputFolderDialog.SelectedPath;
             }
         }
@@ -626,9 +626,9 @@ namespace HandConversion
         {
             if (processedFolderDialog.ShowDialog() == DialogResult.OK)
             {
-                var rsw = BovadaHandConverter.Settings.Load();
-                rsw.ProcessedDirectory = processedFolderDialog.SelectedPath;
-                rsw.Save();
+                var settings = BovadaHandConverter.Settings.Load();
+                settings.ProcessedDirectory = processedFolderDialog.SelectedPath;
+                settings.Save();
                 processedBox.Text = processedFolderDialog.SelectedPath;
             }
         }
