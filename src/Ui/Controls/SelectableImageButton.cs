@@ -43,13 +43,13 @@ namespace Ui.Controls
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Label_MouseHover(object c, EventArgs e)
+        private void Label_MouseHover(object sender, EventArgs e)
         {
             this.OnMouseHover(e);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Label_MouseClick(object c, MouseEventArgs e)
+        private void Label_MouseClick(object sender, MouseEventArgs e)
         {
             if (!this.Enabled)
             {
@@ -83,15 +83,15 @@ namespace Ui.Controls
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetSelected(bool flag)
+        public void SetSelected(bool selected)
         {
-            this.selected = flag;
+            this.selected = selected;
             // Repaints at once so the face and text colour follow the new state.
             this.Refresh();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Label_MouseLeave(object c, EventArgs e)
+        private void Label_MouseLeave(object sender, EventArgs e)
         {
             if (!this.Enabled || !this.IsInteractive)
             {
@@ -112,7 +112,7 @@ namespace Ui.Controls
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Label_MouseEnter(object c, EventArgs e)
+        private void Label_MouseEnter(object sender, EventArgs e)
         {
             if (!this.Enabled || !this.IsInteractive)
             {
@@ -123,21 +123,21 @@ namespace Ui.Controls
             this.OnMouseEnter(e);
         }
 
-        protected override void OnPaint(PaintEventArgs ds)
+        protected override void OnPaint(PaintEventArgs e)
         {
             // Selected wins over hovered; widths of 260 or more use the big bitmaps, and buttons
             // no larger than 50 by 50 use the small ones.
-            Bitmap bm = this.GetSelected() ? ((this.Width <= 50 && this.Height <= 50) ? Resources.button_select_small : Resources.button_press)
+            Bitmap face = this.GetSelected() ? ((this.Width <= 50 && this.Height <= 50) ? Resources.button_select_small : Resources.button_press)
                 : (this.hovered ? ((this.Width < 260) ? (this.Width <= 50 && this.Height <= 50 ? Resources.button_select_small : (this.Width <= 20 ? Resources.button_select_ver : Resources.button_select)) : Resources.button_select_big)
                 : ((this.Width < 260) ? (this.Width <= 20 ? Resources.button_normal_vert : (this.Width < 50 ? Resources.button_normal_small : Resources.button_normal)) : Resources.button_normal_big));
             // Painting forces white text while selected, overriding the hover colour.
             this.label.ForeColor = this.GetSelected() ? Color.White : this.label.ForeColor;
-            ds.Graphics.DrawImage(bm, 0, 0, this.Width, this.Height);
+            e.Graphics.DrawImage(face, 0, 0, this.Width, this.Height);
             if (this.BackgroundImage != null)
             {
                 // Icon is centred at half the width and two thirds of the height; for 100 by 60 it
                 // is drawn at (25, 10) sized 50 by 40.
-                ds.Graphics.DrawImage(this.BackgroundImage, this.Width / 2 - this.Width / 4, this.Height / 2 - (this.Height * 2) / 6, this.Width / 2, (this.Height * 2) / 3);
+                e.Graphics.DrawImage(this.BackgroundImage, this.Width / 2 - this.Width / 4, this.Height / 2 - (this.Height * 2) / 6, this.Width / 2, (this.Height * 2) / 3);
             }
             // Text is copied to the label on every paint, so a change to Text shows only after a
             // repaint.
@@ -147,13 +147,13 @@ namespace Ui.Controls
         private IContainer components = null;
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected override void Dispose(bool flag)
+        protected override void Dispose(bool disposing)
         {
-            if (flag && this.components != null)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
-            base.Dispose(flag);
+            base.Dispose(disposing);
         }
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
