@@ -431,9 +431,9 @@ namespace HandConversion
 		{
 			DirectoryInfo directoryInfo = new DirectoryInfo(folder);
 			this.pendingFiles.AddRange(directoryInfo.GetFiles("*.state"));
-			foreach (DirectoryInfo directoryInfo2 in directoryInfo.GetDirectories())
+			foreach (DirectoryInfo subfolder in directoryInfo.GetDirectories())
 			{
-				this.CollectFiles(directoryInfo2.FullName);
+				this.CollectFiles(subfolder.FullName);
 			}
 		}
 
@@ -452,18 +452,18 @@ namespace HandConversion
 			this.UpdateProgressLabels(count, failedFiles, processedFiles);
 			// Passed to each export call as its move flag. It is read once per run, not per file.
 			bool moveFolder = (TextHelpers.GetDefaultState() == TextHelpers.ConverterState.Browse);
-			foreach (FileInfo cFileInfo in this.pendingFiles)
+			foreach (FileInfo file in this.pendingFiles)
 			{
 				Logger.Log("Processing History File:");
-				Logger.Log(cFileInfo.FullName);
-				int result = this.ConvertFile(cFileInfo, moveFolder);
+				Logger.Log(file.FullName);
+				int result = this.ConvertFile(file, moveFolder);
 				if (result == 1)
 				{
 					processedFiles++;
 					Logger.Log("Moving file from " + this.processedBox.Text.TrimEnd(new char[]
 					{
 						'\\'
-					}) + "\\" + cFileInfo.Name);
+					}) + "\\" + file.Name);
                     try
 					{
                         // In demo mode converted files stay in the history folder, yet the log
@@ -473,10 +473,10 @@ namespace HandConversion
                             // Trailing backslashes are trimmed so that "C:\Done\" and "C:\Done"
                             // both give "C:\Done\name.state". A name that already exists there
                             // makes MoveTo throw; that is logged and the run continues.
-                            cFileInfo.MoveTo(this.processedBox.Text.TrimEnd(new char[]
+                            file.MoveTo(this.processedBox.Text.TrimEnd(new char[]
                             {
                                 '\\'
-                            }) + "\\" + cFileInfo.Name);
+                            }) + "\\" + file.Name);
                         }
 						Logger.Log("Move Success");
 					}
@@ -574,7 +574,7 @@ namespace HandConversion
 				streamReader.Close();
                 // Site and game type are read from the cleaned lines, so the stripped prefixes
                 // cannot hide a header.
-                ExtractKind gameTypeRut = this.DetectSite(lines, file.Name);
+                ExtractKind kind = this.DetectSite(lines, file.Name);
                 GameFormat game = this.DetectGameType(lines);
                 // An unlicensed game returns before any export or settings load.
                 if (!FrmRegistration.IsLicensed(game))
@@ -587,11 +587,11 @@ namespace HandConversion
 				// its file is moved.
 				if (game == GameFormat.BovadaCashNL || game == GameFormat.BovadaTourney)
 				{
-                    this.ExportHands(lines, game, gameTypeRut, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
+                    this.ExportHands(lines, game, kind, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
 				}
 				else if (game == GameFormat.BovadaCashOmaha || game == GameFormat.BovadaTourneyOmaha)
 				{
-                    this.ExportHandsForHero(lines, game, gameTypeRut, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
+                    this.ExportHandsForHero(lines, game, kind, loadZoneAsZoom, file.FullName, moveFolder, settings.timeOffset);
 				}
 				return 1;
 			}
@@ -608,11 +608,11 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ExtractKind DetectSite(string[] lines, string fileName)
 		{
-			foreach (string cString in lines)
+			foreach (string line in lines)
 			{
-				if (cString.Trim().StartsWith("***** Hand History for Game", StringComparison.InvariantCultureIgnoreCase) || cString.Trim().StartsWith("Session ID:", StringComparison.InvariantCultureIgnoreCase) || cString.Trim().StartsWith("***** Cash Game Hand History", StringComparison.InvariantCultureIgnoreCase))
+				if (line.Trim().StartsWith("***** Hand History for Game", StringComparison.InvariantCultureIgnoreCase) || line.Trim().StartsWith("Session ID:", StringComparison.InvariantCultureIgnoreCase) || line.Trim().StartsWith("***** Cash Game Hand History", StringComparison.InvariantCultureIgnoreCase))
 				{
-					string upper = cString.ToUpper();
+					string upper = line.ToUpper();
 					// The tests run in order. "ZOOM" in the file name wins over everything, and
 					// PLO wins over the NL tests.
 					if (upper.Contains("TOURNAMENT") || fileName.ToUpper().Contains("ZOOM"))
@@ -639,24 +639,24 @@ namespace HandConversion
         [MethodImpl(MethodImplOptions.NoInlining)]
         private GameFormat DetectGameType(string[] lines)
 		{
-			foreach (string cString in lines)
+			foreach (string line in lines)
 			{
-				if (cString.Trim().StartsWith("***** Hand History for Game", StringComparison.InvariantCultureIgnoreCase) || cString.Trim().StartsWith("Session ID:", StringComparison.InvariantCultureIgnoreCase) || cString.Trim().StartsWith("***** Cash Game Hand History", StringComparison.InvariantCultureIgnoreCase))
+				if (line.Trim().StartsWith("***** Hand History for Game", StringComparison.InvariantCultureIgnoreCase) || line.Trim().StartsWith("Session ID:", StringComparison.InvariantCultureIgnoreCase) || line.Trim().StartsWith("***** Cash Game Hand History", StringComparison.InvariantCultureIgnoreCase))
 				{
 					// "ZOOM" in the header maps the game to the tourney formats, not the cash
 					// ones.
-					bool flag = cString.ToUpper().Contains("ZOOM");
-					if (cString.ToUpper().Contains("NL HOLD'EM"))
+					bool isZoom = line.ToUpper().Contains("ZOOM");
+					if (line.ToUpper().Contains("NL HOLD'EM"))
 					{
-						if (!flag)
+						if (!isZoom)
 						{
 							return GameFormat.BovadaCashNL;
 						}
 						return GameFormat.BovadaTourney;
 					}
-					else if (cString.ToUpper().Contains("NL OMAHA"))
+					else if (line.ToUpper().Contains("NL OMAHA"))
 					{
-						if (!flag)
+						if (!isZoom)
 						{
 							return GameFormat.BovadaCashOmaha;
 						}
