@@ -116,20 +116,20 @@ namespace HandConversion
                             }
                             else
                             {
-                                if (seat.GetIsReserved())
+                                if (seat.GetWon())
                                 {
                                     // The conditional operator binds before "+", so the holder is
                                     // appended only to the "chopped and won" text and not to
                                     // "won".
                                     string result = seat.GetNote().Equals("h") ? "won" : "chopped and won" + seat.GetHolder();
-                                    seat.SetSection($"Seat {seat.Seat}: {seat.GetLabel()} ({seat.GetPrice():C}) {result}");
+                                    seat.SetSection($"Seat {seat.Seat}: {seat.GetLabel()} ({seat.GetWinnings():C}) {result}");
                                 }
                                 else
                                 {
                                     // As above, the holder is appended only to "mucks", and
                                     // "shows" appears without it.
                                     string result = seat.GetNote().Equals("oth") ? "shows" : "mucks" + seat.GetHolder();
-                                    seat.SetSection("Seat " + seat.Seat + ": " + seat.GetLabel() + " " + result + " " + seat.GetRow());
+                                    seat.SetSection("Seat " + seat.Seat + ": " + seat.GetLabel() + " " + result + " " + seat.GetCards());
                                 }
                                 output.Add(seat.GetSection());
                             }
@@ -144,7 +144,7 @@ namespace HandConversion
                         {
                             int cardsStart = text.IndexOf("(", StringComparison.OrdinalIgnoreCase);
                             string cards = text.Substring(cardsStart).Trim();
-                            seats[player].SetRow(cards);
+                            seats[player].SetCards(cards);
                         }
                         else
                         {
@@ -207,9 +207,9 @@ namespace HandConversion
                                         string wonText = text.Substring(wonIndex + "won (".Length + 1).Trim();
                                         SeatRecord winner = seats[player];
                                         // Wins accumulate, so a player winning several pots ends
-                                        // with their sum as the price.
-                                        winner.SetPrice(winner.GetPrice() + TextHelpers.ParseMoney(wonText));
-                                        seats[player].SetIsReserved(true);
+                                        // with their sum as the winnings.
+                                        winner.SetWinnings(winner.GetWinnings() + TextHelpers.ParseMoney(wonText));
+                                        seats[player].SetWon(true);
                                     }
                                 }
                             }

@@ -22,11 +22,11 @@ CounterKeywords = new [] { StringTable.StringTable.GetString(17558), StringTable
 private class SeatRecord {
 private string label ;
 private string seat ;
-private string row ;
+private string cards ;
 private string section ;
-private bool isReserved ;
+private bool won ;
 private string holder ;
-private decimal price ;
+private decimal winnings ;
 private string note ;
 public string GetLabel ( ) {
 return label ;
@@ -42,11 +42,11 @@ set {
 seat = value ;
 }
 }
-public string GetRow ( ) {
-return row ;
+public string GetCards ( ) {
+return cards ;
 }
-public void SetRow ( string value ) {
-row = value ;
+public void SetCards ( string value ) {
+cards = value ;
 }
 public string GetSection ( ) {
 return section ;
@@ -54,11 +54,11 @@ return section ;
 public void SetSection ( string value ) {
 section = value ;
 }
-public bool GetIsReserved ( ) {
-return isReserved ;
+public bool GetWon ( ) {
+return won ;
 }
-public void SetIsReserved ( bool value ) {
-isReserved = value ;
+public void SetWon ( bool value ) {
+won = value ;
 }
 public string GetHolder ( ) {
 return holder ;
@@ -66,11 +66,11 @@ return holder ;
 public void SetHolder ( string value ) {
 holder = value ;
 }
-public decimal GetPrice ( ) {
-return price ;
+public decimal GetWinnings ( ) {
+return winnings ;
 }
-public void SetPrice ( decimal value ) {
-price = value ;
+public void SetWinnings ( decimal value ) {
+winnings = value ;
 }
 public string GetNote ( ) {
 return note ;
