@@ -24,11 +24,3 @@ namespace VIBlend.WinForms.Controls
         public VIBlend.Utilities.VIBLEND_THEME VIBlendTheme { get; set; }
     }
 }
-
-namespace VIBlend.WinForms.DataGridView
-{
-    // The program names this namespace in a using directive only.
-    internal static class NamespaceMarker
-    {
-    }
-}

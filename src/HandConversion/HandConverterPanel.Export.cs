@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DeployLX.Licensing.v5;
 using Data.Models;
-using VIBlend.WinForms.DataGridView;
 
 namespace HandConversion
 {
